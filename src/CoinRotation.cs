@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CoinRotation : MonoBehaviour {
+    private void Update()
+    {
+        transform.Rotate(0, 4, 0);
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EquipTemplate : ItemTemplate {
+
+	void Start()
+	{
+
+	}
+
+	void Update()
+	{
+
+	}
+
+
+
+}

@@ -1,0 +1,17 @@
+/*
+ * Plays or stops the CoinAnimation clip on the attached Animation.
+ */
+using UnityEngine;
+
+public class ItemRotate : MonoBehaviour
+{
+    public void PlayCoin()
+    {
+        GetComponent<Animation>().Play("CoinAnimation");
+    }
+
+    public void Reset()
+    {
+        GetComponent<Animation>().Stop();
+    }
+}

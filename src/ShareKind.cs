@@ -1,0 +1,5 @@
+public enum ShareKind
+{
+    SHARE_TEXT = 0,
+    SHARE_PICTURE,
+};

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public enum  TriggerState
+{
+    Null,
+    Enter,
+    Exit,
+}
+
+public enum GameState
+{
+    Start,
+    Playing,
+    Stay,
+    Dead
+}

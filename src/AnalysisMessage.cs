@@ -35,7 +35,7 @@ public static class AnalysisMessage
         // Only the first face's attributes are read. When the reply has no faces array or it is
         // empty, mfa stays null and the callback still runs with null. This includes the
         // resultCode -1 object that SendPost builds after an error.
-        if (jd != null && jd.Inst_Object.ContainsKey("faces")&&jd["faces"].Count>0)
+        if (jd != null && jd.ContainsKey("faces")&&jd["faces"].Count>0)
         {
             mfa = new m2c_faces_attributes();
             mfa.glass = jd["faces"][0]["attributes"]["glass"]["value"].ToString();

@@ -649,6 +649,7 @@ public class DataBase : MonoBehaviour
 [System.Serializable]
 public class AchievementData
 {
+    public enum Achi_Operator_Type { Equal = 1, Greater, GreaterEqual, Less, LessEqual }
     [ColumnMapping(new string[] { "索引ID" })]
     public int Achi_IndexID;            //成就ID
     [ColumnMapping(new string[] { "成就名称" })]

@@ -150,7 +150,7 @@ public class IpaManager
         }
     }
 
-    public void paySuccess(int index, Action<PayResult, ItemType> callback)
+    public void paySuccess(int index, Action<PayResult, ItemType> callback = null)
     {
         index = checkPackage(index);
         ShopData sd = DataBase.Instance.GetShopDataByIndex(index);

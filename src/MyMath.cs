@@ -29,6 +29,22 @@ public class MyMath
 	}
 
     /// <summary>
+    /// 千位分隔 (1234567 -> 1,234,567)
+    /// </summary>
+    public static string ThousandsFormat(int num)
+    {
+        return num.ToString("#,0", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// 时/分/秒(hh:mm:ss)
+    /// </summary>
+    public static string GetTime_HMS(float second)
+    {
+        return new MyTimer(second).GetTime_HMS();
+    }
+
+    /// <summary>
     /// 数值范围切分
     /// </summary>
     /// <param name="area"></param>

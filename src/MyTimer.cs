@@ -33,7 +33,7 @@ public class MyTimer  {
     /// </summary>
     /// <param name="_second">触发时间</param>
     /// <param name="_isAdd">正/倒计时</param>
-    public MyTimer(float _second , bool _isAdd)
+    public MyTimer(float _second , bool _isAdd = false)
     {
         this.m_isAdd = _isAdd;
 

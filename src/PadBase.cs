@@ -61,7 +61,7 @@ public class PadBase : MonoBehaviour {
     /// SHOW或者HIDE其中之一
     /// </summary>
     /// <param name="isShow"></param>
-    public virtual void ShowPad(bool isShow)
+    public virtual void ShowPad(bool isShow = true)
     {
         if (this.gameObject.activeSelf != isShow)
             this.gameObject.SetActive(isShow);

@@ -1274,7 +1274,7 @@ public class Pad_Nest : PadBase {
         {
             // This path does not call levelUP; it refreshes the stats and plays the hatch on the
             // current egg model, then runs iiii after 3 s.
-            if (result == PayResult.SUCCESS)
+            if (result == PayResult.kPaySuccess)
             {
                 add_Attack.gameObject.SetActive(true);
                 add_Hp.gameObject.SetActive(true);

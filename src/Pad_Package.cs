@@ -69,7 +69,7 @@ public class Pad_Package : PadBase
         packageIndex = GameAttribute.gameAttribute.packageIndex;
     }
 
-    public override void ShowPad(bool isShow)
+    public override void ShowPad(bool isShow = true)
     {
         base.ShowPad(isShow);
         if (isShow)
@@ -257,7 +257,7 @@ public class Pad_Package : PadBase
     /// <param name="id">道具ID</param>
     /// <param name="type">是 1金币 2钻石 3体力 4烤肠 其中的哪一个</param>
     /// <returns></returns>
-    public bool IsContainItemPackage(int id,int type)
+    public bool IsContainItemPackage(int id,int type = -1)
     {
         if (packageIndex == GameAttribute.gameAttribute.noPopPackageIndex)
             return false;
@@ -313,7 +313,7 @@ public class Pad_Package : PadBase
         AudioManager.Instance.SoundPlay("sound_click");
      IpaManager.Instance.StartPay(packageIds[packageType][packageIndex], (result, type) =>
         {
-            if (result == PayResult.kPayResultOk)
+            if (result == PayResult.kPaySuccess)
             {
                 PadBase pad = UIManager.Instance.GetPad("Pad_Buy");
                 PadBase pad2 = UIManager.Instance.GetPad("Pad_Nest");

@@ -71,7 +71,7 @@ public class Pad_Pet : PadBase
         ShowAttribute();
         ShowPetModel();
 
-        if (NoviceGuide.Instance.IsUesedBigStep((int)NoviceGuide.BigStep.BuyFitment))
+        if (NoviceGuide.Instance.IsUesedBigStep((int)TeachStepType.TEACH_PET))
             NoviceGuide.Instance.OpenTeachIndex(29);
      }
 

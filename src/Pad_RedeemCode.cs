@@ -201,12 +201,3 @@ public class Pad_RedeemCode : PadBase
     }
 }
 
-
-public enum CodeType
-{
-    Empty,
-    InCorrect,
-    OutOfDate,
-    HasGet,
-    Success
-}

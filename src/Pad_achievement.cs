@@ -140,7 +140,7 @@ public class Pad_achievement : PadBase
         IpaManager.Instance.StartPay(item.achiData.AchiCommodity_IndexID,
           (result, type) =>
           {
-              if (result == PayResult.kPaySuccessful)
+              if (result == PayResult.kPaySuccess)
               {   
                   AchievementManager.SetAchiComplete(item.achiData.Achi_IndexID);
                   item.gameObject.transform.DOLocalMoveX(-1000, 0.5f).OnComplete(() =>

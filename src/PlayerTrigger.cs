@@ -43,7 +43,7 @@ public class PlayerTrigger : MonoBehaviour
             if (SceneManager.GetActiveScene().name.Contains("Running"))
             {
                 roadSc = col.transform.parent.GetComponent<RoadScript>();
-                if (roadSc != null && roadSc.triggerState == TriggerState.Normal)
+                if (roadSc != null && roadSc.triggerState == TriggerState.Null)
                 {
                     GameManager.Instance.infiniteObjectGenerator.currentRoad = col.transform.parent.GetComponent<RoadScript>();
                     GameManager.Instance.infiniteObjectGenerator.GeneratMap(col.transform.parent.GetComponent<RoadScript>());
@@ -60,7 +60,7 @@ public class PlayerTrigger : MonoBehaviour
             else if (SceneManager.GetActiveScene().name.Equals("SpecialRank"))
             {
                 specRoadSc = col.transform.parent.GetComponent<SpecialRoadScript>();
-                if (specRoadSc != null && specRoadSc.triggerState == TriggerState.Normal)
+                if (specRoadSc != null && specRoadSc.triggerState == TriggerState.Null)
                 {
                     GameManager.Instance.specialInfiniteObjectGenerator.GeneratMap(col.transform.parent.GetComponent<SpecialRoadScript>());
                     specRoadSc.triggerState = TriggerState.Enter;
@@ -69,7 +69,7 @@ public class PlayerTrigger : MonoBehaviour
             else if (SceneManager.GetActiveScene().name.Equals("Training"))
             {
                 specRoadSc = col.transform.parent.GetComponent<SpecialRoadScript>();
-                if (specRoadSc != null && specRoadSc.triggerState == TriggerState.Normal)
+                if (specRoadSc != null && specRoadSc.triggerState == TriggerState.Null)
                 {
                     GameManager.Instance.specialInfiniteObjectGenerator.GeneratMap(col.transform.parent.GetComponent<SpecialRoadScript>());
                     specRoadSc.triggerState = TriggerState.Enter;
@@ -79,7 +79,7 @@ public class PlayerTrigger : MonoBehaviour
         else if (col.CompareTag("Item"))
         {
             itmScript = col.transform.GetComponent<ItemScript>();
-            if (itmScript != null && itmScript.triggerState == TriggerState.Normal)
+            if (itmScript != null && itmScript.triggerState == TriggerState.Null)
             {
                 if (GlobalData.s_playMode == GlobalData.Mode_Training)
                 {

@@ -112,7 +112,7 @@ public class Shoptype : PadBase
         IpaManager.Instance.StartPay(shopData.commodity_IndexID,
           (result, type) =>
           {
-              if (result == PayResult.kPaySuccessful)
+              if (result == PayResult.kPaySuccess)
               {           
                   var pd = UIManager.Instance.GetPad("Pad_Buy");
                   var pp = UIManager.Instance.GetPad("Pad_Nest");

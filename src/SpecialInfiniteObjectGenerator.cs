@@ -171,7 +171,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 
 	public void TriggeredItem (ItemScript itemscript, int playerID)
 	{
-		if (itemscript.itemdt.itemType == (int)ItemType.Transform) {
+		if (itemscript.itemdt.itemType == 7) {
 			if (PlayerManager.instance.isTriggerTrans)
 				return;
 			PlayerManager.instance.isTriggerTrans = true;

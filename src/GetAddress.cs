@@ -10,7 +10,7 @@ using UnityEngine;
 
 public class GetAddress : MonoBehaviour {
 
-    private string url = "http://api.map.baidu.com/location/ip?ak=YOUR_BAIDU_AK&coor=bd09ll";
+    public string url = "http://api.map.baidu.com/location/ip?ak=YOUR_BAIDU_AK&coor=bd09ll";
 
     int cid = 2;
 

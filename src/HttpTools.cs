@@ -7,13 +7,15 @@ using UnityEngine;
 
 public class HttpTools
 {
+    public static string detectUrl = "https://api-cn.faceplusplus.com/facepp/v3/detect";
+
     //人脸检测
     public static void DoDetectFace(byte[] bytes)
     {
         WwwPost m2fpp = new WwwPost();
 
         m2fpp.msgId = 8001;
-        m2fpp.url = "https://api-cn.faceplusplus.com/facepp/v3/detect";
+        m2fpp.url = detectUrl;
         m2fpp.form = new WWWForm();
         m2fpp.form.AddField("api_key", "YOUR_API_KEY");
         m2fpp.form.AddField("api_secret", "YOUR_API_SECRET");

@@ -71,7 +71,8 @@ namespace UnityEngine
         static void Write(object message, LogType type, string stack = "")
         {
             string text = message?.ToString() ?? "Null";
-            Writer?.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
+            Writer?.WriteLine((type == LogType.Log ? "" : type + ": ") + text +
+                (type == LogType.Exception && stack != null ? "\n" + string.Join("\n", stack.Split('\n').Take(4)) : ""));
             Application.RaiseLog(text, stack, type);
         }
         public static void Log(object message) => Write(message, LogType.Log);

@@ -29,6 +29,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.RunPendingLoad();
             RunStarts();
             FixedSteps();
+            MouseMessages();
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
                 if (mb.m_started && mb.isActiveAndEnabled) Call(mb, "Update");
             Coroutines.Resume(false);
@@ -65,6 +66,28 @@ namespace UnityEngine
             ActiveScene = "";
             QuitRequested = false;
             PlayerPrefs.Reload();
+        }
+
+        // OnMouseDown/OnMouseUp to the collider under the mouse, seen from the main camera.
+        static GameObject s_mouseTarget;
+        static void MouseMessages()
+        {
+            if (Input.GetMouseButtonDown(0) && Camera.main != null &&
+                Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit))
+            {
+                s_mouseTarget = hit.collider.gameObject;
+                SendMouse(s_mouseTarget, "OnMouseDown");
+            }
+            if (Input.GetMouseButtonUp(0) && s_mouseTarget != null)
+            {
+                SendMouse(s_mouseTarget, "OnMouseUp");
+                s_mouseTarget = null;
+            }
+        }
+        static void SendMouse(GameObject go, string message)
+        {
+            foreach (MonoBehaviour mb in go.m_components.OfType<MonoBehaviour>().ToArray())
+                if (Call(mb, message) is IEnumerator e) mb.StartCoroutine(e);
         }
 
         // FixedUpdate at Time.fixedDeltaTime steps of game time, as many as fit in the frame.

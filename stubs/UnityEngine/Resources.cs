@@ -11,11 +11,21 @@ namespace UnityEngine
         /// <summary>The folder that holds what the code loads (a setting of the start program).</summary>
         public static string RootPath { get; set; } = "Resources";
         static readonly Dictionary<string, Func<GameObject>> s_builders = new Dictionary<string, Func<GameObject>>();
+        static readonly Dictionary<string, Func<string, GameObject>> s_folderBuilders = new Dictionary<string, Func<string, GameObject>>();
         static readonly Dictionary<string, Type> s_folders = new Dictionary<string, Type>();
         static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
         /// <summary>A prefab under a path, built once on first load.</summary>
         public static void RegisterPrefab(string path, Func<GameObject> build) { s_builders[path] = build; s_loaded.Remove(path); }
+        /// <summary>Every prefab in a folder, built from its name on first load.</summary>
+        public static void RegisterPrefabs(string folder, Func<string, GameObject> build) => s_folderBuilders[folder] = build;
+        static Func<GameObject> Builder(string path)
+        {
+            if (s_builders.TryGetValue(path, out Func<GameObject> b)) return b;
+            int slash = path.LastIndexOf('/');
+            return slash > 0 && s_folderBuilders.TryGetValue(path.Substring(0, slash), out Func<string, GameObject> f)
+                ? () => f(path.Substring(slash + 1)) : null;
+        }
         /// <summary>The kind of asset an untyped load of a path in this folder answers (default: a prefab).</summary>
         public static void RegisterFolder(string folder, Type type) => s_folders[folder] = type;
         internal static void Clear() => s_loaded.Clear();
@@ -26,7 +36,7 @@ namespace UnityEngine
         {
             if (type == null)
             {
-                if (s_builders.ContainsKey(path)) type = typeof(GameObject);
+                if (Builder(path) != null) type = typeof(GameObject);
                 else if (TextFile(path) != null) type = typeof(TextAsset);
                 else
                 {
@@ -46,7 +56,8 @@ namespace UnityEngine
             }
             else if (type == typeof(GameObject))
             {
-                asset = s_builders.TryGetValue(path, out Func<GameObject> build)
+                Func<GameObject> build = Builder(path);
+                asset = build != null
                     ? Engine.BuildAsset(build)
                     : Engine.BuildAsset(() => { GameObject g = new GameObject(name); g.m_placeholder = true; return g; });
                 asset.name = name;

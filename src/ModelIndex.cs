@@ -1,0 +1,8 @@
+/// <summary>
+/// Boss AI 组 (BossBase.Get takes 1..4).
+/// </summary>
+public enum ModelIndex
+{
+    kIndex1 = 1,
+    kIndex3 = 3,
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+    public static partial class Scenes
+    {
+        // ---- GameStart: the title screen over the main menu, with the menu's pads ----
+        static void GameStart()
+        {
+            GameObject cam = Obj("Main Camera");
+            cam.tag = "MainCamera";
+            Add<Camera>(cam);
+            cam.transform.position = new Vector3(0, 1, -10);
+
+            GameObject canvas = Obj("Canvas");
+            UiRoot(canvas);
+            Transform ct = canvas.transform;
+            UIManager ui = Add<UIManager>(canvas);
+            GameStartScripts gs = Add<GameStartScripts>(canvas);
+            gs.canvasGameobject = ct;
+            gs.mainUIEffect = Add<MainUIEffect>(Obj("MainUIEffect", ct));
+            gs.start_image_array = Children<Image>(Obj("EnterGame", ct).transform, "StartImage", 4);
+
+            Pad_GameStart start = MenuPad<Pad_GameStart>(ui, ct, true);
+            Transform st = start.transform;
+            start.AddCharacter = Children<Image>(st, "AddCharacter", 3);
+            start.QuitCharacter = Children<Image>(st, "QuitCharacter", 3);
+            Transform models = Obj("ModelParent", st).transform;
+            start.RoleParentObj = Enumerable.Range(0, 3).Select(i =>
+            {
+                GameObject holder = Obj("Proj_Role(" + i + ")", models);
+                GameObject slot = Obj("RoleModle" + (i + 1), holder.transform);
+                Add<BoxCollider>(slot, b => b.size = new Vector3(1, 2, 1));
+                Add<Pad_ModleMove>(slot, m => m.roleParentIndexs = i);
+                slot.transform.localPosition = new Vector3(-2 + 2 * i, 0, 0);
+                return holder;
+            }).ToArray();
+            start.roleIcon = Enumerable.Range(0, 5).Select(i => Child<Image>(st, "RoleIcon" + i).gameObject).ToList();
+
+            MenuPad<Pad_Buy>(ui, ct, true);
+            foreach (System.Type pad in MenuPads) MenuPad(ui, ct, pad);
+        }
+
+        /// <summary>The pads the main menu's canvas holds, hidden until opened.</summary>
+        static readonly System.Type[] MenuPads =
+        {
+            typeof(Pad_ConfirmDialog), typeof(Pad_Package), typeof(Pad_VersionUpdate), typeof(Pad_Set), typeof(Pad_Shop),
+            typeof(Pad_achievement), typeof(Pad_AdventrueRecorda), typeof(Pad_Prewarprops), typeof(Pad_Nest), typeof(Pad_Pet),
+            typeof(Pad_RedeemCode), typeof(Pad_TakePhoto), typeof(Pad_Training),
+        };
+
+        static T MenuPad<T>(UIManager ui, Transform canvas, bool active) where T : PadBase => (T)MenuPad(ui, canvas, typeof(T), active);
+        static PadBase MenuPad(UIManager ui, Transform canvas, System.Type type, bool active = false)
+        {
+            GameObject go = Obj(type.Name, canvas, active);
+            PadBase pad = (PadBase)go.AddComponent(type);
+            Pads.Fill(pad);
+            ui.padList.Add(pad);
+            return pad;
+        }
+    }
+}

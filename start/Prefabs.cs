@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+using static Start.Scenes;
+
+namespace Start
+{
+    /// <summary>The prefabs the code loads from Resources, registered by path.</summary>
+    public static class Prefabs
+    {
+        public static void Register()
+        {
+            Resources.RegisterFolder("EggMaterials", typeof(Material));
+            Resources.RegisterPrefabs("RolePrefabs", Role);
+        }
+
+        // A hero model (an egg when its name says so): the trigger the run's hits go through, and its controller.
+        static GameObject Role(string name)
+        {
+            GameObject go = Obj(name);
+            go.tag = GlobalData.PlayerTagName;
+            Add<BoxCollider>(go, b => { b.isTrigger = true; b.center = new Vector3(0, 1, 0); b.size = new Vector3(1, 2, 1); });
+            Add<PlayerTrigger>(go);
+            if (name.Contains("egg"))
+            {
+                Add<MeshRenderer>(Obj("model_egg_xiaohuang", go.transform));
+                Add<Animator>(go);
+                Add<EggModelControler>(go);
+            }
+            else
+            {
+                Add<Animator>(go);
+                Add<AnimatorController_Character>(go);
+            }
+            return go;
+        }
+    }
+
+    /// <summary>What each pad's scene object holds beyond placeholders: the arrays its code indexes.</summary>
+    public static class Pads
+    {
+        public static void Fill(PadBase pad)
+        {
+        }
+    }
+}

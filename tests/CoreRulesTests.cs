@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Rules of the save store, the wallet, the frame-loop timers and the random helpers.
+public class CoreRulesTests
+{
+    static void FreshSaves()
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid().ToString("N"));
+    }
+
+    // A new process: PlayerPrefs read again from its file, PlayerData loaded again.
+    static void Restart()
+    {
+        Application.persistentDataPath = Application.persistentDataPath;
+        typeof(PlayerData).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+    }
+
+    // ---- SaveData ----
+
+    [Fact]
+    public void SaveDataKindsSurviveAPlayerPrefsReload()
+    {
+        FreshSaves();
+        Assert.False(SaveData.HasKey("n"));
+        SaveData.SetInt("n", -7);
+        SaveData.SetBool("b", true);
+        SaveData.SetString("s", "你好, world");
+        SaveData.SetIntArray("a", new[] { 3, -1, 20001 });
+        SaveData.SetIntArray("empty", new int[0]);
+        SaveData.SetDictionary("d", new Dictionary<object, object> { { 13003, 2 }, { 15001, 0 } });
+
+        Restart();
+
+        Assert.True(SaveData.HasKey("n"));
+        Assert.Equal(-7, SaveData.GetInt("n"));
+        Assert.True(SaveData.GetBool("b"));
+        Assert.Equal("你好, world", SaveData.GetString("s"));
+        Assert.Equal(new[] { 3, -1, 20001 }, SaveData.GetIntArray("a"));
+        Assert.Empty(SaveData.GetIntArray("empty"));
+        Dictionary<object, object> d = SaveData.GetDictionary("d");
+        Assert.Equal(2, d.Count);
+        Assert.Equal(2, Convert.ToInt32(d[13003]));
+        Assert.Equal(0, Convert.ToInt32(d[15001]));
+    }
+
+    [Fact]
+    public void SaveDataAnswersEmptyForWhatWasNeverSaved()
+    {
+        FreshSaves();
+        Assert.Equal(0, SaveData.GetInt("x"));
+        Assert.False(SaveData.GetBool("x"));
+        Assert.Equal(string.Empty, SaveData.GetString("x"));
+        Assert.Empty(SaveData.GetIntArray("x"));
+        Assert.Empty(SaveData.GetDictionary("x"));
+    }
+
+    // ---- PlayerData ----
+
+    [Fact]
+    public void WalletChangesAreDeltasAndSurviveARestart()
+    {
+        FreshSaves();
+        Restart();
+        PlayerData pd = PlayerData.GetInstance();
+        int coin = pd.coin, diamond = pd.diamond, food = pd.food, strength = pd.physical_strength;
+
+        pd.SetCoin(-300);
+        pd.SetDiamond(25);
+        pd.SetFood(-5);
+        pd.SetPhysicalStrength(30);
+        pd.SetShareReward(true);
+        pd.MaterialProps.AddConsumablesData(107001, 4);
+        pd.PrewarProps.AddConsumablesData(13003, 1);
+
+        Restart();
+        pd = PlayerData.GetInstance();
+        Assert.Equal(coin - 300, pd.coin);
+        Assert.Equal(diamond + 25, pd.diamond);
+        Assert.Equal(food - 5, pd.food);
+        Assert.Equal(strength + 30, pd.physical_strength);
+        Assert.True(pd.hasShareReward);
+        Assert.Equal(4, pd.MaterialProps.GetItemCount(107001));
+        Assert.Equal(1, pd.PrewarProps.GetItemCount(13003));
+    }
+
+    [Fact]
+    public void PopUpCountersKeepTheirValueWithinTheDay()
+    {
+        FreshSaves();
+        Restart();
+        PlayerData pd = PlayerData.GetInstance();
+        Assert.False(pd.isFirstInPop);
+        pd.SetIsFirstInPop(true);
+        pd.SetRunPopTimes(pd.runOverPopTimes - 1);
+        int left = pd.runOverPopTimes;
+
+        Restart();
+        Assert.True(PlayerData.GetInstance().isFirstInPop);
+        Assert.Equal(left, PlayerData.GetInstance().runOverPopTimes);
+        Assert.Equal(DateTime.Now.Day, (int)PlayerData.GetInstance().nowData.z);
+    }
+
+    // ---- TimerManager ----
+
+    static void Frames(int count, float dt = 0.1f)
+    {
+        for (int i = 0; i < count; i++) Engine.Tick(dt);
+    }
+
+    [Fact]
+    public void OnceTimerFiresAfterItsSecondsOnly()
+    {
+        Engine.Reset();
+        FreshSaves();
+        int fired = 0;
+        int id = TimerManager.CreateTimerEvent(() => fired++, 1f, false);
+
+        Frames(9);
+        Assert.Equal(0, fired);
+        Assert.Equal(1, TimerManager.GetRunTimerEvent(id));
+        Frames(2);
+        Assert.Equal(1, fired);
+        Assert.Equal(-1, TimerManager.GetRunTimerEvent(id));
+        Frames(20);
+        Assert.Equal(1, fired);
+    }
+
+    [Fact]
+    public void RepeatingTimerFiresEachIntervalUntilRemoved()
+    {
+        Engine.Reset();
+        FreshSaves();
+        int fired = 0;
+        int id = TimerManager.CreateTimerEvent(() => fired++, 0.5f, true);
+
+        Frames(26);
+        Assert.Equal(5, fired);
+        TimerManager.RemoveTimerEvent(id);
+        Frames(20);
+        Assert.Equal(5, fired);
+        Assert.Equal(-1, TimerManager.GetRunTimerEvent(id));
+    }
+
+    [Fact]
+    public void ModifiedTimerRunsForItsNewSecondsAndStopsWithTheGameClock()
+    {
+        Engine.Reset();
+        FreshSaves();
+        int fired = 0;
+        int id = TimerManager.CreateTimerEvent(() => fired++, 2, false);
+        Frames(10);
+        Assert.Equal(1, TimerManager.GetRunTimerEvent(id));
+
+        TimerManager.ModifyTimerEvent(id, TimerManager.GetRunTimerEvent(id) + 3);
+        Assert.Equal(4, TimerManager.GetRunTimerEvent(id));
+        Time.timeScale = 0;
+        Frames(60);
+        Assert.Equal(0, fired);
+        Time.timeScale = 1;
+        Frames(39);
+        Assert.Equal(0, fired);
+        Frames(2);
+        Assert.Equal(1, fired);
+    }
+
+    [Fact]
+    public void TimerRemovedInsideItsOwnCallbackDoesNotBreakOthers()
+    {
+        Engine.Reset();
+        FreshSaves();
+        int a = 0, b = 0, idA = 0;
+        idA = TimerManager.CreateTimerEvent(() => { a++; TimerManager.RemoveTimerEvent(idA); }, 0.2f, true);
+        TimerManager.CreateTimerEvent(() => b++, 0.2f, true);
+
+        Frames(10);
+        Assert.Equal(1, a);
+        Assert.Equal(5, b);
+    }
+
+    // ---- MyRand ----
+
+    [Fact]
+    public void RandomIndexStaysBelowMaxAndReachesEveryValue()
+    {
+        HashSet<int> seen = new HashSet<int>();
+        for (int i = 0; i < 2000; i++)
+        {
+            int v = MyRand.GetRandom(0, 3);
+            Assert.InRange(v, 0, 2);
+            seen.Add(v);
+            Assert.InRange(MyRand.GetRandom(1, 5), 1, 4);
+        }
+        Assert.Equal(3, seen.Count);
+        Assert.Equal(1, MyRand.GetRandom(1, 1));
+    }
+
+    [Fact]
+    public void PercentAndWeightsKeepTheirBounds()
+    {
+        int[] weights = { 0, 30, 0, 70 };
+        int[] hits = new int[4];
+        for (int i = 0; i < 2000; i++)
+        {
+            Assert.False(MyRand.GetRandom(0));
+            Assert.True(MyRand.GetRandom(100));
+            hits[MyRand.GetRandomWeightArray(weights, 100)]++;
+        }
+        Assert.Equal(0, hits[0]);
+        Assert.Equal(0, hits[2]);
+        Assert.True(hits[1] > 0 && hits[3] > hits[1]);
+    }
+}

@@ -11,6 +11,9 @@ namespace Start
     /// <summary>The scenes the code loads: each builder makes the scene's root objects and sets what a scene would hold.</summary>
     public static partial class Scenes
     {
+        /// <summary>Where the game server is looked for (NetManager.serverIP).</summary>
+        public static string ServerHost = Servers.Host;
+
         public static void Register()
         {
             SceneManager.RegisterScene(Host.FirstScene, Boot);
@@ -47,7 +50,7 @@ namespace Start
         static void Boot()
         {
             GameObject root = Obj("GameManager");
-            Add<NetManager>(root, n => n.serverIP = Servers.Host);
+            Add<NetManager>(root, n => n.serverIP = ServerHost);
             GameManager gm = Add<GameManager>(root);
             Add<DataBase>(root, SetTables);
             GameAttribute ga = Add<GameAttribute>(root);

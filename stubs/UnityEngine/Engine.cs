@@ -157,8 +157,11 @@ namespace UnityEngine
             try { build?.Invoke(); }
             finally { s_holdWake--; }
             if (s_holdWake == 0)
+            {
+                FillAll(s_roots.ToArray());
                 foreach (GameObject root in s_roots.ToArray())
                     if (root.activeInHierarchy) Activate(root);
+            }
         }
 
         /// <summary>Builds a prefab: what is made inside is an asset that never wakes, to be cloned by Instantiate.</summary>
@@ -215,10 +218,19 @@ namespace UnityEngine
             Call(mb, "OnDisable");
         }
 
+        // Scene content is all there before the first Awake: fill every behaviour's fields first.
+        static void FillAll(IEnumerable<GameObject> roots)
+        {
+            foreach (GameObject root in roots)
+                foreach (GameObject g in Subtree(root).ToArray())
+                    foreach (MonoBehaviour mb in g.m_components.OfType<MonoBehaviour>().ToArray()) FillFields(mb);
+        }
+
         // A null serialized field of an engine type gets a blank placeholder named after the field, as scene content.
         static void FillFields(MonoBehaviour mb)
         {
-            if (mb.GetType().Assembly == typeof(Engine).Assembly) return;
+            if (mb.m_filled || mb.GetType().Assembly == typeof(Engine).Assembly) return;
+            mb.m_filled = true;
             foreach (FieldInfo f in SerializedFields(mb.GetType()))
             {
                 Type t = f.FieldType;
@@ -325,6 +337,7 @@ namespace UnityEngine
                     CopyFields(sc, (Component)pair.Value, map);
             bool active = src.m_activeSelf;
             root.m_activeSelf = false;
+            if (BuildingAsset == 0) FillAll(new[] { root });
             if (parent != null) root.transform.SetParent(parent, false);
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;

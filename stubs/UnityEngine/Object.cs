@@ -246,7 +246,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool m_awoken, m_started, m_onEnabled;
+        internal bool m_awoken, m_started, m_onEnabled, m_filled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public Coroutine StartCoroutine(string methodName)

@@ -138,6 +138,7 @@ public class GameAttribute : MonoBehaviour
         InitAllData.LoadHeroData();
 
         gameObject.AddComponent<SDKManager>();
+        TalkingDataManager.Instance.Init();
 
         getAddress.GetProvince();
 

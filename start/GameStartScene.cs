@@ -49,7 +49,8 @@ namespace Start
         {
             typeof(Pad_ConfirmDialog), typeof(Pad_Package), typeof(Pad_VersionUpdate), typeof(Pad_Set), typeof(Pad_Shop),
             typeof(Pad_achievement), typeof(Pad_AdventrueRecorda), typeof(Pad_Prewarprops), typeof(Pad_Nest), typeof(Pad_Pet),
-            typeof(Pad_RedeemCode), typeof(Pad_TakePhoto), typeof(Pad_Training),
+            typeof(Pad_RedeemCode), typeof(Pad_TakePhoto), typeof(Pad_Training), typeof(Pad_Share), typeof(Pad_AcquiredItem),
+            typeof(Pad_BuySausage), typeof(Pad_Sau), typeof(Psd_gameStart),
         };
 
         static T MenuPad<T>(UIManager ui, Transform canvas, bool active) where T : PadBase => (T)MenuPad(ui, canvas, typeof(T), active);

@@ -1,17 +1,29 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using static Start.Scenes;
 
 namespace Start
 {
     /// <summary>The prefabs the code loads from Resources, registered by path.</summary>
-    public static class Prefabs
+    public static partial class Prefabs
     {
         public static void Register()
         {
             Resources.RegisterFolder("EggMaterials", typeof(Material));
             Resources.RegisterPrefabs("RolePrefabs", Role);
+            RegisterMenu();
+            RegisterRun();
+            RegisterShop();
+            RegisterPets();
+            RegisterRecords();
         }
+        // Each area's prefabs, in that area's file.
+        static partial void RegisterMenu();
+        static partial void RegisterRun();
+        static partial void RegisterShop();
+        static partial void RegisterPets();
+        static partial void RegisterRecords();
 
         // A hero model (an egg when its name says so): the trigger the run's hits go through, and its controller.
         static GameObject Role(string name)
@@ -35,11 +47,14 @@ namespace Start
         }
     }
 
-    /// <summary>What each pad's scene object holds beyond placeholders: the arrays its code indexes.</summary>
-    public static class Pads
+    /// <summary>What each pad's scene object holds beyond placeholders (the arrays its code indexes): a
+    /// Fill overload for the pad's type, in the file of its area.</summary>
+    public static partial class Pads
     {
         public static void Fill(PadBase pad)
         {
+            MethodInfo m = typeof(Pads).GetMethod("Fill", new[] { pad.GetType() });
+            if (m.GetParameters()[0].ParameterType == pad.GetType()) m.Invoke(null, new object[] { pad });
         }
     }
 }

@@ -58,6 +58,7 @@ namespace Start
             gm.gameAttribute = ga;
             Add<AudioManager>(root);
             Add<TalkingDataManager>(root);
+            Add<PhysicalStrengthTimer>(root);
             Add<EventSystem>(Obj("EventSystem", root.transform));
 
             GameObject guide = Obj("NoviceGuide");

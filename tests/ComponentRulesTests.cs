@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // Rules in the run components and the SDK hand-over that would break silently.
-public class ComponentRulesTests
+public class ComponentRulesTests : GameTest
 {
     [Fact]
     public void UnpaidChannelPaymentReachesIpaManagersFailurePath()

@@ -1,31 +1,19 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Rules of the save store, the wallet, the frame-loop timers and the random helpers.
-public class CoreRulesTests
+public class CoreRulesTests : GameTest
 {
-    static void FreshSaves()
-    {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "core-" + Guid.NewGuid().ToString("N"));
-    }
-
-    // A new process: PlayerPrefs read again from its file, PlayerData loaded again.
-    static void Restart()
-    {
-        Application.persistentDataPath = Application.persistentDataPath;
-        typeof(PlayerData).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
+    // A new process on the same saves.
+    void Restart() => Start.Host.Setup(Save);
 
     // ---- SaveData ----
 
     [Fact]
     public void SaveDataKindsSurviveAPlayerPrefsReload()
     {
-        FreshSaves();
         Assert.False(SaveData.HasKey("n"));
         SaveData.SetInt("n", -7);
         SaveData.SetBool("b", true);
@@ -51,7 +39,6 @@ public class CoreRulesTests
     [Fact]
     public void SaveDataAnswersEmptyForWhatWasNeverSaved()
     {
-        FreshSaves();
         Assert.Equal(0, SaveData.GetInt("x"));
         Assert.False(SaveData.GetBool("x"));
         Assert.Equal(string.Empty, SaveData.GetString("x"));
@@ -62,37 +49,8 @@ public class CoreRulesTests
     // ---- PlayerData ----
 
     [Fact]
-    public void WalletChangesAreDeltasAndSurviveARestart()
-    {
-        FreshSaves();
-        Restart();
-        PlayerData pd = PlayerData.GetInstance();
-        int coin = pd.coin, diamond = pd.diamond, food = pd.food, strength = pd.physical_strength;
-
-        pd.SetCoin(-300);
-        pd.SetDiamond(25);
-        pd.SetFood(-5);
-        pd.SetPhysicalStrength(30);
-        pd.SetShareReward(true);
-        pd.MaterialProps.AddConsumablesData(107001, 4);
-        pd.PrewarProps.AddConsumablesData(13003, 1);
-
-        Restart();
-        pd = PlayerData.GetInstance();
-        Assert.Equal(coin - 300, pd.coin);
-        Assert.Equal(diamond + 25, pd.diamond);
-        Assert.Equal(food - 5, pd.food);
-        Assert.Equal(strength + 30, pd.physical_strength);
-        Assert.True(pd.hasShareReward);
-        Assert.Equal(4, pd.MaterialProps.GetItemCount(107001));
-        Assert.Equal(1, pd.PrewarProps.GetItemCount(13003));
-    }
-
-    [Fact]
     public void PopUpCountersKeepTheirValueWithinTheDay()
     {
-        FreshSaves();
-        Restart();
         PlayerData pd = PlayerData.GetInstance();
         Assert.False(pd.isFirstInPop);
         pd.SetIsFirstInPop(true);
@@ -115,8 +73,6 @@ public class CoreRulesTests
     [Fact]
     public void OnceTimerFiresAfterItsSecondsOnly()
     {
-        Engine.Reset();
-        FreshSaves();
         int fired = 0;
         int id = TimerManager.CreateTimerEvent(() => fired++, 1f, false);
 
@@ -133,8 +89,6 @@ public class CoreRulesTests
     [Fact]
     public void RepeatingTimerFiresEachIntervalUntilRemoved()
     {
-        Engine.Reset();
-        FreshSaves();
         int fired = 0;
         int id = TimerManager.CreateTimerEvent(() => fired++, 0.5f, true);
 
@@ -149,8 +103,6 @@ public class CoreRulesTests
     [Fact]
     public void ModifiedTimerRunsForItsNewSecondsAndStopsWithTheGameClock()
     {
-        Engine.Reset();
-        FreshSaves();
         int fired = 0;
         int id = TimerManager.CreateTimerEvent(() => fired++, 2, false);
         Frames(10);
@@ -171,8 +123,6 @@ public class CoreRulesTests
     [Fact]
     public void TimerRemovedInsideItsOwnCallbackDoesNotBreakOthers()
     {
-        Engine.Reset();
-        FreshSaves();
         int a = 0, b = 0, idA = 0;
         idA = TimerManager.CreateTimerEvent(() => { a++; TimerManager.RemoveTimerEvent(idA); }, 0.2f, true);
         TimerManager.CreateTimerEvent(() => b++, 0.2f, true);

@@ -66,6 +66,16 @@ public abstract class GameTest : IDisposable
     protected void BootToTitle()
     {
         Host.Boot();
+        WaitForTitle();
+    }
+    /// <summary>Quits and starts the game again on the same saves.</summary>
+    protected void RestartToTitle()
+    {
+        Host.Restart();
+        WaitForTitle();
+    }
+    void WaitForTitle()
+    {
         Assert.True(Until(() => SceneManager.GetActiveScene().name == "GameStart" && Pad_GameStart.Instance != null));
     }
 

@@ -242,6 +242,7 @@ public class Pad_TakePhoto : PadBase
         instance.LogoImage.gameObject.SetActive(false);
         CloseCamera();
         SavePhotoToFile(DateTime.Now.Ticks.ToString() + ".png", photoSave);
+        SendPhotoData(photoSave.EncodeToJPG());
     }
 
     public static  void SavePhotoToFile(string fileName,Texture2D photo)

@@ -121,6 +121,9 @@ public class Shoptype : PadBase
                   {
                       Pad_Buy buy = pd as Pad_Buy;
                       buy.ShowGold();
+                      // 获得的道具飞向资源栏
+                      Pad_AcquiredItem acquired = LoadTools.CreateUIPrefab("UIPrefabs/Pad_AcquiredItem", Vector2.zero, gameObject).GetComponent<Pad_AcquiredItem>();
+                      acquired.SetDataInfo(transform.InverseTransformPoint(buy.transform.position), shopData.get_typeIcon1, shopData.Prop_numb01);
                   }
 
                   if (pp)

@@ -22,24 +22,12 @@ namespace Start
             GameStartScripts gs = Add<GameStartScripts>(canvas);
             gs.canvasGameobject = ct;
             gs.mainUIEffect = Add<MainUIEffect>(Obj("MainUIEffect", ct));
-            gs.start_image_array = Children<Image>(Obj("EnterGame", ct).transform, "StartImage", 4);
+            Transform enter = Obj("EnterGame", ct).transform;
+            Add<Button>(Child<Image>(enter, "GameStartButton").gameObject);
+            gs.start_image_array = Children<Image>(enter, "StartImage", 4);
+            Add<SpriteRenderer>(Obj("MainBackground"));
 
-            Pad_GameStart start = MenuPad<Pad_GameStart>(ui, ct, true);
-            Transform st = start.transform;
-            start.AddCharacter = Children<Image>(st, "AddCharacter", 3);
-            start.QuitCharacter = Children<Image>(st, "QuitCharacter", 3);
-            Transform models = Obj("ModelParent", st).transform;
-            start.RoleParentObj = Enumerable.Range(0, 3).Select(i =>
-            {
-                GameObject holder = Obj("Proj_Role(" + i + ")", models);
-                GameObject slot = Obj("RoleModle" + (i + 1), holder.transform);
-                Add<BoxCollider>(slot, b => b.size = new Vector3(1, 2, 1));
-                Add<Pad_ModleMove>(slot, m => m.roleParentIndexs = i);
-                slot.transform.localPosition = new Vector3(-2 + 2 * i, 0, 0);
-                return holder;
-            }).ToArray();
-            start.roleIcon = Enumerable.Range(0, 5).Select(i => Child<Image>(st, "RoleIcon" + i).gameObject).ToList();
-
+            MenuPad<Pad_GameStart>(ui, ct, true);
             MenuPad<Pad_Buy>(ui, ct, true);
             foreach (System.Type pad in MenuPads) MenuPad(ui, ct, pad);
         }

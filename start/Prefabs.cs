@@ -43,6 +43,7 @@ namespace Start
                 Add<Animator>(go);
                 Add<AnimatorController_Character>(go);
             }
+            RunModel(go, name.Contains("egg"));
             return go;
         }
     }

@@ -13,11 +13,16 @@ namespace Start
     {
         /// <summary>Where the game server is looked for (NetManager.serverIP).</summary>
         public static string ServerHost = Servers.Host;
+        /// <summary>Whether the tutorial is passed (NoviceGuide.isPassTeach, a setting of the guide's scene object).</summary>
+        public static bool PassTutorial;
 
         public static void Register()
         {
             SceneManager.RegisterScene(Host.FirstScene, Boot);
             SceneManager.RegisterScene("GameStart", GameStart);
+            SceneManager.RegisterScene("GameLoading", GameLoading);
+            SceneManager.RegisterScene("Running", Running);
+            SceneManager.RegisterScene("RunningGarden", RunningGarden);
         }
 
         // ---- small builders ----
@@ -63,7 +68,7 @@ namespace Start
 
             GameObject guide = Obj("NoviceGuide");
             UiRoot(guide);
-            Add<NoviceGuide>(guide);
+            Add<NoviceGuide>(guide, n => n.isPassTeach = PassTutorial);
 
             Add<ErrorDisplay>(Obj("ErrorDisplay"));
             GameObject fps = Obj("ShowFps", guide.transform);

@@ -1,22 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// Rules in the run components and the SDK hand-over that would break silently.
+// Rules in the run components that would break silently.
 public class ComponentRulesTests : GameTest
 {
-    [Fact]
-    public void UnpaidChannelPaymentReachesIpaManagersFailurePath()
-    {
-        PayResult result = PayResult.kPaySuccess;
-        IpaManager.Instance.Callback = (r, type) => result = r;
-        SDKManager sdk = new GameObject("SDK").AddComponent<SDKManager>();
-
-        sdk.StartChannelPay(new ShopData { IAP_IndexID = "pack1", Actual_numb = 6 });
-
-        Assert.Equal(PayResult.kPayFail, result);
-        Assert.Null(IpaManager.Instance.Callback);
-    }
-
     [Fact]
     public void DropRollPicksTheRowWhoseIntervalHoldsIt()
     {

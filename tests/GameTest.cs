@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
         Servers.Location.Province = "北京市";
         lock (Servers.Game.Requests) Servers.Game.Requests.Clear();
         Start.Scenes.ServerHost = Start.Servers.Host;
+        Start.Scenes.PassTutorial = false;
         Host.Setup(Save);
     }
 

@@ -139,17 +139,22 @@ namespace UnityEngine
             return found;
         }
 
+        // As in Unity, a pair gets trigger messages only when one side moves as a body (a Rigidbody or CharacterController on it or above it).
+        static bool Moves(Collider c) => c.attachedRigidbody != null || c.GetComponentInParent<CharacterController>() != null;
+
         // Sends OnTriggerEnter/OnTriggerExit to both sides of pairs with a trigger whose bounds begin or stop overlapping.
         internal static void UpdateTriggers()
         {
             Collider[] all = Live().ToArray();
             Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+            bool[] moves = all.Select(Moves).ToArray();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     if (!all[i].isTrigger && !all[j].isTrigger) continue;
                     if (all[i].gameObject == all[j].gameObject) continue;
+                    if (!moves[i] && !moves[j]) continue;
                     if (bounds[i].Intersects(bounds[j])) now.Add(Key(all[i], all[j]));
                 }
             foreach (var p in now)

@@ -1,0 +1,123 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Jobs 25-26: share, photo and face detection.
+public class ShareTests : GameTest
+{
+    static PlayerData Player => PlayerData.GetInstance();
+
+    public ShareTests() { ShareSdk.Sent.Clear(); }
+
+    static Pad_Share OpenShare() => Object.FindObjectsOfType<Pad_Share>().Single(p => p.gameObject.activeInHierarchy);
+
+    // A run of more than three minutes ends with 4,321 points; its results screen opens the share pad.
+    Pad_Share ShareFromTheResults()
+    {
+        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", 1);   // the team hatched
+        BootToMenu();
+        Assert.True(Until(() => Logs.Contains("package_index：0")));   // the menu's server replies are in
+        Click(Pad_GameStart.Instance.MapleStory.gameObject);
+        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
+        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
+        GlobalData.PlayTime = 200;
+        GlobalData.LastScore = 4321;
+        Pad_Calc results = Pad_GamePlay.Instance.UI_Calc;
+        results.ShowPad(true);                                 // as the run's end shows it
+        Run(0.5f);
+        Assert.Equal(!Player.hasShareReward, results.share_button.transform.Find("ItemBackGround").gameObject.activeSelf);
+        Click(results.share_button.gameObject);
+        Run(0.1f);
+        return OpenShare();
+    }
+
+    [Fact]
+    public void TheScoreSharePaysTheShareRewardTheFirstTime()
+    {
+        Pad_Share share = ShareFromTheResults();
+        int coin = Player.coin, diamond = Player.diamond;
+        Click(share.shareToFriend.gameObject);
+        Assert.Equal((UMPlatform.WEIXIN, "我在《爆笑虫子之彩虹小队》中达到4321分，等你来挑战！", ""), ShareSdk.Sent.Single());
+        Assert.True(share.ShareSuccessObj.activeSelf);
+        Assert.Equal((coin + 500, diamond + 20), (Player.coin, Player.diamond));   // reward 118002
+        Assert.False(Pad_GamePlay.Instance.UI_Calc.share_button.gameObject.activeSelf);
+        Click(share.shareOK.gameObject);
+        Run(0.1f);
+        Assert.True(share == null);
+        Assert.True(Player.hasShareReward);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void ASecondSharePaysNothing()
+    {
+        Player.SetShareReward(true);                           // an earlier share took the reward
+        Pad_Share share = ShareFromTheResults();
+        int coin = Player.coin, diamond = Player.diamond;
+        Click(share.shareToFriendCircle.gameObject);
+        Assert.Equal(UMPlatform.WEIXIN_CIRCLE, ShareSdk.Sent.Single().platform);
+        Assert.True(share.ShareSuccessObj1.activeSelf && !share.ShareSuccessObj.activeSelf);
+        Assert.Equal((coin, diamond), (Player.coin, Player.diamond));
+        NoExceptions();
+    }
+
+    // The nest's photo button, with the first hero hatched, then the shutter.
+    Pad_TakePhoto TakeAPhoto()
+    {
+        // On Android the code saves into the device's public gallery (/mnt/sdcard/DCIM); the iPhone build, as the
+        // other platforms, keeps the photo under the app's data folder, here the test's own folder.
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        PlayerPrefs.SetInt("20001level", 1);
+        BootToMenu();
+        Click(Pad_GameStart.Instance.InsectNest.gameObject);
+        Run(0.1f);
+        Click(Pad<Pad_Nest>().btn_TakePhoto.gameObject);
+        Run(0.1f);
+        Pad_TakePhoto pad = Pad<Pad_TakePhoto>();
+        Assert.True(pad.IsShow() && pad.cameraImage.texture is WebCamTexture camera && camera.isPlaying);
+        Assert.Equal("model_xiaohong(Clone)", pad.modelParent.GetChild(0).name);
+        Click(pad.btn_TakePhoto.gameObject);
+        Run(0.1f);
+        return pad;
+    }
+
+    [Fact]
+    public void APhotoIsSavedSentToFaceDetectionAndShared()
+    {
+        lock (Servers.Face.Requests) Servers.Face.Requests.Clear();
+        Pad_TakePhoto pad = TakeAPhoto();
+        Assert.Equal(Path.Combine(Save, "SDphoto"), Path.GetDirectoryName(Pad_TakePhoto.thisSavaPath));
+        Assert.True(File.Exists(Pad_TakePhoto.thisSavaPath));
+        Assert.True(pad.Btn_Rephoto.gameObject.activeSelf && pad.btn_Save.gameObject.activeSelf);
+
+        // The camera's frames are blank: the service finds no face in the photo, and NetManager says so.
+        Assert.True(Until(() => Logs.Contains("未识别的脸")));
+        lock (Servers.Face.Requests) Assert.Equal(new[] { "facepp/v3/detect" }, Servers.Face.Requests);
+
+        int coin = Player.coin;
+        Click(pad.Btn_Rephoto.gameObject);
+        Run(0.1f);
+        Pad_Share share = OpenShare();
+        Assert.Equal(ShareKind.SHARE_PICTURE, Pad_Share.s_shareKind);
+        Click(share.shareToFriend.gameObject);
+        Assert.Equal((UMPlatform.WEIXIN, "", Pad_TakePhoto.thisSavaPath), ShareSdk.Sent.Single());
+        Assert.True(share.ShareSuccessObj1.activeSelf);
+        Assert.Equal(coin, Player.coin);                       // a photo share pays nothing
+        Click(share.shareOK1.gameObject);
+        Click(pad.btn_Close.gameObject);
+        Assert.False(pad.IsShow());
+        NoExceptions();
+    }
+
+    [Fact]
+    public void AFailedFaceRequestCountsAsNoFace()
+    {
+        HttpTools.detectUrl = Servers.FaceUrl.Replace("/detect", "/missing");   // the service answers 404
+        TakeAPhoto();
+        Assert.True(Until(() => Logs.Contains("未识别的脸")));
+        Assert.Contains("404 Not Found", Logs);
+        NoExceptions();
+    }
+}

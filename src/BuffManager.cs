@@ -450,8 +450,6 @@ public class BuffManager
             
             TimerManager.ModifyTimerEvent(player_buff[data.itemID].timer_id, time);
 
-            UseAttributeAddition(data);
-
             if (Pad_GameBuff.Instance && data.isShowBuff == 1)
                 Pad_GameBuff.Instance.HasBuffValue(data.itemID, data.attributeAdditionType, time);
         }

@@ -57,7 +57,6 @@ namespace Start
             ResetGameStatics();
             Application.persistentDataPath = saveFolder;
             Application.version = "1.0";
-            Application.platform = RuntimePlatform.Android;
             Resources.RootPath = ResourcesPath;
             if (Servers.Current != null) HttpTools.detectUrl = Servers.Current.FaceUrl;
             Scenes.Register();

@@ -155,6 +155,7 @@ namespace Start
             if (!crossing) items.localPosition = new Vector3(0, 0, -size.z / 2);
             Transform traps = Obj("Traps", go.transform).transform;
             Add<RoadScript>(go, r => { r.itemParent = items; r.trapsParent = traps; });
+            Add<PrefabLightmapData>(go);
             return go;
         }
 
@@ -171,7 +172,7 @@ namespace Start
         {
             GameObject go = Obj(name);
             go.tag = "Item";
-            Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = name.Contains("chuansong") ? new Vector3(3, 3, 1) : new Vector3(1.2f, 1.2f, 1.2f); });
+            Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = name.Contains("chuansong") ? new Vector3(1.2f, 3, 1.2f) : new Vector3(1.2f, 1.2f, 1.2f); });
             Add<MeshRenderer>(go);
             Add<ItemScript>(go);
             return go;
@@ -183,7 +184,7 @@ namespace Start
             GameObject go = Obj(name);
             GameObject Part(string partName, string tag, bool active = true)
             {
-                GameObject part = Trigger(go.transform, tag, Vector3.up, new Vector3(2, 2, 1));
+                GameObject part = Trigger(go.transform, tag, Vector3.up, new Vector3(1.6f, 2, 1));
                 part.name = partName;
                 part.SetActive(active);
                 return part;
@@ -247,7 +248,7 @@ namespace Start
         {
             GameObject go = Obj(name);
             Add<Rigidbody>(go, r => r.useGravity = false);
-            Add<SphereCollider>(go, s => { s.isTrigger = true; s.radius = 0.3f; });
+            Add<SphereCollider>(go, s => { s.isTrigger = true; s.radius = 0.65f; });
             Add<BulletCollision>(go);
             return go;
         }
@@ -268,6 +269,7 @@ namespace Start
                 ((int)UnityAnim.TURN_SIDE_RIGHT, "turn_R", 1f, "TurnRightEnd"), ((int)UnityAnim.SKILL_11, "skill", 1.5f, "SkillEnd"),
                 ((int)UnityAnim.DEATH_Ex1, "death", 1.5f, "DeadEnd"), ((int)UnityAnim.COLLECT, "eat", 1f, "EatEnd"));
             AnimatorController_Character c = go.GetComponent<AnimatorController_Character>();
+            c.animator = animator;
             c.cameraAnima = Clip(go.transform, "cameraAnima", 2f);
             c.cameraAnima_Death = Clip(go.transform, "cameraAnima_Death", 2f);
             c.skillCamera = Add<Camera>(Obj("skillCamera", go.transform, false));

@@ -66,9 +66,6 @@ public class ShareTests : GameTest
     // The nest's photo button, with the first hero hatched, then the shutter.
     Pad_TakePhoto TakeAPhoto()
     {
-        // On Android the code saves into the device's public gallery (/mnt/sdcard/DCIM); the iPhone build, as the
-        // other platforms, keeps the photo under the app's data folder, here the test's own folder.
-        Application.platform = RuntimePlatform.IPhonePlayer;
         PlayerPrefs.SetInt("20001level", 1);
         BootToMenu();
         Click(Pad_GameStart.Instance.InsectNest.gameObject);
@@ -106,6 +103,8 @@ public class ShareTests : GameTest
         Assert.True(share.ShareSuccessObj1.activeSelf);
         Assert.Equal(coin, Player.coin);                       // a photo share pays nothing
         Click(share.shareOK1.gameObject);
+        Click(pad.btn_Save.gameObject);                        // back to the camera, which has the close button
+        Assert.True(pad.btn_TakePhoto.gameObject.activeSelf);
         Click(pad.btn_Close.gameObject);
         Assert.False(pad.IsShow());
         NoExceptions();

@@ -19,9 +19,18 @@ namespace UnityEngine
         public Color backgroundColor { get; set; }
         public float aspect => (float)Screen.width / Screen.height;
 
-        /// <summary>The first enabled, active camera tagged MainCamera.</summary>
-        public static Camera main =>
-            Engine.AllComponents(false).OfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
+        /// <summary>The first enabled, active camera tagged MainCamera (found among the cameras, not every component).</summary>
+        public static Camera main
+        {
+            get
+            {
+                s_cameras.RemoveAll(c => c.m_destroyed);
+                List<Camera> found = s_cameras.FindAll(c => c.enabled && !c.gameObject.m_asset && c.gameObject.activeInHierarchy && c.CompareTag("MainCamera"));
+                return found.Count > 1 ? Engine.AllComponents(false).OfType<Camera>().FirstOrDefault(c => found.Contains(c)) : found.FirstOrDefault();
+            }
+        }
+        static readonly List<Camera> s_cameras = new List<Camera>();
+        public Camera() { s_cameras.Add(this); }
 
         public void Render() { }
 

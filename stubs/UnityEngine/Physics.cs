@@ -6,6 +6,9 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
+        // Every collider made, so that physics looks through colliders rather than every object.
+        internal static readonly List<Collider> s_all = new List<Collider>();
+        public Collider() { s_all.Add(this); }
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
@@ -15,14 +18,14 @@ namespace UnityEngine
         {
             get
             {
+                // The corners are the centre plus or minus the three turned half-axes (the transform is affine).
                 Bounds l = LocalBounds;
-                Bounds b = new Bounds(transform.TransformPoint(l.center), Vector3.zero);
-                for (int i = 0; i < 8; i++)
-                {
-                    Vector3 corner = l.center + Vector3.Scale(l.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                    b.Encapsulate(new Bounds(transform.TransformPoint(corner), Vector3.zero));
-                }
-                return b;
+                Vector3 c = transform.TransformPoint(l.center);
+                Vector3 x = transform.TransformPoint(l.center + new Vector3(l.extents.x, 0, 0)) - c;
+                Vector3 y = transform.TransformPoint(l.center + new Vector3(0, l.extents.y, 0)) - c;
+                Vector3 z = transform.TransformPoint(l.center + new Vector3(0, 0, l.extents.z)) - c;
+                Vector3 e = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x), Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
+                return new Bounds(c, e * 2);
             }
         }
     }
@@ -113,9 +116,12 @@ namespace UnityEngine
     {
         static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
-        internal static void Clear() => s_touching.Clear();
-        static IEnumerable<Collider> Live() =>
-            Engine.AllObjects(false).SelectMany(g => g.m_components.OfType<Collider>()).Where(c => c.enabled && !c.m_destroyed);
+        internal static void Clear() { s_touching.Clear(); Collider.s_all.Clear(); }
+        static IEnumerable<Collider> Live()
+        {
+            Collider.s_all.RemoveAll(c => c.m_destroyed);
+            return Collider.s_all.Where(c => c.enabled && c.gameObject != null && !c.gameObject.m_asset && c.gameObject.activeInHierarchy).ToArray();
+        }
         internal static IEnumerable<Collider> Solids() => Live().Where(c => !c.isTrigger && !(c is CharacterController));
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity, int layerMask = -1) =>

@@ -505,7 +505,7 @@ public class BossBase : MonoBehaviour
         m_colloder.enabled = false;
 
         //生命恢复
-        float per = m_fuHuoHp * 0.00001f;
+        float per = m_fuHuoHp * 0.0001f;
         m_boss_hp = System.Convert.ToInt32(m_boss_max_hp * per);
 
         m_gameState.SetState(5);

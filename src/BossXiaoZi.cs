@@ -47,7 +47,7 @@ public class BossXiaoZi : BossBase
 			m_idle_time += deltaTime;
 			if(m_idle_time >= AI_DelaySpace)
 			{
-
+				m_idle_time = 0;
 				isEnter = false;
 				GetBossAI ();
 				int index =  MyRand.GetRandom(50)?(int)GlobalData.BossState.BOSS_ATTACK_MOVE_LEFT:(int)GlobalData.BossState.BOSS_ATTACK_MOVE_RIGHT;

@@ -19,7 +19,8 @@ namespace Start
             UiRoot(canvas);
             Transform ct = canvas.transform;
             UIManager ui = Add<UIManager>(canvas);
-            GameStartScripts gs = Add<GameStartScripts>(canvas);
+            // On its own object: a return to the menu hides that object (not the canvas) to skip the title.
+            GameStartScripts gs = Add<GameStartScripts>(Obj("GameStartScripts", ct));
             gs.canvasGameobject = ct;
             gs.mainUIEffect = Add<MainUIEffect>(Obj("MainUIEffect", ct));
             Transform enter = Obj("EnterGame", ct).transform;

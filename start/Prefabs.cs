@@ -17,6 +17,7 @@ namespace Start
             RegisterShop();
             RegisterPets();
             RegisterRecords();
+            RegisterCombat();
         }
         // Each area's prefabs, in that area's file.
         static partial void RegisterMenu();
@@ -24,6 +25,7 @@ namespace Start
         static partial void RegisterShop();
         static partial void RegisterPets();
         static partial void RegisterRecords();
+        static partial void RegisterCombat();
 
         // A hero model (an egg when its name says so): the trigger the run's hits go through, and its controller.
         static GameObject Role(string name)

@@ -32,13 +32,14 @@ namespace Start
             Add<PlayerManager>(player, p => { p.camFollower = follower; p.lookTarget = Obj("LookTarget", player.transform).transform; });
 
             // The generator is kept across the run's scene jumps: the roads live under it. The map's first road lies
-            // where GeneratNewMap puts one; the fighting tutorial's two roads replace it.
+            // where GeneratNewMap puts one; the fighting tutorial's two roads replace it, the first starting at the team
+            // (its mushrooms stand 95 m along it, before the second, whose entry opens the tutorial's step 25).
             GameObject gen = Obj("InfiniteObjectGenerator");
             Transform roads = Obj("Roads", gen.transform).transform;
             MapData first = DataBase.Instance.GetMapDatasByMapType(mapType)[0];
             RoadScript firstRoad = SceneRoad(first.mapName, roads, -40, true);
-            RoadScript teach0 = SceneRoad("sewer_01", roads, -40, false);
-            RoadScript teach1 = SceneRoad("sewer_03", roads, 60, false);
+            RoadScript teach0 = SceneRoad("sewer_01", roads, 50, false);
+            RoadScript teach1 = SceneRoad("sewer_03", roads, 150, false);
             teach0.nextRoads.Add(teach1);
             teach1.previousRoad = teach0;
             Add<InfiniteObjectGenerator>(gen, g =>
@@ -248,7 +249,9 @@ namespace Start
         {
             GameObject go = Obj(name);
             Add<Rigidbody>(go, r => r.useGravity = false);
-            Add<SphereCollider>(go, s => { s.isTrigger = true; s.radius = 0.65f; });
+            // Its hit ball grows with its row's size (ten-thousandths): a boss's big shot reaches down from the boss's height.
+            float size = DataBase.Instance.BulletDatas.Where(b => b.bullet_model == name).Select(b => b.bullet_size / 10000f).DefaultIfEmpty(1).First();
+            Add<SphereCollider>(go, s => { s.isTrigger = true; s.radius = 0.65f * size; });
             Add<BulletCollision>(go);
             return go;
         }
@@ -271,7 +274,8 @@ namespace Start
             AnimatorController_Character c = go.GetComponent<AnimatorController_Character>();
             c.animator = animator;
             c.cameraAnima = Clip(go.transform, "cameraAnima", 2f);
-            c.cameraAnima_Death = Clip(go.transform, "cameraAnima_Death", 2f);
+            // The death camera hands back the main camera at 80 %, before DeadEnd hides the model.
+            c.cameraAnima_Death = Clip(go.transform, "cameraAnima_Death", 1.5f);
             c.skillCamera = Add<Camera>(Obj("skillCamera", go.transform, false));
         }
     }

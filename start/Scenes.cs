@@ -68,7 +68,7 @@ namespace Start
 
             GameObject guide = Obj("NoviceGuide");
             UiRoot(guide);
-            Add<NoviceGuide>(guide, n => n.isPassTeach = PassTutorial);
+            Add<NoviceGuide>(guide, n => { n.isPassTeach = PassTutorial; Guide(n); });
 
             Add<ErrorDisplay>(Obj("ErrorDisplay"));
             GameObject fps = Obj("ShowFps", guide.transform);

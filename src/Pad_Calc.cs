@@ -251,7 +251,10 @@ public class Pad_Calc : PadBase {
                 adventureData[index].Set(new int[] { teamCharacterInfos[0].hero_id, teamCharacterInfos[1].hero_id, teamCharacterInfos[2].hero_id },
                     new int[] { teamCharacterInfos[0].level, teamCharacterInfos[1].level, teamCharacterInfos[2].level },
                     recordNumb);
-                adventureData[index].Save(saveKey + index);
+                // The list is sorted best first (Pad_GamePlay), not in slot order: every slot is saved again from it.
+                for (int i = 0; i < adventureData.Count; i++) {
+                    adventureData[i].Save(saveKey + i);
+                }
 
                 HasNewRecord(type);
             }

@@ -54,7 +54,7 @@ public class Pad_Resurrection : PadBase
 		//暂停游戏去打开这个界面,由于时间控制为0,所以摄像机要单独去跟新位置
 		GameMountPoint.Instance.ShowMainCamera(true);
 
-        if (GlobalData.s_reset_count >= 0)
+        if (GlobalData.s_reset_count > 0)
 		{
 			look_button.gameObject.SetActive(false);
             ok_button.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -132f);

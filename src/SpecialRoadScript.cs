@@ -333,12 +333,12 @@ public class SpecialRoadScript : MonoBehaviour
 	{
 		ItemData itemData  = DataBase.Instance.GetItemDataByItemID(id) ;
 		ItemScript itemScript = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedItem(itemData.modelAssetsName) ;
+		itemScript.SetItemByItemData(itemData);
 		itemScript.Init();
 		itemScript.transform.parent = itemParent  ;
 		itemScript.transform.localPosition = Ps ;
 		itemScript.transform.localScale = Vector3.one;
 		itemScript.gameObject.SetActive(true);
-		itemScript.SetItemByItemData(itemData);
 		//记录当前道路的Item表
 		curItemList.Add(itemScript);
 		itemScript.isUse = true;

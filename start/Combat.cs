@@ -23,10 +23,11 @@ namespace Start
             Resources.RegisterPrefab("ItemPrefabs/tx_boss_shield", () => { GameObject go = Obj("tx_boss_shield"); Add<EffectShield>(go); return go; });
         }
 
-        /// <summary>A boss of BossData (boss_model): its class, BossSkill, the animator with the boss's clips, the entry,
-        /// death and revive camera animations with the skill camera, and the hit box two levels down (the boss and its hit box are tagged Boss: its bullets are the boss's), as
-        /// GameMountPoint places the hit effect on the hit box's grandparent. The flying boss's model sits 9 m above its
-        /// root: on the ground its root is at -9, in the sky at -4.</summary>
+        /// <summary>A boss of BossData (boss_model): its class (Boss_XiaoZi holds BossXiaoZi ...), BossSkill, the animator
+        /// with the boss's clips, the entry, death and revive camera animations with the skill camera, and the hit box two
+        /// levels down, as GameMountPoint puts the hit effect on the hit box's grandparent. The boss is tagged Boss as its
+        /// hit box is (its bullets take its tag). The flying boss's model sits 9 m above its root: on the ground its root
+        /// is at -9, in the sky at -4.</summary>
         static GameObject Boss(string name)
         {
             GameObject go = Obj(name);

@@ -18,6 +18,7 @@ namespace Start
             RegisterPets();
             RegisterRecords();
             RegisterCombat();
+            RegisterRunEnd();
         }
         // Each area's prefabs, in that area's file.
         static partial void RegisterMenu();
@@ -26,6 +27,7 @@ namespace Start
         static partial void RegisterPets();
         static partial void RegisterRecords();
         static partial void RegisterCombat();
+        static partial void RegisterRunEnd();
 
         // A hero model (an egg when its name says so): the trigger the run's hits go through, and its controller.
         static GameObject Role(string name)

@@ -12,10 +12,11 @@ namespace Start
     {
         // ---- Running / RunningGarden: the team and its camera, the road generator with the map's first road, the
         // combat mount point, the bullet and effect pools, and the play canvas with the HUD and the run's pads ----
-        static void Running() => RunScene(1);
-        static void RunningGarden() => RunScene(3);
+        static void Running() => RunScene(1, RoadGenerator);
+        static void RunningGarden() => RunScene(3, RoadGenerator);
 
-        static void RunScene(int mapType)
+        // roads lays the scene's roads (the bonus level and the training ground have their own, RunEnd.cs).
+        static void RunScene(int mapType, System.Action<int, Transform> roads)
         {
             GameObject character = Obj("Character");
             GameObject player = Obj("Player", character.transform);
@@ -31,25 +32,7 @@ namespace Start
             CameraFollower follower = Add<CameraFollower>(rig, f => { f.target = player.transform; f.CamHorizontalAxis = axis; });
             Add<PlayerManager>(player, p => { p.camFollower = follower; p.lookTarget = Obj("LookTarget", player.transform).transform; });
 
-            // The generator is kept across the run's scene jumps: the roads live under it. The map's first road lies
-            // where GeneratNewMap puts one; the fighting tutorial's two roads replace it, the first starting at the team
-            // (its mushrooms stand 95 m along it, before the second, whose entry opens the tutorial's step 25).
-            GameObject gen = Obj("InfiniteObjectGenerator");
-            Transform roads = Obj("Roads", gen.transform).transform;
-            MapData first = DataBase.Instance.GetMapDatasByMapType(mapType)[0];
-            RoadScript firstRoad = SceneRoad(first.mapName, roads, -40, true);
-            RoadScript teach0 = SceneRoad("sewer_01", roads, 50, false);
-            RoadScript teach1 = SceneRoad("sewer_03", roads, 150, false);
-            teach0.nextRoads.Add(teach1);
-            teach1.previousRoad = teach0;
-            Add<InfiniteObjectGenerator>(gen, g =>
-            {
-                g.roadsParent = roads;
-                g.firstRoad = firstRoad;
-                g.teachRoads = new[] { teach0, teach1 };
-                g.itemsPoolParent = Obj("ItemsPool", gen.transform).transform;
-                g.obstaclePoolParent = Obj("ObstaclePool", gen.transform).transform;
-            });
+            roads(mapType, character.transform);
 
             Add<GameMountPoint>(Obj("GameMountPoint"));
             Add<SpawnPool>(Obj(GlobalData.BulletPoolName), p => p.prefabs = DataBase.Instance.BulletDatas
@@ -76,11 +59,34 @@ namespace Start
             play.UI_Resurrection = RunPad<Pad_Resurrection>(ui, ct, false);
             play.UI_BuySausage = RunPad<Pad_BuySausage>(ui, ct, false);
             play.UI_Calc = RunPad<Pad_Calc>(ui, ct, false);
-            play.UI_Traning = RunPad<Pad_Traning>(ui, ct, false);
+            play.UI_Traning = RunPad<Pad_Traning>(ui, ct, mapType == 2);
             play.UI_TraningCalc = RunPad<Pad_TraningCalc>(ui, ct, false);
             play.UI_Shop = RunPad<Pad_Shop>(ui, ct, false);
             play.UI_Package = RunPad<Pad_Package>(ui, ct, false);
             RunPad<Pad_ConfirmDialog>(ui, ct, false);
+        }
+
+        // The generator is kept across the run's scene jumps: the roads live under it. The map's first road lies
+        // where GeneratNewMap puts one; the fighting tutorial's two roads replace it, the first starting at the team
+        // (its mushrooms stand 95 m along it, before the second, whose entry opens the tutorial's step 25).
+        static void RoadGenerator(int mapType, Transform character)
+        {
+            GameObject gen = Obj("InfiniteObjectGenerator");
+            Transform roads = Obj("Roads", gen.transform).transform;
+            MapData first = DataBase.Instance.GetMapDatasByMapType(mapType)[0];
+            RoadScript firstRoad = SceneRoad(first.mapName, roads, -40, true);
+            RoadScript teach0 = SceneRoad("sewer_01", roads, 50, false);
+            RoadScript teach1 = SceneRoad("sewer_03", roads, 150, false);
+            teach0.nextRoads.Add(teach1);
+            teach1.previousRoad = teach0;
+            Add<InfiniteObjectGenerator>(gen, g =>
+            {
+                g.roadsParent = roads;
+                g.firstRoad = firstRoad;
+                g.teachRoads = new[] { teach0, teach1 };
+                g.itemsPoolParent = Obj("ItemsPool", gen.transform).transform;
+                g.obstaclePoolParent = Obj("ObstaclePool", gen.transform).transform;
+            });
         }
 
         // A road of the scene, as its prefab: entered from behind (-z).
@@ -168,12 +174,12 @@ namespace Start
             return go;
         }
 
-        // A pickup floating over the road.
+        // A pickup floating over the road; a portal, floating 2 m higher, reaches down to the road.
         static GameObject Item(string name)
         {
             GameObject go = Obj(name);
             go.tag = "Item";
-            Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = name.Contains("chuansong") ? new Vector3(1.2f, 3, 1.2f) : new Vector3(1.2f, 1.2f, 1.2f); });
+            Add<BoxCollider>(go, b => { b.isTrigger = true; b.size = name.Contains("chuansong") ? new Vector3(1.2f, 6, 1.2f) : new Vector3(1.2f, 1.2f, 1.2f); });
             Add<MeshRenderer>(go);
             Add<ItemScript>(go);
             return go;

@@ -23,6 +23,8 @@ namespace Start
             SceneManager.RegisterScene("GameLoading", GameLoading);
             SceneManager.RegisterScene("Running", Running);
             SceneManager.RegisterScene("RunningGarden", RunningGarden);
+            SceneManager.RegisterScene("SpecialRank", SpecialRank);
+            SceneManager.RegisterScene("Training", Training);
         }
 
         // ---- small builders ----

@@ -28,6 +28,7 @@ namespace Start
             GameObject go = Obj("petItem");
             Add<Image>(go);
             Add<Button>(go);
+            Add<ButtonCall>(go, c => { c.target = go; c.method = "OnClick"; });
             Add<petItem>(go, p =>
             {
                 p.icon = Child<Image>(go.transform, "icon");
@@ -36,17 +37,7 @@ namespace Start
                 p.UnselectedImg = Obj("UnselectedImg", go.transform);
                 p.UnlockTx = Obj("UnlockTx", go.transform, false);
             });
-            Add<PetItemButton>(go);
             return go;
-        }
-    }
-
-    /// <summary>The petItem card's persistent onClick listener (petItem.OnClick), which the prefab would hold.</summary>
-    public class PetItemButton : MonoBehaviour
-    {
-        void Awake()
-        {
-            GetComponent<Button>().onClick.AddListener(GetComponent<petItem>().OnClick);
         }
     }
 

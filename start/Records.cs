@@ -15,8 +15,7 @@ namespace Start
             {
                 GameObject go = Obj("achievement");
                 achieItem row = Add<achieItem>(go);
-                row.btnReceive = Child<Button>(go.transform, "btnReceive").gameObject;
-                Add<ClaimButton>(row.btnReceive);
+                row.btnReceive = Pads.Btn(go.transform, "btnReceive", go, "btnCompleteOnClick").gameObject;
                 row.btnComplete = Obj("btnComplete", go.transform);
                 return go;
             });
@@ -101,15 +100,6 @@ namespace Start
             pad.btn_Save = Child<Button>(t, "btn_Save");
             pad.Btn_Rephoto = Child<Button>(t, "Btn_Rephoto");
             pad.LogoImage = Child<Image>(t, "LogoImage");
-        }
-    }
-
-    /// <summary>The achievement row's claim button: its persistent call, kept through Instantiate, to the row's handler.</summary>
-    public class ClaimButton : MonoBehaviour
-    {
-        void Awake()
-        {
-            GetComponent<Button>().onClick.AddListener(GetComponentInParent<achieItem>().btnCompleteOnClick);
         }
     }
 }

@@ -9,18 +9,6 @@ using Xunit;
 // x -4 and 4 (z 13, 23 ...) and a shooter at x 0 (z 16, 26 ...) that runs 2 m aside once the team is near.
 public class CombatTests : GameTest
 {
-    // From the menu into the Running scene with the team's three heroes at the given level.
-    void StartRun(int level = 1)
-    {
-        Start.Scenes.PassTutorial = true;
-        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", level);
-        BootToMenu();
-        Assert.True(Until(() => GameAttribute.gameAttribute.packageIndex == 0));
-        Click(Pad_GameStart.Instance.MapleStory.gameObject);
-        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
-    }
-
     static PlayerManager Team => PlayerManager.instance;
     static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
     static RoadScript Second => InfiniteObjectGenerator.instance.firstRoad.nextRoads.Single();

@@ -88,6 +88,18 @@ public abstract class GameTest : IDisposable
         Assert.True(Until(() => GameStartScripts.isMoveOne, 10));
     }
 
+    /// <summary>From the menu into the Running scene: the tutorial passed, the team's three heroes hatched at the level.</summary>
+    protected void StartRun(int level = 1)
+    {
+        Start.Scenes.PassTutorial = true;
+        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", level);
+        BootToMenu();
+        Assert.True(Until(() => GameAttribute.gameAttribute.packageIndex == 0));
+        Click(Pad_GameStart.Instance.MapleStory.gameObject);
+        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
+        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
+    }
+
     protected static void Click(GameObject go) => ExecuteEvents.Click(go);
     protected static T Pad<T>() where T : PadBase => (T)UIManager.Instance.GetPad(typeof(T).Name);
     protected void NoExceptions() => Assert.True(Errors.Count == 0, string.Join("\n\n", Errors));

@@ -13,18 +13,6 @@ public class RunEndTests : GameTest
     static string Scene => SceneManager.GetActiveScene().name;
     static GameObject Find(Component pad, string path) => pad.transform.Find(path).gameObject;
 
-    // From the menu into the Running scene, the tutorial passed, the team's three heroes hatched.
-    void StartRun()
-    {
-        Start.Scenes.PassTutorial = true;
-        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", 1);
-        BootToMenu();
-        Assert.True(Until(() => GameAttribute.gameAttribute.packageIndex == 0));
-        Click(Pad_GameStart.Instance.MapleStory.gameObject);
-        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
-        Assert.True(Until(() => Scene == "Running" && Team != null, 20));
-    }
-
     // A player moving a slider: it takes the value, its handlers run on the drag and on the release.
     static void Slide(Component pad, string path, float value)
     {

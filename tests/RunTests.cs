@@ -10,18 +10,6 @@ using Xunit;
 // spread bullets (x -4, z 5) and food (x -4, z 8). The third (z 110..210) the second's: obstacles, bonuses at x 0.
 public class RunTests : GameTest
 {
-    // From the menu into the Running scene, the tutorial passed, the team's three heroes hatched (level 1).
-    void StartRun()
-    {
-        Start.Scenes.PassTutorial = true;
-        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", 1);
-        BootToMenu();
-        Assert.True(Until(() => GameAttribute.gameAttribute.packageIndex == 0));
-        Click(Pad_GameStart.Instance.MapleStory.gameObject);
-        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
-    }
-
     static PlayerManager Team => PlayerManager.instance;
     static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
     static GameObject Screen => GameObject.Find("TouchController");

@@ -100,6 +100,12 @@ public abstract class GameTest : IDisposable
         Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
     }
 
+    /// <summary>A channel that charges: only tests put it in (SDKManager.billing).</summary>
+    protected class PaidBilling : ChannelBilling
+    {
+        public override void Pay(string productId, int price, string orderId, Action<bool> done) => done(true);
+    }
+
     protected static void Click(GameObject go) => ExecuteEvents.Click(go);
     protected static T Pad<T>() where T : PadBase => (T)UIManager.Instance.GetPad(typeof(T).Name);
     protected void NoExceptions() => Assert.True(Errors.Count == 0, string.Join("\n\n", Errors));

@@ -135,11 +135,6 @@ public class PetTests : GameTest
         NoExceptions();
     }
 
-    class PaidBilling : ChannelBilling
-    {
-        public override void Pay(string productId, int price, string orderId, Action<bool> done) => done(true);
-    }
-
     [Fact]
     public void NestHatchesAnEggByPurchaseOnlyOncePaid()
     {

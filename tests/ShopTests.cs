@@ -8,12 +8,6 @@ public class ShopTests : GameTest
 {
     static PlayerData Player => PlayerData.GetInstance();
 
-    // A channel that charges: only tests put it in.
-    class PaidBilling : ChannelBilling
-    {
-        public override void Pay(string productId, int price, string orderId, Action<bool> done) => done(true);
-    }
-
     void MenuWithPackageIndex()
     {
         BootToMenu();

@@ -80,6 +80,15 @@ namespace Start
             return Add<Button>(go);
         }
 
+        // The run's settings overlay: its button opens the panel (Setup, the game held), the panel's closes it.
+        internal static void MapleStorySettings(Transform canvas)
+        {
+            Pad_MapleStory1 maple = Add<Pad_MapleStory1>(Obj("Pad_MapleStory1", canvas));
+            maple.Set = Obj("Set", maple.transform, false);
+            Pads.Btn(maple.transform, "SetupButton", maple.gameObject, "Setup");
+            Pads.Btn(maple.Set.transform, "QuitButton", maple.gameObject, "SetuoQuit");
+        }
+
         // The music and sound sliders, each under its label.
         static void VolumeSliders(Transform t)
         {

@@ -64,6 +64,7 @@ namespace Start
             play.UI_Shop = RunPad<Pad_Shop>(ui, ct, false);
             play.UI_Package = RunPad<Pad_Package>(ui, ct, false);
             RunPad<Pad_ConfirmDialog>(ui, ct, false);
+            Pads.MapleStorySettings(ct);
         }
 
         // The generator is kept across the run's scene jumps: the roads live under it. The map's first road lies

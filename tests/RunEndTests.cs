@@ -84,6 +84,13 @@ public class RunEndTests : GameTest
         Run(1);
         Assert.InRange(Team.transform.position.z - z, 14, 16);
 
+        // The settings overlay holds the run too, until it is closed.
+        Pad_MapleStory1 maple = Object.FindObjectOfType<Pad_MapleStory1>();
+        Click(Find(maple, "SetupButton"));
+        Assert.True(maple.Set.activeSelf && Time.timeScale == 0);
+        Click(Find(maple, "Set/QuitButton"));
+        Assert.True(!maple.Set.activeSelf && Time.timeScale == 1);
+
         // Paused again, the sliders show the volumes set; back ends the run on its results, whose OK goes to the menu.
         Click(pauseButton);
         Run(0.1f);

@@ -9,8 +9,6 @@ using Xunit;
 // x -4 and 4 (z 13, 23 ...) and a shooter at x 0 (z 16, 26 ...) that runs 2 m aside once the team is near.
 public class CombatTests : GameTest
 {
-    static PlayerManager Team => PlayerManager.instance;
-    static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
     static RoadScript Second => InfiniteObjectGenerator.instance.firstRoad.nextRoads.Single();
     // The enemy of that kind set at z in the lane of x (its own run aside included).
     static Enemy EnemyAt(int id, float x, float z) => Enemies.Single(e => e.m_attribute.enemy_id == id

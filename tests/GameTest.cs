@@ -88,6 +88,9 @@ public abstract class GameTest : IDisposable
         Assert.True(Until(() => GameStartScripts.isMoveOne, 10));
     }
 
+    protected static PlayerManager Team => PlayerManager.instance;
+    protected static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
+
     /// <summary>From the menu into the Running scene: the tutorial passed, the team's three heroes hatched at the level.</summary>
     protected void StartRun(int level = 1)
     {

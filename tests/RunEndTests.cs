@@ -9,7 +9,6 @@ using Xunit;
 public class RunEndTests : GameTest
 {
     static PlayerData Player => PlayerData.GetInstance();
-    static PlayerManager Team => PlayerManager.instance;
     static string Scene => SceneManager.GetActiveScene().name;
     static GameObject Find(Component pad, string path) => pad.transform.Find(path).gameObject;
 

@@ -10,8 +10,6 @@ using Xunit;
 // spread bullets (x -4, z 5) and food (x -4, z 8). The third (z 110..210) the second's: obstacles, bonuses at x 0.
 public class RunTests : GameTest
 {
-    static PlayerManager Team => PlayerManager.instance;
-    static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
     static GameObject Screen => GameObject.Find("TouchController");
     // A swipe across the screen that takes the leader to x (the others keep 1.5 m to each side).
     static void Lane(float x) =>

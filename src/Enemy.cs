@@ -4,7 +4,8 @@
  * (the child holding m_animator) and its collider stay off until the team is within entry_range
  * metres (a boss's special call-in enters at once). Within warning_range it runs run_point metres
  * sideways, at speed, for at most speed_time ms. Within attack_range an enemy of attack type 2
- * starts an attack every attack_space ms and fires its EnemyBullet pattern attack_delay ms into it.
+ * attacks at once, then attack_space ms after each attack ends, firing its EnemyBullet pattern
+ * attack_delay ms into it.
  * Its skill (skill_id) takes over once SkillManager's condition holds. Death 7 lasts a second;
  * death 8 throws the body out spinning two turns; then, or once the team is 10 m past it, the
  * enemy is hidden and goes back to the preload node for reuse.
@@ -33,6 +34,7 @@ public class Enemy : MonoBehaviour
     bool m_isEntry;
     bool m_isWarning;
     bool m_isAttacking;
+    bool m_hasAttacked;
     bool m_isDrop;
     float m_runX;
     float m_hitTime;
@@ -76,7 +78,7 @@ public class Enemy : MonoBehaviour
         m_bullet = new EnemyBullet(transform, m_attribute);
         m_skill = new SkillManager();
         m_skill.InitSkillData(m_attribute.skill_id);
-        m_isEntry = m_isWarning = m_isAttacking = m_isDrop = false;
+        m_isEntry = m_isWarning = m_isAttacking = m_hasAttacked = m_isDrop = false;
         m_hitTime = 0;
         m_animator.gameObject.SetActive(false);
         m_collider.enabled = false;
@@ -133,6 +135,7 @@ public class Enemy : MonoBehaviour
         }
         m_isDrop = true;
         GlobalData.Score += m_attribute.GetEnemyScore();
+        GameMountPoint.Instance.GetShowScore();
         DropManager.Instance.AddDrop(m_attribute.GetDropID(), transform);
     }
 
@@ -264,11 +267,11 @@ public class Enemy : MonoBehaviour
     {
         if (!m_isAttacking)
         {
-            if (!m_attribute.IsAttackSpace(dt))
+            if (m_hasAttacked && !m_attribute.IsAttackSpace(dt))
             {
                 return;
             }
-            m_isAttacking = true;
+            m_isAttacking = m_hasAttacked = true;
             SetEnemyState(GameRoleState.STATE_ATTACK);
         }
         if (m_attribute.IsAttack(dt))

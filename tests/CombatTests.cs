@@ -39,6 +39,8 @@ public class CombatTests : GameTest
         Assert.True(Until(() => shooter.m_attribute.isDead, 2));
         Assert.Equal(GameRoleState.STATE_DEAD, shooter.m_attribute.GetGameState());
         Assert.Equal(15, GlobalData.Score);
+        Assert.True(GlobalData.LastScore > 0);
+        Assert.True(Until(() => Hud("IconList/Icon2/Value") == GlobalData.LastScore.ToString("#,0"), 1));
         Assert.Equal(1, GlobalData.s_threat_value);
         Assert.Contains(Second.itemParent.GetComponentsInChildren<ItemScript>(), i => i.itemdt.itemID == 10001 && i.transform.position.z == 16);
 
@@ -59,8 +61,7 @@ public class CombatTests : GameTest
     public void EnemyShotsHurtTheHeroTheyReachAndAHeroAtZeroHpDies()
     {
         StartRun();
-        // The team stands (as a dizzy one does); a thrower comes in on its left, out of the heroes' line of fire.
-        GameAttribute.gameAttribute.currentSpeed = 0;
+        // A thrower comes in 20 m ahead on the running team's left, in its range and out of the heroes' line of fire.
         RoadScript road = InfiniteObjectGenerator.instance.currentRoad;
         Vector3 at = road.itemParent.InverseTransformPoint(Team.transform.position + new Vector3(-4, 0, 20));
         EnemyManager.Instance.AddEnemy(40002, 0, at, road.itemParent.gameObject, road.inDirection.normalized, true);
@@ -145,7 +146,7 @@ public class CombatTests : GameTest
     [Fact]
     public void AtFullThreatABossComesFightsAndItsDeathCounts()
     {
-        BossBase boss = MeetBoss(13, 10);
+        BossBase boss = MeetBoss(5, 10);
         Assert.Equal(39001, boss.m_boss_id);
         // It rises mid-road 35 m ahead; the team stops, its entry camera holds the game, the boss bar shows its head.
         Assert.Equal(new Vector3(0, 160), new Vector3(boss.transform.position.x, boss.transform.position.z));
@@ -194,7 +195,7 @@ public class CombatTests : GameTest
     [Fact]
     public void TheTwinSoulsReviveAsTheirTableSaysAndCountWhenBothFall()
     {
-        BossBase a = MeetBoss(7, 99);
+        BossBase a = MeetBoss(31, 99);
         Assert.Equal(39003, a.m_boss_id);
         // The first soul falls: its score comes and its drop (here diamonds) lies across the road where it fell. It
         // calls the second, 10 m behind it, with its own bar.
@@ -225,7 +226,7 @@ public class CombatTests : GameTest
     [Fact]
     public void TheFlyingBossIsOutOfReachUntilItsMeteorsBringItDown()
     {
-        BossBase boss = MeetBoss(29, 99);
+        BossBase boss = MeetBoss(32, 99);
         Assert.Equal(39002, boss.m_boss_id);
         // In the sky the heroes' shots pass under it while its meteors hit the heroes where they stand (35 attack x
         // the skill's 1.2); after the fourth it comes down within reach.

@@ -7,6 +7,7 @@ using Start;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // One engine, one set of servers: tests run one at a time.
@@ -90,6 +91,7 @@ public abstract class GameTest : IDisposable
 
     protected static PlayerManager Team => PlayerManager.instance;
     protected static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
+    protected static string Hud(string path) => Pad_GamePlay.Instance.transform.Find(path).GetComponent<Text>().text;
 
     /// <summary>From the menu into the Running scene: the tutorial passed, the team's three heroes hatched at the level.</summary>
     protected void StartRun(int level = 1)

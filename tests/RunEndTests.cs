@@ -160,11 +160,16 @@ public class RunEndTests : GameTest
         Assert.True(Find(results, "Distance/NewRecord").activeSelf);
         Assert.Equal(distance, GlobalData.s_adventureDistanceData.Single().record_num);
         Assert.Equal(distance, SaveData.GetInt("AchiType1"));  // the distance achievement's progress
+        int score = GlobalData.LastScore;                       // the kills on the way scored
+        Assert.True(score > 0);
+        Assert.Equal(score.ToString("#,0"), Find(results, "Score").GetComponent<Text>().text);
+        Assert.Equal(score, GlobalData.s_adventureScoreData.Single().record_num);
 
         Click(Find(results, "OKButton"));
         Assert.True(Until(() => Scene == "GameStart" && Pad_GameStart.Instance != null, 20));
         RestartToTitle();
         Assert.Equal(distance, GlobalData.s_adventureDistanceData.Single().record_num);
+        Assert.Equal(score, GlobalData.s_adventureScoreData.Single().record_num);
         NoExceptions();
     }
 

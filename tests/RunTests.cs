@@ -15,7 +15,6 @@ public class RunTests : GameTest
     static void Lane(float x) =>
         ExecuteEvents.Drag(Screen, new Vector2(540, 900), new Vector2(540 + (x - Team.teamInfo.teamHorAxis[0].localPosition.x) * 1080 / 40f, 900), 4);
     bool RunTo(float z) => Until(() => Team.transform.position.z > z, 10);
-    static string Hud(string path) => Pad_GamePlay.Instance.transform.Find(path).GetComponent<Text>().text;
     static BuffIcon Icon(int item) => Pad_GameBuff.Instance.m_buff_icon.SingleOrDefault(i => i.item_id == item);
 
     [Fact]
@@ -53,6 +52,8 @@ public class RunTests : GameTest
         Lane(-5);
         Assert.True(Until(() => Team.isTurn, 3));
         Assert.Same(crossing, generator.currentRoad);
+        // Its middle lane would have gone straight on, to a road ahead.
+        Assert.Contains(crossing.nextRoads, r => r.transform.position.x == crossing.transform.position.x && r.transform.position.z > crossing.transform.position.z);
         Assert.True(Until(() => !Team.isTurn, 5));
         Assert.Equal(Vector3.left, Team.moveDirection);
         Assert.True(Until(() => generator.currentRoad != crossing, 3));

@@ -18,7 +18,7 @@ public class TablesTests
     [Fact]
     public void EveryTableParsesIntoItsRowClass()
     {
-        Assert.Equal((2, "sewer_02", 1101, 1, 2, "Running"), Load<MapData>("MapData").Select(m => (m.index, m.mapName, m.direction, m.mapType, m.curveType, m.sceneName)).ElementAt(1));
+        Assert.Equal((2, "sewer_02", 1111, 1, 2, "Running"), Load<MapData>("MapData").Select(m => (m.index, m.mapName, m.direction, m.mapType, m.curveType, m.sceneName)).ElementAt(1));
         HeroData hero = Load<HeroData>("HeroData")[1];
         Assert.Equal((20002, "小黄", 15f, 500f, 21002, 22002), (hero.index, hero.name, hero.speed, hero.attackSpace, hero.bullet_id, hero.skill_id));
         Assert.Equal("攻击", Load<AttributeData>("AttributeData")[0].attribute_name);

@@ -106,8 +106,8 @@ public class Pad_Nest : PadBase {
     public Text Acquisitionmode1;
     public Image AcquisitionmodeImage;
     /// <summary>
-    /// Diamond price stored by ShowAttribute1 for blue-jewel costumes; OnlockFashi1/2 compare it to
-    /// the diamond balance and deduct it.
+    /// Price stored by ShowAttribute1 for blue-jewel (diamond) and gold-jewel (coin) costumes;
+    /// OnlockFashi1/2 compare it to that balance and deduct it.
     /// </summary>
     private int AcquiManny = 0;
     public Text Acquisitionmode2;
@@ -532,7 +532,7 @@ public class Pad_Nest : PadBase {
         else if (unlockType1 == (int)(DressUnlockMethod.goldJewelWeigh))
         {
             // Gold-jewel unlock: the formatted price fills "{0}", and the icon is hidden because
-            // the price is only given in text.
+            // the price is only given in text; AcquiManny keeps the raw price.
             if (fashion[i].getTypeDesc_1.Equals("0"))
             {
                 return;
@@ -541,6 +541,7 @@ public class Pad_Nest : PadBase {
             string desp = fashion[i].getTypeDesc_1;
             ShopData datashop = DataBase.Instance.GetShopDataByIndex(fashion[i].getID01);
             desp = desp.Replace("{0}", MyMath.ThousandsFormat(datashop.Actual_numb).ToString());
+            AcquiManny = datashop.Actual_numb;
 
             SetInfoe(desp);
             AcquisitionmodeImage.gameObject.SetActive(false);
@@ -1007,8 +1008,8 @@ public class Pad_Nest : PadBase {
     //装扮解锁处理
     public void OnlockFashi1()
     {
-        // Compares raw numbers: 1 buys with diamonds, 3 opens the shop, 4 leaves the nest for the
-        // Game and Pre screens; 0, 2, 5 and other values do nothing.
+        // Compares raw numbers: 1 buys with diamonds, 2 with coins, 3 opens the shop, 4 leaves the
+        // nest for the Game and Pre screens; 0, 5 and other values do nothing.
         if (unlockType1 == 0)
         {
         }
@@ -1046,7 +1047,7 @@ public class Pad_Nest : PadBase {
         }
         else if (unlockType1 == 2)
         {
-
+            OnlockFashiByCoin();
         }
         else if (unlockType1 == 3)
         {
@@ -1102,6 +1103,7 @@ public class Pad_Nest : PadBase {
         }
         else if (unlockType2 == 2)
         {
+            OnlockFashiByCoin();
         }
         else if (unlockType2 == 3)
         {
@@ -1120,6 +1122,27 @@ public class Pad_Nest : PadBase {
         }
         else if (unlockType2 == 5)
         {
+        }
+    }
+
+    //金币解锁装扮
+    private void OnlockFashiByCoin()
+    {
+        if (PlayerData.GetInstance().coin >= AcquiManny)
+        {
+            AudioManager.Instance.SoundPlay("sound_ribbon_boom");
+            _Modles.SetActive(true);
+            unLockdress();
+            PlayerData.GetInstance().SetCoin(-AcquiManny);
+            TalkingDataManager.Instance.OnEvent(ItemType.coin, -AcquiManny, -1, "金币购买装扮");
+            (UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy).ShowGold();
+        }
+        else
+        {
+            AudioManager.Instance.SoundPlay("sound_click");
+            Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
+            dialog.transform.localPosition = new Vector3(0f, 0f, -700f);
+            dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", "不足,是否购买？", "确定", SuregetSau, "取消", diamond);
         }
     }
 

@@ -361,7 +361,7 @@ public class Pad_GamePlay : PadBase {
 
     //显示最高分
     IEnumerator UpDataHighScore() {
-        if (highScoreText[0].gameObject.activeSelf) {
+        if (highScoreText[0].gameObject.activeSelf || GlobalData.s_adventureScoreData.Count == 0) {
             if (GlobalData.s_adventureScoreData.Count == 0) {
                 highScoreText[0].gameObject.SetActive(false);
                 yield break;
@@ -399,7 +399,7 @@ public class Pad_GamePlay : PadBase {
     }
     //显示最长距离
     IEnumerator UpDataHighDistance() {
-        if (highDistanceText[0].gameObject.activeSelf) {
+        if (highDistanceText[0].gameObject.activeSelf || GlobalData.s_adventureDistanceData.Count == 0) {
             if (GlobalData.s_adventureDistanceData.Count == 0) {
                 highDistanceText[0].gameObject.SetActive(false);
                 yield break;

@@ -96,6 +96,8 @@ namespace Start
                 slot.transform.localPosition = new Vector3(-2 + 2 * i, 0, 0);
                 return holder;
             }).ToArray();
+            // The model viewer beside them: a hero's model, turned by a drag.
+            Add<ShowModle>(Obj("ShowModle", models), m => m.tagerModel = Resources.Load<GameObject>("RolePrefabs/model_xiaohong"));
 
             // The role picker along the bottom, slid in with the play icon.
             pad.roleSelecting = (RectTransform)Obj("RolePlay", t).transform;
@@ -157,6 +159,10 @@ namespace Start
             pad.contentTrans = (RectTransform)Obj("Content", pad.PetchooseView.transform).transform;
             MenuButton(pad.PetchooseView.transform, "SureButton", pad.SureFeed);
             MenuButton(pad.PetchooseView.transform, "CancelButton", pad.CancelFeed);
+
+            // The prop panel, slid aside by its button.
+            Pad_Prop prop = Add<Pad_Prop>(Obj("Pad_Prop", t), p => p.rt = (RectTransform)p.transform);
+            MenuButton(prop.transform, "Button", prop.OnClick1);
 
             Pad_GameStart start = t.parent.GetComponentInChildren<Pad_GameStart>(true);
             MenuButton(t, "StartButton", start.GameStart1);

@@ -72,8 +72,9 @@ namespace Start
             UiRoot(guide);
             Add<NoviceGuide>(guide, n => { n.isPassTeach = PassTutorial; Guide(n); });
 
-            Add<ErrorDisplay>(Obj("ErrorDisplay"));
-            GameObject fps = Obj("ShowFps", guide.transform);
+            GameObject errors = Obj("ErrorDisplay");
+            Add<ErrorDisplay>(errors);
+            GameObject fps = Obj("ShowFps", errors.transform);
             Add<Text>(fps);
             Add<ShowFps>(fps);
 

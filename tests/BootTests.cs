@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using GameEvent;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -32,6 +35,12 @@ public class BootTests : GameTest
         Run(0.5f);
         Assert.False(Object.FindObjectOfType<GameStartScripts>());
         Assert.Equal("music_zhujiemian", Music);
+
+        // Two restarts later, downloads still have one listener.
+        RestartToTitle();
+        RestartToTitle();
+        var listeners = (Dictionary<string, System.Delegate>)typeof(EventDispatcher).GetField("s_listeners", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Single(listeners[EventConst.ADD_DOWNLOAD_FILE].GetInvocationList());
         NoExceptions();
     }
 

@@ -56,6 +56,7 @@ public class MenuTests : GameTest
         Run(1.2f);
         DragModel(0, 2);
         Assert.Equal("4,1,0", SaveData.GetString("BattlePlayer"));
+        Assert.NotEqual(0, GameObject.Find("_Rendering").transform.GetChild(0).eulerAngles.y);   // the model viewer's too
 
         Click(Menu.MapleStory.gameObject);
         Assert.Equal(new[] { 20005, 20002, 20001 }, GameAttribute.gameAttribute.currentUseCharacters.Select(c => c.hero_id));
@@ -177,6 +178,11 @@ public class MenuTests : GameTest
         Click(pre.contentTrans.GetChild(0).gameObject);
         Click(Button(pre, "PetchooseView/SureButton"));
         Assert.True(pre.PetChooseBtn_avatar[1].gameObject.activeSelf);
+
+        Click(Button(pre, "Pad_Prop/Button"));                     // the prop panel slides at the second tap
+        Click(Button(pre, "Pad_Prop/Button"));
+        Run(2);
+        Assert.Equal(400, pre.transform.Find("Pad_Prop").localPosition.x);
 
         Click(Button(pre, "StartButton"));
         Assert.True(Until(() => Scene == "GameLoading"));

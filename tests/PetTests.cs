@@ -157,10 +157,10 @@ public class PetTests : GameTest
     }
 
     // A hatched first hero wearing its default costume, as hatching leaves it.
-    static void HatchedHero()
+    static void HatchedHero(int i = 0)
     {
-        SaveData.SetInt("20001level", 1);
-        SaveData.SetIntArray("DressUpData0", new[] { 1, 0, 0 });
+        SaveData.SetInt(20001 + i + "level", 1);
+        SaveData.SetIntArray("DressUpData" + i, new[] { 1, 0, 0 });
     }
 
     [Fact]
@@ -168,6 +168,7 @@ public class PetTests : GameTest
     {
         Start.Scenes.PassTutorial = true;
         HatchedHero();
+        HatchedHero(1);
         BootToMenu();
         Player.SetDiamond(50);                                // 100 diamonds
         Pad_Nest nest = OpenNest();
@@ -206,6 +207,17 @@ public class PetTests : GameTest
         Assert.Equal(new[] { "model_xiaohong_2(Clone)" }, Models(nest._Modles));
         Assert.True(nest.Icon_1[1].Find("Have").gameObject.activeSelf && nest.Icon_1[1].Find("Checkmark").gameObject.activeSelf);
         Assert.Equal(10, Hero(0).dress_data.attack);
+
+        Player.SetCoin(6000 - Player.coin);                   // the next hero's armour: 5,000 coins
+        Click(Find(nest, "Btn_Right"));
+        Run(1);
+        Click(nest.Icon_1[2].gameObject);
+        Assert.Equal("5,000金币解锁", nest.Acquisitionmode1.text);
+        Click(nest.get_1);
+        Assert.Equal((1000, 1), (Player.coin, GlobalData.s_DressUpData[1][2]));
+        Run(1.5f);
+        Assert.Equal(new[] { "model_xiaohuang_3(Clone)" }, Models(nest._Modles));
+        Assert.Equal(30203, Hero(1).modelChangedDressID);
         NoExceptions();
     }
 
@@ -213,6 +225,7 @@ public class PetTests : GameTest
     public void NestRefusesWithoutEnoughFoodDiamondsOrCoins()
     {
         Start.Scenes.PassTutorial = true;
+        HatchedHero(1);
         BootToMenu();
         Player.SetFood(-25);                                  // 5 food
         Pad_Nest nest = OpenNest();
@@ -236,6 +249,13 @@ public class PetTests : GameTest
         Click(nest.Xunlian.gameObject);
         Assert.Equal("金币不足,是否购买？", Refused());
         Assert.Equal(1000, Player.coin);
+
+        Click(Find(nest, "Btn_Right"));                       // 5,000 coins of 1,000 for the next hero's armour
+        Run(1);
+        Click(nest.Icon_1[2].gameObject);
+        Click(nest.get_1);
+        Assert.Equal("金币不足,是否购买？", Refused());
+        Assert.Equal((1000, 0), (Player.coin, GlobalData.s_DressUpData[1][2]));
         NoExceptions();
     }
 }

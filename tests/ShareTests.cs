@@ -13,7 +13,7 @@ public class ShareTests : GameTest
 
     static Pad_Share OpenShare() => Object.FindObjectsOfType<Pad_Share>().Single(p => p.gameObject.activeInHierarchy);
 
-    // A run of more than three minutes ends with 4,321 points; its results screen opens the share pad.
+    // A run of more than three minutes, its first kills scored; its results screen opens the share pad.
     Pad_Share ShareFromTheResults()
     {
         foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", 1);   // the team hatched
@@ -22,8 +22,8 @@ public class ShareTests : GameTest
         Click(Pad_GameStart.Instance.MapleStory.gameObject);
         Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
         Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
+        Assert.True(Until(() => GlobalData.LastScore > 0, 5));
         GlobalData.PlayTime = 200;
-        GlobalData.LastScore = 4321;
         Pad_Calc results = Pad_GamePlay.Instance.UI_Calc;
         results.ShowPad(true);                                 // as the run's end shows it
         Run(0.5f);
@@ -39,7 +39,8 @@ public class ShareTests : GameTest
         Pad_Share share = ShareFromTheResults();
         int coin = Player.coin, diamond = Player.diamond;
         Click(share.shareToFriend.gameObject);
-        Assert.Equal((UMPlatform.WEIXIN, "我在《爆笑虫子之彩虹小队》中达到4321分，等你来挑战！", ""), ShareSdk.Sent.Single());
+        Assert.Equal(UMPlatform.WEIXIN, ShareSdk.Sent.Single().platform);
+        Assert.Contains("达到" + GlobalData.LastScore + "分", ShareSdk.Sent.Single().text);
         Assert.True(share.ShareSuccessObj.activeSelf);
         Assert.Equal((coin + 500, diamond + 20), (Player.coin, Player.diamond));   // reward 118002
         Assert.False(Pad_GamePlay.Instance.UI_Calc.share_button.gameObject.activeSelf);

@@ -8,7 +8,7 @@ public class TrainingTests : GameTest
 {
     static PlayerData Player => PlayerData.GetInstance();
     static string Scene => SceneManager.GetActiveScene().name;
-    static Pad_Traning Hud => Pad_GamePlay.Instance.UI_Traning;
+    static new Pad_Traning Hud => Pad_GamePlay.Instance.UI_Traning;
     static string TimeLeft => Hud.transform.Find("PlayGameTime").GetComponent<Text>().text;
 
     Pad_Training OpenTraining(int coins)
@@ -39,11 +39,6 @@ public class TrainingTests : GameTest
         Assert.True(Until(() => TouchController.isEnableInput, 6));
     }
 
-    // Faults outside training's code, left (see the report): the HUD's record marks with no record yet, and heal items,
-    // which heal the adventure team, whose other heroes have no model here.
-    void OnlyKnownFaults() =>
-        Assert.All(Errors, e => Assert.True(e.Contains("Pad_GamePlay.UpDataHigh") || e.Contains("BuffManager.UseRecovery"), e));
-
     [Fact]
     public void TheTrainingChargesItsFeeRunsAfterTheThiefAgainstTheClockAndPaysOut()
     {
@@ -68,7 +63,7 @@ public class TrainingTests : GameTest
         Assert.Equal((4000 + GlobalData.Coin, 30 + GlobalData.FoodProp), (Player.coin, Player.food));
         Click(results.transform.Find("OKButton").gameObject);
         Assert.True(Until(() => Scene == "GameStart" && Pad_GameStart.Instance != null, 20));
-        OnlyKnownFaults();
+        NoExceptions();
     }
 
     [Fact]
@@ -79,7 +74,7 @@ public class TrainingTests : GameTest
         GlobalData.Distance = 995;                             // the team 5 m short of the limit
         Assert.True(Until(() => Pad_GamePlay.Instance.UI_Calc.IsShow(), 1));
         Assert.Equal("00:58", TimeLeft);
-        OnlyKnownFaults();
+        NoExceptions();
     }
 
     // The fee, 2,000 coins for the first entry, is refused with 1,500: a dialog offers the shop.

@@ -135,6 +135,7 @@ public class TutorialTests : GameTest
         // A restart: the tutorial is over, and the menu pops the day's gift pack it held back.
         StartToMenu(true);
         Assert.False(Guide.IsTeach());
+        Assert.StartsWith("FPS:", GameObject.Find("ShowFps").GetComponent<UnityEngine.UI.Text>().text);   // the frame rate shows still
         Assert.True(Until(() => Pad<Pad_Package>().IsShow(), 2));
         Assert.Equal(0, Step);
         NoExceptions();

@@ -8,7 +8,7 @@ namespace GameEvent
     /// </summary>
     public static class EventDispatcher
     {
-        static readonly Dictionary<string, Delegate> s_listeners = new Dictionary<string, Delegate>();
+        static Dictionary<string, Delegate> s_listeners = new Dictionary<string, Delegate>();
 
         public static void AddEventListener<T1, T2>(string eventName, Action<T1, T2> listener)
         {

@@ -153,14 +153,13 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>(), s_lastKeys = new HashSet<KeyCode>();
         static readonly bool[] s_mouse = new bool[3], s_lastMouse = new bool[3];
-        static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
+        static Vector3 s_lastMousePosition;
         static Touch[] s_touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
         public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
         public static void SetMouseButton(int button, bool down) => s_mouse[button] = down;
-        public static void SetAxis(string name, float value) => s_axes[name] = value;
         public static void SetTouches(params Touch[] touches) => s_touches = touches ?? new Touch[0];
 
         public static bool GetKey(KeyCode key) => s_keys.Contains(key);
@@ -169,7 +168,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => s_mouse[button];
         public static bool GetMouseButtonDown(int button) => s_mouse[button] && !s_lastMouse[button];
         public static bool GetMouseButtonUp(int button) => !s_mouse[button] && s_lastMouse[button];
-        public static float GetAxis(string name) => s_axes.TryGetValue(name, out float v) ? v : 0;
+        // "Mouse X": the pointer's move across since the last frame, at the usual 0.1 sensitivity.
+        public static float GetAxis(string name) => name == "Mouse X" ? (mousePosition.x - s_lastMousePosition.x) * 0.1f : 0;
         public static int touchCount => s_touches.Length;
         public static Touch[] touches => (Touch[])s_touches.Clone();
         public static Touch GetTouch(int index) => s_touches[index];
@@ -178,12 +178,13 @@ namespace UnityEngine
         {
             s_lastKeys.Clear(); s_lastKeys.UnionWith(s_keys);
             Array.Copy(s_mouse, s_lastMouse, 3);
+            s_lastMousePosition = mousePosition;
         }
         internal static void Clear()
         {
-            s_keys.Clear(); s_lastKeys.Clear(); s_axes.Clear();
+            s_keys.Clear(); s_lastKeys.Clear();
             Array.Clear(s_mouse, 0, 3); Array.Clear(s_lastMouse, 0, 3);
-            s_touches = new Touch[0]; mousePosition = Vector3.zero;
+            s_touches = new Touch[0]; mousePosition = s_lastMousePosition = Vector3.zero;
         }
     }
 

@@ -61,7 +61,7 @@ public class DropManager
     }
 
     // The row whose [drop_min, drop_max) holds roll, or null when none does.
-    public static DropData PickDrop(DropData[] rows, int roll)
+    static DropData PickDrop(DropData[] rows, int roll)
     {
         foreach (DropData row in rows)
         {

@@ -1,8 +1,7 @@
 /*
  * The platform SDKs behind one component (GameAttribute adds it): channel id and billing,
  * restore, share, the SIM province, quitting and the new-version download. A billing answer goes
- * to IpaManager's success or failure path with the callback and index it kept for the payment; an
- * unpaid answer is also told to the player in the confirm dialog.
+ * to IpaManager's success or failure path with the callback and index it kept for the payment.
  */
 using System;
 using System.Linq;
@@ -33,13 +32,7 @@ public class SDKManager : MonoBehaviour
             if (paid)
                 IpaManager.Instance.paySuccess(IpaManager.Instance.payIndex, IpaManager.Instance.Callback);
             else
-            {
                 IpaManager.Instance.payFail(IpaManager.Instance.Callback);
-                // 告诉玩家未付款
-                Pad_ConfirmDialog dialog = UIManager.Instance ? UIManager.Instance.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog : null;
-                if (dialog)
-                    dialog.ShowConfirm(string.Empty, "购买失败！", "确定");
-            }
         });
     }
 

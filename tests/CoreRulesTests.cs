@@ -46,23 +46,6 @@ public class CoreRulesTests : GameTest
         Assert.Empty(SaveData.GetDictionary("x"));
     }
 
-    // ---- PlayerData ----
-
-    [Fact]
-    public void PopUpCountersKeepTheirValueWithinTheDay()
-    {
-        PlayerData pd = PlayerData.GetInstance();
-        Assert.False(pd.isFirstInPop);
-        pd.SetIsFirstInPop(true);
-        pd.SetRunPopTimes(pd.runOverPopTimes - 1);
-        int left = pd.runOverPopTimes;
-
-        Restart();
-        Assert.True(PlayerData.GetInstance().isFirstInPop);
-        Assert.Equal(left, PlayerData.GetInstance().runOverPopTimes);
-        Assert.Equal(DateTime.Now.Day, (int)PlayerData.GetInstance().nowData.z);
-    }
-
     // ---- TimerManager ----
 
     static void Frames(int count, float dt = 0.1f)

@@ -78,12 +78,11 @@ public class ShopTests : GameTest
         Assert.Equal((5999, 998), (Player.coin, Player.physical_strength));
         Click(Pad<Pad_ConfirmDialog>().SureBtn);
 
-        // Money goes to the channel, which answers unpaid: nothing is given and the player is told.
+        // Money goes to the channel, which answers unpaid: nothing is given.
         Click(shop.m_buttonObj[2]);
         Click(shop.RMB[0].btnBuy);                      // 60 diamonds for 6 yuan
-        Assert.Equal("购买失败！", DialogText);
+        Assert.Null(DialogText);
         Assert.Equal(50, Player.diamond);
-        Click(Pad<Pad_ConfirmDialog>().SureBtn);
 
         // The refused payments leave the next one free to go through.
         Click(shop.m_buttonObj[0]);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, Debug, PlayerPrefs, Screen, Input, SystemInfo and Handheld; settable where a device would decide.
+// Stand-in for Unity's Application, Debug, PlayerPrefs, Screen, Input and SystemInfo; settable where a device would decide.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,9 +38,6 @@ namespace UnityEngine
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static readonly List<string> OpenedUrls = new List<string>();
-
-        public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("[engine] OpenURL " + url); }
 
         /// <summary>Ends the game: OnApplicationQuit on every behaviour, then the start program stops its loop.</summary>
         public static void Quit()
@@ -77,15 +74,12 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(message, LogType.Log);
         public static void Log(object message, Object context) => Write(message, LogType.Log);
-        public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
         public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogWarning(object message, Object context) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogError(object message, Object context) => Write(message, LogType.Error);
-        public static void LogErrorFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Error);
         public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.StackTrace);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
     }
 
     // Kept in a file under Application.persistentDataPath, written at each change, so saves survive a restart.
@@ -125,8 +119,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") =>
             Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public static class Screen
@@ -135,8 +127,6 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
         public static float dpi => 320;
         public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public struct Touch
@@ -158,13 +148,10 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
         public static void SetMouseButton(int button, bool down) => s_mouse[button] = down;
-        public static void SetTouches(params Touch[] touches) => s_touches = touches ?? new Touch[0];
 
         public static bool GetKey(KeyCode key) => s_keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_keys.Contains(key) && !s_lastKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !s_keys.Contains(key) && s_lastKeys.Contains(key);
         public static bool GetMouseButton(int button) => s_mouse[button];
         public static bool GetMouseButtonDown(int button) => s_mouse[button] && !s_lastMouse[button];
         public static bool GetMouseButtonUp(int button) => !s_mouse[button] && s_lastMouse[button];
@@ -194,11 +181,5 @@ namespace UnityEngine
         public static string deviceModel => "stand-in";
         public static string deviceName => Environment.MachineName;
         public static string operatingSystem => Environment.OSVersion.ToString();
-    }
-
-    // A device's vibration and movie player: nothing to drive here.
-    public static class Handheld
-    {
-        public static void Vibrate() { }
     }
 }

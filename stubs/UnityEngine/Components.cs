@@ -41,11 +41,6 @@ namespace UnityEngine
             Vector2 half = HalfSize(v.z);
             return new Vector3((v.x / half.x * 0.5f + 0.5f) * Screen.width, (v.y / half.y * 0.5f + 0.5f) * Screen.height, v.z);
         }
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
         public Vector3 ScreenToWorldPoint(Vector3 s)
         {
             Vector2 half = HalfSize(s.z);
@@ -152,7 +147,6 @@ namespace UnityEngine
                 m_states[name] = s = new AnimationState { name = name, clip = clip != null && clip.name == name ? clip : new AnimationClip { name = name } };
             return s;
         }
-        public void AddClip(AnimationClip c, string name) => m_states[name] = new AnimationState { name = name, clip = c };
         public AnimationClip GetClip(string name) => m_states.TryGetValue(name, out AnimationState s) ? s.clip : null;
         public bool Play() => Play(clip != null ? clip.name : m_states.Keys.FirstOrDefault() ?? "default");
         public bool Play(string name)
@@ -194,7 +188,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) => m_playing = false;
         public void Pause() => m_playing = false;
         public void Clear() { }
-        public void Simulate(float t) { }
     }
 
     public class Renderer : Component

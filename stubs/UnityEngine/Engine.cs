@@ -43,17 +43,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Runs frames of the given length until the condition holds or the time runs out; answers the condition.</summary>
-        public static bool RunUntil(Func<bool> condition, float seconds, float frame = 1f / 30)
-        {
-            for (float t = 0; t < seconds && !QuitRequested; t += frame)
-            {
-                if (condition != null && condition()) return true;
-                Tick(frame);
-            }
-            return condition != null && condition();
-        }
-
         /// <summary>Destroys the whole world, kept objects too, and resets time: a fresh process as far as the engine goes.</summary>
         public static void Reset()
         {

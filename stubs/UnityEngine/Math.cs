@@ -175,11 +175,6 @@ namespace UnityEngine
             float m = Mathf.Sqrt(Dot(r, r));
             return m < 1e-6f ? identity : new Quaternion(r.x / m, r.y / m, r.z / m, r.w / m);
         }
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegrees)
-        {
-            float a = Angle(from, to);
-            return a == 0 ? to : Slerp(from, to, Mathf.Min(1, maxDegrees / a));
-        }
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -224,7 +219,6 @@ namespace UnityEngine
         public static float Max(params float[] v) { float m = v[0]; foreach (float f in v) m = Max(m, f); return m; }
         public static float Sign(float f) => f >= 0 ? 1 : -1;
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static float Ceil(float f) => (float)Math.Ceiling(f);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
@@ -233,13 +227,10 @@ namespace UnityEngine
         public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
-        public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
         public static float MoveTowards(float c, float t, float d) => Abs(t - c) <= d ? t : c + Sign(t - c) * d;
         public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
         public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Abs(t - length); }
         public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
-        public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), 1e-6f);
         public static float SmoothDamp(float current, float target, ref float velocity, float smoothTime)
         {
             float dt = Time.deltaTime;
@@ -308,7 +299,6 @@ namespace UnityEngine
         public Vector2 center => new Vector2(x + width / 2, y + height / 2);
         public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
         public bool Contains(Vector3 p) => Contains((Vector2)p);
-        public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
         public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
     }
 
@@ -323,11 +313,6 @@ namespace UnityEngine
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
         public bool Contains(Vector3 p) =>
             p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-        public void Encapsulate(Bounds b)
-        {
-            Vector3 lo = Vector3.Min(min, b.min), hi = Vector3.Max(max, b.max);
-            center = (lo + hi) * 0.5f; extents = (hi - lo) * 0.5f;
-        }
         // Distance along the ray to the box, or false when the ray misses it.
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -377,11 +362,5 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name) => Array.IndexOf(Engine.LayerNames, name);
-        public static int GetMask(params string[] names)
-        {
-            int m = 0;
-            foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 }

@@ -92,7 +92,6 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0 ? (target - start) / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return isGrounded; }
     }
 
     public class Rigidbody : Component
@@ -101,7 +100,6 @@ namespace UnityEngine
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public void AddForce(Vector3 force) { velocity += force; }
     }
 
     public struct RaycastHit

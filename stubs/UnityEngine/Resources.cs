@@ -83,7 +83,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Finish(); return op; }
     }
 
     public class TextAsset : Object
@@ -126,7 +125,6 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
         public Color32[] GetPixels32() => (Color32[])m_pixels.Clone();
-        public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_pixels, Math.Min(colors.Length, m_pixels.Length)); }
         // A plain uncompressed image: width, height, then RGBA bytes.
         public byte[] EncodeToPNG()
         {
@@ -175,11 +173,8 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
-        public void SetColor(string name, Color value) { if (name == "_Color") color = value; else m_props[name] = value; }
-        public Color GetColor(string name) => name == "_Color" ? color : m_props.TryGetValue(name, out object v) ? (Color)v : Color.white;
         public void SetFloat(string name, float value) => m_props[name] = value;
         public float GetFloat(string name) => m_props.TryGetValue(name, out object v) ? (float)v : 0;
-        public void SetTexture(string name, Texture value) { if (name == "_MainTex") mainTexture = value; else m_props[name] = value; }
     }
 
     public class AudioClip : Object

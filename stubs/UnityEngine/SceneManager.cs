@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
         public Scene(string name) { this.name = name; }
         public string name { get; }
         public bool isLoaded => name == Engine.ActiveScene;
-        public GameObject[] GetRootGameObjects() { string n = name; return Engine.SceneRoots().Where(g => g.m_scene == n).ToArray(); }
     }
 
     public static class SceneManager

@@ -58,9 +58,6 @@ namespace UnityEngine
             m_parent.m_children.Remove(this);
             m_parent.m_children.Insert(Mathf.Clamp(index, 0, m_parent.m_children.Count), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (Transform t in m_children.ToArray()) t.SetParent(null); }
 
         // A path of child names; a missing part answers with a blank placeholder child.
         public Transform Find(string path)
@@ -128,7 +125,6 @@ namespace UnityEngine
         }
         public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 v, Space relativeTo = Space.Self) =>
             position += relativeTo == Space.Self ? rotation * v : v;
@@ -161,7 +157,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
@@ -194,7 +189,5 @@ namespace UnityEngine
             }
         }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) =>
-            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
     }
 }

@@ -57,7 +57,6 @@ namespace UnityEngine
         public string text => Encoding.UTF8.GetString(bytes);
         public Texture2D texture { get { Texture2D t = new Texture2D(); t.LoadImage(bytes); return t; } }
         public void Dispose() { }
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
     }
 
     public class WWWForm

@@ -78,7 +78,7 @@ public abstract class GameTest : IDisposable
     }
     void WaitForTitle()
     {
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "GameStart" && Pad_GameStart.Instance != null));
+        Assert.True(Until(() => Scene == "GameStart" && Pad_GameStart.Instance != null));
     }
 
     /// <summary>Boots, then taps the start button and waits for the menu.</summary>
@@ -91,6 +91,9 @@ public abstract class GameTest : IDisposable
 
     protected static PlayerManager Team => PlayerManager.instance;
     protected static CharacterInfos[] Heroes => Team.teamInfo.teamCharacterInfo;
+    protected static PlayerData Player => PlayerData.GetInstance();
+    protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static GameObject Find(Component pad, string path) => pad.transform.Find(path).gameObject;
     protected static string Hud(string path) => Pad_GamePlay.Instance.transform.Find(path).GetComponent<Text>().text;
 
     /// <summary>From the menu into the Running scene: the tutorial passed, the team's three heroes hatched at the level.</summary>
@@ -101,8 +104,8 @@ public abstract class GameTest : IDisposable
         BootToMenu();
         Assert.True(Until(() => GameAttribute.gameAttribute.packageIndex == 0));
         Click(Pad_GameStart.Instance.MapleStory.gameObject);
-        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
+        Click(Find(Pad<Pad_Prewarprops>(), "StartButton"));
+        Assert.True(Until(() => Scene == "Running" && PlayerManager.instance != null, 20));
     }
 
     /// <summary>A channel that charges: only tests put it in (SDKManager.billing).</summary>

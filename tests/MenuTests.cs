@@ -7,11 +7,8 @@ using Xunit;
 // Jobs 6-7: main menu (team, adventure start, loading, free diamonds, icons, gift-pack pop-up), pre-battle props and pets.
 public class MenuTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
     static Pad_GameStart Menu => Pad_GameStart.Instance;
-    static string Scene => SceneManager.GetActiveScene().name;
     static string Dialog => Pad<Pad_ConfirmDialog>().IsShow() ? Pad<Pad_ConfirmDialog>().txt_content.text : null;
-    static GameObject Button(PadBase pad, string path) => pad.transform.Find(path).gameObject;
 
     // Presses on one team slot's model, moves to another slot and lets go.
     static void DragModel(int from, int to)
@@ -47,7 +44,7 @@ public class MenuTests : GameTest
         Click(Menu.MapleStory.gameObject);           // a team of two does not go
         Assert.True(Menu.shortbattle.activeSelf);
         Assert.False(Pad<Pad_Prewarprops>().IsShow());
-        Click(Button(Menu, "shortbattle/SureButton"));
+        Click(Find(Menu, "shortbattle/SureButton"));
 
         Click(Menu.AddCharacter[2].gameObject);
         Run(0.5f);
@@ -60,7 +57,7 @@ public class MenuTests : GameTest
 
         Click(Menu.MapleStory.gameObject);
         Assert.Equal(new[] { 20005, 20002, 20001 }, GameAttribute.gameAttribute.currentUseCharacters.Select(c => c.hero_id));
-        Click(Button(Pad<Pad_Prewarprops>(), "StartButton"));
+        Click(Find(Pad<Pad_Prewarprops>(), "StartButton"));
         Assert.True(Until(() => Scene == "GameLoading"));
         Assert.Equal(25, Player.physical_strength);
         Pad_Loading loading = Pad_Loading.Instance;
@@ -80,7 +77,7 @@ public class MenuTests : GameTest
         Servers.Location.Province = "火星";   // the default package index: no gift pack is offered instead of the shop
         OpenPreBattle();
         Player.SetPhysicalStrength(-26);
-        Click(Button(Pad<Pad_Prewarprops>(), "StartButton"));
+        Click(Find(Pad<Pad_Prewarprops>(), "StartButton"));
         Assert.Equal("体力不足,是否购买?", Dialog);
         Run(1);
         Assert.Equal(("GameStart", 4), (Scene, Player.physical_strength));
@@ -169,22 +166,22 @@ public class MenuTests : GameTest
         Assert.Equal("金币不足,是否购买？", Dialog);
         Assert.Equal((1000, 0), (Player.coin, Player.PrewarProps.GetItemCount(13003)));
 
-        Click(Button(pre, "PetButton"));
+        Click(Find(pre, "PetButton"));
         Click(pre.PetChooseBtn_Bg[1].gameObject);                   // no pet yet
         Assert.Equal("宠物未解锁!", Dialog);
         Assert.False(pre.PetchooseView.activeSelf);
         PetManager.SetPetLv(50001, 1);
         Click(pre.PetChooseBtn_Bg[1].gameObject);
         Click(pre.contentTrans.GetChild(0).gameObject);
-        Click(Button(pre, "PetchooseView/SureButton"));
+        Click(Find(pre, "PetchooseView/SureButton"));
         Assert.True(pre.PetChooseBtn_avatar[1].gameObject.activeSelf);
 
-        Click(Button(pre, "Pad_Prop/Button"));                     // the prop panel slides at the second tap
-        Click(Button(pre, "Pad_Prop/Button"));
+        Click(Find(pre, "Pad_Prop/Button"));                     // the prop panel slides at the second tap
+        Click(Find(pre, "Pad_Prop/Button"));
         Run(2);
         Assert.Equal(400, pre.transform.Find("Pad_Prop").localPosition.x);
 
-        Click(Button(pre, "StartButton"));
+        Click(Find(pre, "StartButton"));
         Assert.True(Until(() => Scene == "GameLoading"));
         Assert.Equal(new[] { -1, -1, 15002 }, GlobalData.WarPropID);
         Assert.Equal(0, Player.PrewarProps.GetItemCount(15002));

@@ -7,10 +7,8 @@ using Xunit;
 // Jobs 20-21: pets (Pad_Pet, PetManager, petItem, Petselection) and the nest (Pad_Nest, Nest_ModelMove, EggModelControler).
 public class PetTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
     static CharacterInfos Hero(int i) => GameAttribute.gameAttribute.allCharacters[i];
     static string[] Models(GameObject parent) => parent.transform.Cast<Transform>().Select(t => t.name).ToArray();
-    static GameObject Find(Component pad, string path) => pad.transform.Find(path).gameObject;
 
     Pad_Pet OpenPets()
     {

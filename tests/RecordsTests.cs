@@ -6,7 +6,6 @@ using Xunit;
 // Jobs 22-24: achievements, adventure records, redeem codes.
 public class RecordsTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
 
     static achieItem[] AchievementRows() =>
         Pad<Pad_achievement>().transform.Find("Panel/achiList").Cast<Transform>().Select(t => t.GetComponent<achieItem>()).ToArray();
@@ -19,7 +18,7 @@ public class RecordsTests : GameTest
         Player.MaterialProps.AddConsumablesData(60001, 25);    // chips enough to unlock the first pet
         Click(Pad_GameStart.Instance.HandBook.gameObject);
         Click(Pad<Pad_Pet>().LockBtn);
-        Click(Pad<Pad_Pet>().transform.Find("Btn_Close").gameObject);
+        Click(Find(Pad<Pad_Pet>(), "Btn_Close"));
         Run(0.5f);
         Assert.True(Pad_GameStart.Instance.AchiRedPoint.activeSelf);
 
@@ -70,12 +69,12 @@ public class RecordsTests : GameTest
             r.Find("Hero0/Level").GetComponent<Text>().text + " " + r.Find("Hero2").gameObject.activeSelf).ToArray();
         Assert.Equal(new[] { "1 900 2级 False", "2 500 3级 False", "3 300 1级 False" }, Rows());
 
-        Click(pad.transform.Find("DistanceButton").gameObject);
+        Click(Find(pad, "DistanceButton"));
         Run(0.1f);                                             // the score rows go at the frame's end
         Assert.Equal(new[] { "1 9000米 2级 False", "2 5000米 3级 False", "3 3000米 1级 False" }, Rows());
         Assert.Equal(-318, ((RectTransform)content.GetChild(2)).anchoredPosition.y);
 
-        Click(pad.transform.Find("CancalButton").gameObject);
+        Click(Find(pad, "CancalButton"));
         Assert.False(pad.IsShow());
         NoExceptions();
     }

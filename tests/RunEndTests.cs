@@ -8,9 +8,6 @@ using Xunit;
 // The run's end and its side trip (jobs 14-16): the bonus level, pause and settings, death, revive and results.
 public class RunEndTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
-    static string Scene => SceneManager.GetActiveScene().name;
-    static GameObject Find(Component pad, string path) => pad.transform.Find(path).gameObject;
 
     // A player moving a slider: it takes the value, its handlers run on the drag and on the release.
     static void Slide(Component pad, string path, float value)

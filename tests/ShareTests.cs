@@ -7,7 +7,6 @@ using Xunit;
 // Jobs 25-26: share, photo and face detection.
 public class ShareTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
 
     public ShareTests() { ShareSdk.Sent.Clear(); }
 
@@ -16,18 +15,13 @@ public class ShareTests : GameTest
     // A run of more than three minutes, its first kills scored; its results screen opens the share pad.
     Pad_Share ShareFromTheResults()
     {
-        foreach (int id in new[] { 20001, 20002, 20003 }) PlayerPrefs.SetInt(id + "level", 1);   // the team hatched
-        BootToMenu();
-        Assert.True(Until(() => Logs.Contains("package_index：0")));   // the menu's server replies are in
-        Click(Pad_GameStart.Instance.MapleStory.gameObject);
-        Click(Pad<Pad_Prewarprops>().transform.Find("StartButton").gameObject);
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Running" && PlayerManager.instance != null, 20));
+        StartRun();
         Assert.True(Until(() => GlobalData.LastScore > 0, 5));
         GlobalData.PlayTime = 200;
         Pad_Calc results = Pad_GamePlay.Instance.UI_Calc;
         results.ShowPad(true);                                 // as the run's end shows it
         Run(0.5f);
-        Assert.Equal(!Player.hasShareReward, results.share_button.transform.Find("ItemBackGround").gameObject.activeSelf);
+        Assert.Equal(!Player.hasShareReward, Find(results.share_button, "ItemBackGround").activeSelf);
         Click(results.share_button.gameObject);
         Run(0.1f);
         return OpenShare();

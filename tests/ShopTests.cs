@@ -6,7 +6,6 @@ using Xunit;
 // Jobs 18-19: the shop, gift packs.
 public class ShopTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
 
     void MenuWithPackageIndex()
     {
@@ -48,7 +47,7 @@ public class ShopTests : GameTest
         Click(shop.Dimaons[0].btnBuy);                  // 1,000 coins for 10 diamonds
         Assert.Equal((1000, 40), (Player.coin, Player.diamond));
 
-        Click(shop.transform.Find("QuitButton").gameObject);
+        Click(Find(shop, "QuitButton"));
         Assert.False(shop.IsShow());
         NoExceptions();
     }
@@ -117,7 +116,7 @@ public class ShopTests : GameTest
         Pad_Shop shop = OpenShop();
         Click(shop.m_buttonObj[3]);
         Packageshop once = shop.Packages.Single(p => p.shopData.commodity_IndexID == 102002);
-        Click(once.transform.Find("BuyButton").gameObject);
+        Click(Find(once, "BuyButton"));
         Assert.Equal(310, Player.diamond);
         Assert.Equal(1, SaveData.GetInt("Package102002"));
         Run(0.1f);
@@ -140,12 +139,12 @@ public class ShopTests : GameTest
         Pad_BuySausage pad = Pad<Pad_BuySausage>();
         pad.ShowPad(true);
         Run(0.1f);
-        Click(pad.transform.Find("BackButton").gameObject);
+        Click(Find(pad, "BackButton"));
         Assert.False(pad.IsShow());
         Assert.Equal(50, Player.diamond);
 
         pad.ShowPad(true);
-        Click(pad.transform.Find("OKButton").gameObject);
+        Click(Find(pad, "OKButton"));
         Assert.False(pad.IsShow());
         Assert.Equal(100, Player.diamond);
         NoExceptions();

@@ -6,8 +6,6 @@ using Xunit;
 // Training (job 17): from the nest's training button, with the first hero hatched.
 public class TrainingTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
-    static string Scene => SceneManager.GetActiveScene().name;
     static new Pad_Traning Hud => Pad_GamePlay.Instance.UI_Traning;
     static string TimeLeft => Hud.transform.Find("PlayGameTime").GetComponent<Text>().text;
 
@@ -35,7 +33,7 @@ public class TrainingTests : GameTest
         Assert.True(Until(() => Scene == "Training" && PlayerManager.instance != null, 20));
         Run(0.5f);
         Assert.False(TouchController.isEnableInput);
-        Assert.True(Hud.transform.Find("ReadyGo").gameObject.activeSelf);
+        Assert.True(Find(Hud, "ReadyGo").activeSelf);
         Assert.True(Until(() => TouchController.isEnableInput, 6));
     }
 
@@ -59,9 +57,9 @@ public class TrainingTests : GameTest
         Assert.Equal("00:00", TimeLeft);
         Assert.InRange(GlobalData.Distance, 600, 1000);
         Run(0.1f);
-        Assert.False(results.transform.Find("ScoreImage").gameObject.activeSelf);
+        Assert.False(Find(results, "ScoreImage").activeSelf);
         Assert.Equal((4000 + GlobalData.Coin, 30 + GlobalData.FoodProp), (Player.coin, Player.food));
-        Click(results.transform.Find("OKButton").gameObject);
+        Click(Find(results, "OKButton"));
         Assert.True(Until(() => Scene == "GameStart" && Pad_GameStart.Instance != null, 20));
         NoExceptions();
     }

@@ -9,10 +9,8 @@ public class TutorialTests : GameTest
 {
     static NoviceGuide Guide => NoviceGuide.Instance;
     static Pad_GameStart Menu => Pad_GameStart.Instance;
-    static string Scene => SceneManager.GetActiveScene().name;
     // The step the guide shows, 0 when it is hidden.
     static int Step => Guide.gameObject.activeSelf ? Guide.GetTeachIndex() : 0;
-    static GameObject Button(PadBase pad, string path) => pad.transform.Find(path).gameObject;
 
     // Taps on the guide's mask, each moving on a step that highlights no button.
     static void Next(int taps = 1)
@@ -53,7 +51,7 @@ public class TutorialTests : GameTest
         Click(nest.Fuhua_Feed);
         Assert.True(Until(() => Step == 7, 4));                  // once the hatch has played
         Next();
-        Click(Button(nest, "Btn_Close"));
+        Click(Find(nest, "Btn_Close"));
         Assert.Equal(9, Step);
     }
 
@@ -65,9 +63,9 @@ public class TutorialTests : GameTest
         Next(5);
         Assert.Equal(15, Step);
         Pad_Prewarprops pre = Pad<Pad_Prewarprops>();
-        Click(Button(pre, "PetButton"));
+        Click(Find(pre, "PetButton"));
         Assert.Equal(16, Step);
-        Click(Button(pre, "StartButton"));
+        Click(Find(pre, "StartButton"));
         Assert.True(Until(() => Scene == "Running" && Step == 17, 20));
         Assert.True(PlayerManager.instance.isTeachStopMove);
     }
@@ -107,7 +105,7 @@ public class TutorialTests : GameTest
         // Back on the menu after the run, the pet pad shows the pets' steps, and only once.
         Pad_GamePlay.Instance.UI_Calc.ShowPad(true);             // as the run's end shows it
         Run(0.5f);
-        Click(Button(Pad_GamePlay.Instance.UI_Calc, "OKButton"));
+        Click(Find(Pad_GamePlay.Instance.UI_Calc, "OKButton"));
         Assert.True(Until(() => Scene == "GameStart" && Menu != null, 20));
         Run(1);
         Assert.Equal(0, Step);
@@ -115,17 +113,17 @@ public class TutorialTests : GameTest
         Assert.Equal(29, Step);
         Next(7);
         Assert.Equal((0, TeachStepType.TEACH_FOOD), (Step, Guide.GetBigTeachIndex()));
-        Click(Button(Pad<Pad_Pet>(), "Btn_Close"));
+        Click(Find(Pad<Pad_Pet>(), "Btn_Close"));
         Click(Menu.HandBook.gameObject);
         Assert.Equal(0, Step);
-        Click(Button(Pad<Pad_Pet>(), "Btn_Close"));
+        Click(Find(Pad<Pad_Pet>(), "Btn_Close"));
 
         // The nest shows the dress steps; closing it, the menu points at the nest again: the food left hatches
         // the second hero.
         Click(Menu.InsectNest.gameObject);
         Assert.Equal(36, Step);
         Next(4);
-        Click(Button(Pad<Pad_Nest>(), "Btn_Close"));
+        Click(Find(Pad<Pad_Nest>(), "Btn_Close"));
         Assert.Equal(41, Step);
         Click(Menu.InsectNest.gameObject);
         Assert.Equal(0, Step);
@@ -157,7 +155,7 @@ public class TutorialTests : GameTest
         Run(1);
         Assert.Equal((0, TeachStepType.TEACH_FIGHTING), (Step, Guide.GetBigTeachIndex()));
         Click(Menu.MapleStory.gameObject);
-        Click(Button(Pad<Pad_Prewarprops>(), "StartButton"));
+        Click(Find(Pad<Pad_Prewarprops>(), "StartButton"));
         Assert.True(Until(() => Scene == "Running" && Step == 17, 20));
         NoExceptions();
     }

@@ -5,7 +5,6 @@ using Xunit;
 // Jobs 4-5: wallet and saves, stamina refill.
 public class WalletTests : GameTest
 {
-    static PlayerData Player => PlayerData.GetInstance();
 
     [Fact]
     public void WalletAndHeroProgressSurviveARestart()

@@ -76,7 +76,7 @@ public static class AnalysisMessage
         // index 3.
         if (int.Parse(jd["resultCode"].ToString()) != -1)
         {
-            float temp = float.Parse(jd["resultDesc"].ToString());
+            float temp = float.Parse(jd["resultDesc"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
             m2c_pi.package_index = System.Convert.ToInt32(temp);
         }
@@ -102,7 +102,7 @@ public static class AnalysisMessage
         // any flag other than "1" gives false.
         string[] ss = temp.Split('@');
 
-        m2c_cv.version = float.Parse(ss[0]);
+        m2c_cv.version = float.Parse(ss[0], System.Globalization.CultureInfo.InvariantCulture);
         m2c_cv.isUpdate = ss[1] =="1" ? true:false;
 
         NetManager.Instance.WhenRetCheckVersion(m2c_cv);

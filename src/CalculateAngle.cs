@@ -16,8 +16,7 @@ public class CalculateAngle : MonoBehaviour {
 		float a,b;
 		a = to.y - vec.y;
 		b = vec.x - form.x;
-		float tan = a / b;
-		return RadToDegree( Mathf.Atan ( tan ) );
+		return RadToDegree( Mathf.Atan2 ( a , b ) );
 	}
 	
 	/// <summary>

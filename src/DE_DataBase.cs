@@ -553,8 +553,8 @@ public class DataBase : MonoBehaviour
     {
         GameParamsData gameParam = GameParamsDatas[0];
 
-        int result = Mathf.CeilToInt((distance * gameParam.ad_scoreParam / 100 + killScores)
-        * (1 + (distance / gameParam.ad_awardDistance) * gameParam.ad_awardParam / 100));
+        int result = Mathf.CeilToInt(distance * gameParam.ad_scoreParam / 100
+        * (1 + (distance / gameParam.ad_awardDistance) * gameParam.ad_awardParam / 100) + killScores);
 
 
         return result;

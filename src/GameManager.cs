@@ -75,7 +75,7 @@ public class GameManager : MonoBehaviour
         set
         {
             if (!ReferenceEquals(Instance, null))
-                Instance.m_database = null;
+                Instance.m_database = value;
         }
     }
 

@@ -68,7 +68,7 @@ public class MyMath
 
         float curdis = curVal - area[0];
 
-        while (!(curdis < sigmentDis * part || curdis > sigmentDis * part + sigmentDis))
+        while (curdis > sigmentDis * part + sigmentDis)
         {
             part++;
         }
@@ -221,15 +221,15 @@ public class MyMath
         Vector3 parallel = Vector3.up;
         if (direction.y == 0 && direction.x == 0)
         {
-            z = 0;
-            x = length;
-            y = 0;
+            z = original.z;
+            x = length + original.x;
+            y = original.y;
         }
         else if (direction.x == 0 && direction.z == 0)
         {
-            x = 0;
-            z = length;
-            y = 0;
+            x = original.x;
+            z = length + original.z;
+            y = original.y;
         }
         else
         {

@@ -19,6 +19,7 @@ public class MyTimer  {
     private bool m_isAdd;                         //正/倒计时
     private float m_curTime;                      //当前时间
     private float m_triggerTime;                  //指定时时间
+    private float m_startTime;                    //起始时间
     /// <summary>
     /// Real-time stamp of the last UpdateNoScale call, or of Start, used to measure the next
     /// interval; Update ignores it.
@@ -49,6 +50,7 @@ public class MyTimer  {
             this.m_curTime = _second;                  //倒计时时  xs
             this.m_triggerTime = 0;                      //倒计时时 0s
         }
+        this.m_startTime = this.m_curTime;
     }
 
     public void Start(EventHandler _tick)
@@ -164,7 +166,7 @@ public class MyTimer  {
     public void Restart()
     {
         this.m_isRunning = true;
-        this.m_curTime = 0;
+        this.m_curTime = this.m_startTime;
     }
 
 
@@ -174,7 +176,7 @@ public class MyTimer  {
     public void Reset()
     {
         this.m_isRunning = false;
-        this.m_curTime = 0;
+        this.m_curTime = this.m_startTime;
         // Clears the callback too, so Start must be given a new one before tick can fire again;
         // the trigger time is kept.
         this.tick = null;

@@ -170,7 +170,7 @@ public class NetManager : MonoBehaviour
             Debug.Log("!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!!");
             // The pad opens only when the server flags an update and its version is higher than
             // the app's. Server 1.3 against app "1.2" opens it; 1.2 against "1.2" does not.
-            if (GameManager.Instance.isNeedUpdateVersion && GameManager.Instance.newVersionNumb > float.Parse(Application.version))
+            if (GameManager.Instance.isNeedUpdateVersion && GameManager.Instance.newVersionNumb > float.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture))
             {
                 Pad_VersionUpdate pvu = UIManager.Instance.GetPad("Pad_VersionUpdate") as Pad_VersionUpdate;
 

@@ -84,7 +84,7 @@ public class PhysicalStrengthTimer : MonoBehaviour {
         else if ((strength + recoverStr) <= strengthMax && recoverStr > 0)
         {
             PlayerData.GetInstance().SetPhysicalStrength((int)recoverStr);
-            SaveData.SetString("PhyStrengthTime", nowTime.ToString());
+            SaveData.SetString("PhyStrengthTime", (savedTime + recoverStr * _recoverStrengthTime).ToString());
         }
 
         //通过计算获得倒计时 

@@ -173,9 +173,9 @@ public class TalkingDataManager : MonoBehaviour {
                 {
                     data.Add("货币数量", count);
                     TalkingDataGA.OnEvent("钻石消耗", data);
-                    // Diamond spending is also logged as one item bought with the negative count
-                    // as its price, then one item used, both named by the label.
-                    DiamondOnPurchase((string)data["途径"], 1, count);
+                    // Diamond spending is also logged as one item bought with the spent amount as
+                    // its price, then one item used, both named by the label.
+                    DiamondOnPurchase((string)data["途径"], 1, -count);
                     DiamondOnUse((string)data["途径"], 1);
                 }
                 break;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using GameEvent;
@@ -63,11 +64,14 @@ public class BootTests : GameTest
     }
 
     [Theory]
-    [InlineData("127.0.0.1")]
-    [InlineData("127.0.0.2")]   // nothing listens there
-    public void AnEqualVersionOrNoServerOpensNothing(string serverHost)
+    [InlineData("127.0.0.1", "1.0", "")]
+    [InlineData("127.0.0.2", "1.0", "")]        // nothing listens there
+    [InlineData("127.0.0.1", "0.95", "de-DE")]  // older, on a device whose decimal mark is a comma
+    public void AnEqualOrOlderVersionOrNoServerOpensNothing(string serverHost, string version, string culture)
     {
         Start.Scenes.ServerHost = serverHost;
+        Servers.Game.Version = version;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         BootToTitle();
         Assert.True(Until(() => Logs.Any(l => l.Contains("WhenRetCheckVersion") || l.Contains("msgid:1004"))));
         Run(1);

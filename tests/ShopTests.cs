@@ -46,6 +46,7 @@ public class ShopTests : GameTest
         Assert.False(shop.m_ShopList[0].gameObject.activeSelf);
         Click(shop.Dimaons[0].btnBuy);                  // 1,000 coins for 10 diamonds
         Assert.Equal((1000, 40), (Player.coin, Player.diamond));
+        Assert.Equal("Item.OnPurchase 钻石买金币 1 10", TalkingDataGA.Records.Last(r => r.StartsWith("Item.OnPurchase")));
 
         Click(Find(shop, "QuitButton"));
         Assert.False(shop.IsShow());

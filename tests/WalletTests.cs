@@ -45,6 +45,8 @@ public class WalletTests : GameTest
         Run(1.1f);
         Assert.Equal(22, Player.physical_strength);
         Assert.Equal("4:10", Pad<Pad_Buy>().text.text);   // 300 - 650 % 300 seconds
+        Run(1.1f);                                        // the 50 s into the next point are kept
+        Assert.Contains(Pad<Pad_Buy>().text.text, new[] { "4:10", "4:09" });
 
         // Time that passed while the game was closed counts too.
         LastRefillSecondsAgo(900);

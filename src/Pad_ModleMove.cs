@@ -129,6 +129,10 @@ public class Pad_ModleMove : MonoBehaviour
                         Exchange(tagertObj);
                     }
                 }
+                else
+                {
+                    _trans.localPosition = start_pos;
+                }
             }
             else
             {

@@ -10,11 +10,11 @@ public class MenuTests : GameTest
     static Pad_GameStart Menu => Pad_GameStart.Instance;
     static string Dialog => Pad<Pad_ConfirmDialog>().IsShow() ? Pad<Pad_ConfirmDialog>().txt_content.text : null;
 
-    // Presses on one team slot's model, moves to another slot and lets go.
-    static void DragModel(int from, int to)
+    // Presses on one team slot's model, moves to another slot (or the offset from it) and lets go.
+    static void DragModel(int from, int to, Vector3 offset = default)
     {
         Vector3 a = Camera.main.WorldToScreenPoint(Menu.RoleParentObj[from].transform.GetChild(0).position);
-        Vector3 b = Camera.main.WorldToScreenPoint(Menu.RoleParentObj[to].transform.GetChild(0).position);
+        Vector3 b = Camera.main.WorldToScreenPoint(Menu.RoleParentObj[to].transform.GetChild(0).position + offset);
         Input.mousePosition = a;
         Input.SetMouseButton(0, true);
         Engine.Tick(1f / 30);
@@ -69,6 +69,21 @@ public class MenuTests : GameTest
 
         Assert.True(Until(() => Scene == "Running"));
         Assert.Equal(new[] { 20005, 20002, 20001 }, GameAttribute.gameAttribute.currentUseCharacters.Select(c => c.hero_id));
+    }
+
+    [Fact]
+    public void AModelLetGoOverTheGroundGoesBackToItsSlot()
+    {
+        BootToMenu();
+        Run(2);
+        Transform model = Menu.RoleParentObj[0].transform.GetChild(0);
+        Vector3 slot = model.localPosition;
+        GameObject ground = new GameObject("Ground");
+        ground.AddComponent<BoxCollider>().size = Vector3.one;
+        ground.transform.position = Menu.RoleParentObj[1].transform.GetChild(0).position + Vector3.down * 3;
+        DragModel(0, 1, Vector3.down * 3);
+        Assert.Equal(slot, model.localPosition);
+        NoExceptions();
     }
 
     [Fact]

@@ -106,10 +106,11 @@ public class Pad_Nest : PadBase {
     public Text Acquisitionmode1;
     public Image AcquisitionmodeImage;
     /// <summary>
-    /// Price stored by ShowAttribute1 for blue-jewel (diamond) and gold-jewel (coin) costumes;
-    /// OnlockFashi1/2 compare it to that balance and deduct it.
+    /// Prices of the first and the second unlock way, stored by ShowAttribute1 for blue-jewel
+    /// (diamond) and gold-jewel (coin) ways; OnlockFashi1/2 compare them to that balance and deduct them.
     /// </summary>
     private int AcquiManny = 0;
+    private int AcquiManny2 = 0;
     public Text Acquisitionmode2;
 
 
@@ -499,6 +500,8 @@ public class Pad_Nest : PadBase {
           Acquisitionmode2.text = fashion[i].getTypeDesc_2.ToString();
         unlockType1 = fashion[i].GetType01;
         unlockType2 = fashion[i].getType02;
+        if (unlockType2 == (int)DressUnlockMethod.blueJewelWeigh || unlockType2 == (int)DressUnlockMethod.goldJewelWeigh)
+            AcquiManny2 = DataBase.Instance.GetShopDataByIndex(fashion[i].getID02).Actual_numb;
 
         Dressdescription.text = fashion[i].describe.ToString();
 
@@ -1028,7 +1031,7 @@ public class Pad_Nest : PadBase {
 
                 //消化钻石
                 PlayerData.GetInstance().SetDiamond(-AcquiManny);
-                    TalkingDataManager.Instance.OnEvent(ItemType.coin, -100, -1, "钻石购买装扮");
+                    TalkingDataManager.Instance.OnEvent(ItemType.diamond, -AcquiManny, -1, "钻石购买装扮");
                     Pad_Buy pad = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
                     pad.ShowGold();
                 
@@ -1047,7 +1050,7 @@ public class Pad_Nest : PadBase {
         }
         else if (unlockType1 == 2)
         {
-            OnlockFashiByCoin();
+            OnlockFashiByCoin(AcquiManny);
         }
         else if (unlockType1 == 3)
         {
@@ -1081,13 +1084,13 @@ public class Pad_Nest : PadBase {
         {
 
             // Second unlock way; it unlocks before showing _Modles and plays no purchase sound.
-            if (PlayerData.GetInstance().diamond >= AcquiManny)
+            if (PlayerData.GetInstance().diamond >= AcquiManny2)
             {
                 unLockdress();
                 _Modles.SetActive(true);
                 //消化钻石
-                PlayerData.GetInstance().SetDiamond(-AcquiManny);
-                TalkingDataManager.Instance.OnEvent(ItemType.coin, -100, -1, "钻石购买装扮");
+                PlayerData.GetInstance().SetDiamond(-AcquiManny2);
+                TalkingDataManager.Instance.OnEvent(ItemType.diamond, -AcquiManny2, -1, "钻石购买装扮");
                 Pad_Buy pad = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
                 pad.ShowGold();
             }
@@ -1103,7 +1106,7 @@ public class Pad_Nest : PadBase {
         }
         else if (unlockType2 == 2)
         {
-            OnlockFashiByCoin();
+            OnlockFashiByCoin(AcquiManny2);
         }
         else if (unlockType2 == 3)
         {
@@ -1126,15 +1129,15 @@ public class Pad_Nest : PadBase {
     }
 
     //金币解锁装扮
-    private void OnlockFashiByCoin()
+    private void OnlockFashiByCoin(int price)
     {
-        if (PlayerData.GetInstance().coin >= AcquiManny)
+        if (PlayerData.GetInstance().coin >= price)
         {
             AudioManager.Instance.SoundPlay("sound_ribbon_boom");
             _Modles.SetActive(true);
             unLockdress();
-            PlayerData.GetInstance().SetCoin(-AcquiManny);
-            TalkingDataManager.Instance.OnEvent(ItemType.coin, -AcquiManny, -1, "金币购买装扮");
+            PlayerData.GetInstance().SetCoin(-price);
+            TalkingDataManager.Instance.OnEvent(ItemType.coin, -price, -1, "金币购买装扮");
             (UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy).ShowGold();
         }
         else

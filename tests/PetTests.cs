@@ -220,6 +220,24 @@ public class PetTests : GameTest
     }
 
     [Fact]
+    public void NestCostumeSecondWayChargesItsOwnPrice()
+    {
+        Start.Scenes.PassTutorial = true;
+        HatchedHero(1);
+        BootToMenu();
+        Player.SetDiamond(50);                                // 100 diamonds
+        FashionData armour = DataBase.Instance.GetFashionDatasByHeroID(20002)[2];
+        (armour.getType02, armour.getID02) = (1, 109001);     // 5,000 coins, or else 100 diamonds
+        Pad_Nest nest = OpenNest();
+        Click(Find(nest, "Btn_Right"));
+        Run(1);
+        Click(nest.Icon_1[2].gameObject);
+        Click(nest.get_2);
+        Assert.Equal((0, 1000, 1), (Player.diamond, Player.coin, GlobalData.s_DressUpData[1][2]));
+        NoExceptions();
+    }
+
+    [Fact]
     public void NestRefusesWithoutEnoughFoodDiamondsOrCoins()
     {
         Start.Scenes.PassTutorial = true;

@@ -5,13 +5,15 @@ public class ShowModle : MonoBehaviour
     public GameObject tagerModel;
 
     private GameObject tagerObj;
+    private GameObject render;
+    private RenderTexture rt;
 
     private float m_fDeltaX;
 
     // Use this for initialization
     private void Start()
     {
-        GameObject render = new GameObject("_Rendering");
+        render = new GameObject("_Rendering");
         tagerObj = (GameObject)GameObject.Instantiate(tagerModel, new Vector3(0f, 0f, 0f),
             this.transform.rotation);
         tagerObj.transform.parent = render.transform;
@@ -30,7 +32,7 @@ public class ShowModle : MonoBehaviour
         _camera.transform.LookAt(new Vector3(tagerObj.transform.position.x, tagerObj.transform.position.y + 0.7f,
             tagerObj.transform.position.z));
 
-        RenderTexture rt = new RenderTexture(512, 512, 1, RenderTextureFormat.ARGB32);
+        rt = new RenderTexture(512, 512, 1, RenderTextureFormat.ARGB32);
         _camera.targetTexture = rt;
 
         UnityEngine.UI.Graphic.defaultGraphicMaterial.mainTexture = rt;
@@ -47,5 +49,11 @@ public class ShowModle : MonoBehaviour
             m_fDeltaX = Input.GetAxis("Mouse X") * Time.deltaTime * 1000f;
             tagerObj.transform.Rotate(new Vector3(0f, -m_fDeltaX, 0f), Space.World);
         }
+    }
+
+    private void OnDestroy()
+    {
+        Destroy(render);
+        Destroy(rt);
     }
 }

@@ -87,6 +87,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void TheModelViewerReleasesItsRenderTextureWhenTheMenuIsLeft()
+    {
+        BootToMenu();
+        Texture viewer = UnityEngine.UI.Graphic.defaultGraphicMaterial.mainTexture;
+        Assert.IsType<RenderTexture>(viewer);
+        SceneManager.LoadScene("GameStart");
+        Run(1);
+        Assert.True(viewer == null);
+        NoExceptions();
+    }
+
+    [Fact]
     public void WithTooLittleStaminaTheRunDoesNotStartAndTheShopIsOffered()
     {
         Servers.Location.Province = "火星";   // the default package index: no gift pack is offered instead of the shop

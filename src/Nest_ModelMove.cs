@@ -12,12 +12,13 @@ public class Nest_ModelMove : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     private Vector3 m_CachedPos;
     private GameObject model;
 
-    private float m_fValue = 8f / Screen.width;
+    private float m_fValue;
 
     public void OnBeginDrag(PointerEventData eventData)
     {
         m_fLastInputX = eventData.position.x;
         model = Pad_Nest.Instance.dresmodle;
+        m_fValue = 8f / Screen.width;
     }
 
     public void OnDrag(PointerEventData eventData)

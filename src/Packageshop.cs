@@ -159,8 +159,8 @@ public class Packageshop : MonoBehaviour
         }
         else if (result == PayResult.kPayItemOverflow)
         {
-            // Same dialog choice as on success, with the over-limit message, and the created
-            // dialog is given no confirm callback.
+            // Same dialog choice as on success, with the over-limit message; the created dialog
+            // is destroyed on confirm.
             if (GameManager.Instance.uiManager && GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") != null)
             {
                 Pad_ConfirmDialog confirmDialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
@@ -172,7 +172,10 @@ public class Packageshop : MonoBehaviour
                 Pad_ConfirmDialog confirmDialog = LoadTools.CreateUIPrefab("UIPrefabs/Pad_ConfirmDialog", Vector2.zero, Pad_GamePlay.Instance.transform.parent.gameObject).GetComponent<Pad_ConfirmDialog>();
                 confirmDialog.transform.localPosition = new Vector3(0, 0, -10);
                 string strTips = "购买后，物品数量将超出上限，无法继续购买！";
-                confirmDialog.ShowConfirm(string.Empty, strTips, "确定", null);
+                confirmDialog.ShowConfirm(string.Empty, strTips, "确定", delegate ()
+                {
+                    GameObject.Destroy(confirmDialog.gameObject);
+                });
             }
         }
        });

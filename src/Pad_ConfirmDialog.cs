@@ -195,6 +195,7 @@ public class Pad_ConfirmDialog : PadBase
             GameObject achieveObj = LoadTools.CreateUIPrefab("UIPrefabs/Pad_Shop", Vector2.zero, parentAchieveObj);
             Pad_Shop achievepad = achieveObj.GetComponent<Pad_Shop>();
             achievepad.ShowPad();
+            achievepad.ChooseOnce(ChooseShopType);
         }
     }
 

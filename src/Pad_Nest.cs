@@ -383,10 +383,6 @@ public class Pad_Nest : PadBase {
             return;
         }
 
-        // ShowPlayProp copies whatever skillname, skilldes, m_level and m_attack hold at this
-        // moment; those fields are rewritten further down in this method.
-        ShowPlayProp(hero);
-
         // Food and hatch costs are both the level_need_num for the hero at its current level, so
         // after levelUP they show the cost of the next level.
         FeedNumb.text = DataBase.Instance.GetLevelUpDataByLevel(hero.hero_id, hero.level).level_need_num.ToString();
@@ -425,6 +421,9 @@ public class Pad_Nest : PadBase {
                 Icon_1[i].gameObject.SetActive(false); 
             }
         }
+
+        // ShowPlayProp copies skillname, skilldes, m_level and m_attack as just written above.
+        ShowPlayProp(hero);
 
         // Owned markers are only updated when the icon count equals the length of this pet's row
         // in s_DressUpData; otherwise they keep their previous state.
@@ -1324,8 +1323,8 @@ public class Pad_Nest : PadBase {
     public void OnFuhua_Feed()
     {
 
-        // The normal path runs unless the guide is on teach step 6 or the nest big step is already
-        // done; the else branch is the tutorial path.
+        // The normal path runs unless the guide is on teach step 6 or the nest big step is still to
+        // be done (IsUesedBigStep answers true until it is); the else branch is the tutorial path.
         if (!NoviceGuide.Instance.IsThisTeachIndex(6) && !NoviceGuide.Instance.IsUesedBigStep((int)NoviceGuideConst.GetNests))
         {
             // Not enough food opens the same purchase dialog as LackSau.

@@ -108,7 +108,7 @@ public class Pad_Pet : PadBase
 
                 foreach(Text t in texts)
                 {
-                    if(t.name.Equals(lockChipNum))
+                    if(t.name.Equals(lockChipNum.name))
                     {
                         t.material = new Material(Shader.Find("UI/Default Grey"));
                     }
@@ -364,9 +364,10 @@ public class Pad_Pet : PadBase
 
     IEnumerator createUnlockTx()
     {
-        petItemList[ItemChooseIndex].UnlockTx.SetActive(true);
+        petItem item = petItemList[ItemChooseIndex];
+        item.UnlockTx.SetActive(true);
         yield return new WaitForSeconds(0.26f);
-        Image[] img = petItemList[ItemChooseIndex].GetComponentsInChildren<Image>(true);
+        Image[] img = item.GetComponentsInChildren<Image>(true);
         
         foreach (Image p in img){
             p.material = new Material(Shader.Find("UI/Default"));

@@ -96,6 +96,7 @@ public class Pad_TakePhoto : PadBase
         if (!GameAttribute.gameAttribute.allCharacters[pad.index].modelChangedName.Equals(string.Empty)) {
             modelName = GameAttribute.gameAttribute.allCharacters[pad.index].modelChangedName;
         }
+        Destroy(model);
         model = LoadTools.CreatePrefab("RolePrefabs/" + modelName, new Vector3(-50,-500,80), modelParent.gameObject);
         ac = model.GetComponent<AnimatorController_Character>();
         ac.isUIModel = true;
@@ -189,6 +190,7 @@ public class Pad_TakePhoto : PadBase
                 WebCamDevice[] devices = WebCamTexture.devices;
                 if (devices.Length > 0)
                 {
+                    Destroy(mWebcamTex);
                     mWebcamTex = new WebCamTexture(devices[devices.Length > 1 ? 1 : 0].name, cameraWidth, cameraHeight, fps);
                     instance.cameraImage.rectTransform.sizeDelta = new Vector2(cameraWidth, cameraHeight);
                     instance.cameraImage.texture = mWebcamTex;
@@ -198,6 +200,7 @@ public class Pad_TakePhoto : PadBase
             }
 
         }
+        if (!mWebcamTex) yield break;
         int videoRotationAngle = mWebcamTex.videoRotationAngle;
         instance.cameraImage.transform.rotation = Quaternion.Euler(0,180,-videoRotationAngle);
     }
@@ -228,6 +231,7 @@ public class Pad_TakePhoto : PadBase
         float offsetX = lastWidth / 1080;
         float offsetY = lastHeight / 1920;
         Rect rect = new Rect(0, 0, Screen.width, Screen.height);
+        Destroy(photoSave);
         photoSave = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
         photoSave.ReadPixels(rect, 0, 0);
         photoSave.Apply();
@@ -236,6 +240,7 @@ public class Pad_TakePhoto : PadBase
         instance.cameraImage.rectTransform.sizeDelta = new Vector2(1080*offsetX,1920*offsetY);
         instance.model.SetActive(false);
         instance.ac = null;
+        instance.btn_Close.gameObject.SetActive(true);
         instance.btn_Save.gameObject.SetActive(true);
         instance.Btn_Rephoto.gameObject.SetActive(true);
         instance.btn_TakePhoto.gameObject.SetActive(false);

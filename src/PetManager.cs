@@ -13,7 +13,7 @@ public class PetManager : MonoBehaviour
         int value = GetPetLv(index);
         if (value == 99)
             return;
-        SaveData.SetInt("PetLv" + index, value + count);
+        SaveData.SetInt("PetLv" + index, Mathf.Min(value + count, 99));
     }
 
     public static void SetPetBattleTeam(int index, int pos)

@@ -170,13 +170,13 @@ public class GameStartScripts : MonoBehaviour
 
         for (int i = 0; i < downControlList.Count; i++)
         {
-            tempX = downControlList[i].anchoredPosition.x;
+            tempX = downControlList[i].localPosition.x;
             downControlList[i].DOLocalMoveX(tempX + 1080f, 0f);
         }
 
         for (int i = 0; i < middleControlList.Count; i++)
         {
-            tempX = middleControlList[i].anchoredPosition.x;
+            tempX = middleControlList[i].localPosition.x;
             middleControlList[i].DOLocalMoveX(tempX - 1080f, 0f);
         }
     }
@@ -198,13 +198,13 @@ public class GameStartScripts : MonoBehaviour
 
         for (int i = 0; i < downControlList.Count; i++)
         {
-            tempX = downControlList[i].anchoredPosition.x;
+            tempX = downControlList[i].localPosition.x;
             downControlList[i].DOLocalMoveX(tempX - 1080f, 1.4f).SetEase(Ease.OutBounce);
         }
 
         for (int i = 0; i < middleControlList.Count; i++)
         {
-            tempX = middleControlList[i].anchoredPosition.x;
+            tempX = middleControlList[i].localPosition.x;
 
             // Role models arrive staggered: role 0 starts at once, role 1 after 0.4 s, role 2
             // after 0.8 s, each sliding for 1.2 s.

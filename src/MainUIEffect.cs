@@ -65,7 +65,7 @@ public class MainUIEffect : MonoBehaviour
         animFlower_03.Stop();
         animFlower_031.Stop();
 
-        effectObj.SetActive(true);
+        effectObj.SetActive(false);
         CancelInvoke();
     }
 }

@@ -237,7 +237,7 @@ public class NoviceGuide : MonoBehaviour
             SaveTeach();
         }
         //这种要特殊情况处理，防止整个流程只突破一步无法存储数据
-        else if (m_teachBigIndex == DataBase.Instance.GetTeachsLastDataWithBigIndex()&&m_teachIndex== DataBase.Instance.GetTeachsLastIndex())
+        else if (m_teachBigIndex == DataBase.Instance.GetTeachsLastDataWithBigIndex()&&m_teachData.index== DataBase.Instance.GetTeachsLastIndex())
         {
             m_BigStepArray[m_teachBigIndex - 1] = 1;
             m_teachBigIndex = nextData.big_index;

@@ -247,7 +247,7 @@ public class Pad_GameBuff : PadBase
                     buffTmp.m_time.text = string.Empty;
                 }
 
-                if (buffTmp.item_type == (int)ItemBigType.attributeAdditionPercent)
+                if ((buffTmp.item_type == (int)ItemBigType.attributeAdditionPercent) || (buffTmp.item_type == (int)ItemBigType.attributeAdditionValue))
                 {
                     buffTmp.m_per.text = "+" + BuffManager.GetAttributeValue(buffTmp.item_id) * 0.01f + "%";
                 }
@@ -404,7 +404,7 @@ public class Pad_GameBuff : PadBase
 
                 //无敌
                 case 3:
-                    BuffManager.AddInvincibleBuff(itemData, itemData.continueSeconds);
+                    BuffManager.AddInvincibleBuff(itemData, (int)m_buff_icon[i].m_overTime);
                     break;
 
                 case 4:
@@ -417,16 +417,16 @@ public class Pad_GameBuff : PadBase
 
                 //加血
                 case 6:
-                    BuffManager.AddAttributeAddition(itemData, itemData.continueSeconds);
+                    BuffManager.AddAttributeAddition(itemData, (int)m_buff_icon[i].m_overTime);
                     break;
 
                 //攻击
                 case 7:
-                    BuffManager.AddAttributeAddition(itemData, itemData.continueSeconds);
+                    BuffManager.AddAttributeAddition(itemData, (int)m_buff_icon[i].m_overTime);
                     break;
 
                 case 8:
-                    BuffManager.AddSpeedBuff(itemData, itemData.continueSeconds);
+                    BuffManager.AddSpeedBuff(itemData, (int)m_buff_icon[i].m_overTime);
                     break;
 
             }

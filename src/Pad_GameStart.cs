@@ -449,9 +449,9 @@ public class Pad_GameStart : PadBase
 
 		AdsManager.Instance.CacheVideo ((str) =>
 			{
+				DestroyImmediate(wait);
 				if (str.Equals("success"))
 				{
-					DestroyImmediate(wait);
 					AdsManager.Instance.ShowVideo ((strr) =>
 						{
 							if (strr.Equals("success"))

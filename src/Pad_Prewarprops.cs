@@ -154,7 +154,7 @@ public class Pad_Prewarprops : PadBase
     {
         for (int i = 0; i < items.Length; i++)
         {
-            if (PlayerData.GetInstance().PrewarProps.GetItemCount(preproDatas[i].commodity_IndexID) > 0)
+            if (i < preproDatas.Length && PlayerData.GetInstance().PrewarProps.GetItemCount(preproDatas[i].commodity_IndexID) > 0)
             {
                 GlobalData.WarPropID[i] = preproDatas[i].Prop_ID01;
                 PlayerData.GetInstance().PrewarProps.ReduceConumableCount(preproDatas[i].commodity_IndexID, 1);

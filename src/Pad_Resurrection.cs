@@ -101,7 +101,7 @@ public class Pad_Resurrection : PadBase
 			{
 				//钻石购买
 				PlayerData.GetInstance().SetDiamond(-need_diamond);
-			    TalkingDataManager.Instance.OnEvent(ItemType.coin, -need_diamond, -1, "使用钻石复活");
+			    TalkingDataManager.Instance.OnEvent(ItemType.diamond, -need_diamond, -1, "使用钻石复活");
 
 			    GlobalData.s_reset_count++;
 				//若复活成功,则隐藏该界面,重新开始本场战斗
@@ -137,11 +137,15 @@ public class Pad_Resurrection : PadBase
                             ShowPad(false);
                             ResurrectionRole();
                         }
-                        if (tempresult.Equals("fail"))
+                        else
                         {
                             myTimer.Continue();
                         }
                     });
+                }
+                else
+                {
+                    myTimer.Continue();
                 }
             });
         }

@@ -32,6 +32,7 @@ public class Pad_Traning : PadBase
     protected override void OnEnable()
     {
         isShowCalc = false;
+        m_playGameTimer = new MyTimer(DataBase.Instance.GetGameParams().tr_timeLimit);
     }
 	protected override void OnDisable()
 	{

@@ -90,9 +90,8 @@ public class PreItem : PadBase
             Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
             string txt = "您还没有该物品，请先购买！";
             dialog.ShowConfirmAndCancel(string.Empty, txt, "确定", SureFeed, "取消", CancelFeed);
+            prePad.RemoveUseIDFromList(shopData.commodity_IndexID);
         }
-
-        prePad.RemoveUseIDFromList(shopData.commodity_IndexID);
     }
 
     private void SureFeed()
@@ -113,7 +112,7 @@ public class PreItem : PadBase
             if (PlayerData.GetInstance().coin >= shopData.Actual_numb)
             {
                 PlayerData.GetInstance().SetCoin(-shopData.Actual_numb);
-                TalkingDataManager.Instance.OnEvent(ItemType.coin, GlobalData.Coin, -1, "金币购买战前道具");
+                TalkingDataManager.Instance.OnEvent(ItemType.coin, -shopData.Actual_numb, -1, "金币购买战前道具");
                 PlayerData.GetInstance().PrewarProps.AddConsumablesData(shopData.commodity_IndexID, 1);
 
                 Pad_Buy buy = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
@@ -141,7 +140,7 @@ public class PreItem : PadBase
             if (PlayerData.GetInstance().diamond >= shopData.Actual_numb)
             {
                 PlayerData.GetInstance().SetDiamond(-shopData.Actual_numb);
-                TalkingDataManager.Instance.OnEvent(ItemType.diamond, shopData.Actual_numb, -1, "钻石购买战前道具");
+                TalkingDataManager.Instance.OnEvent(ItemType.diamond, -shopData.Actual_numb, -1, "钻石购买战前道具");
                 PlayerData.GetInstance().PrewarProps.AddConsumablesData(shopData.commodity_IndexID, 1);
                 Pad_Buy buy = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
                 buy.ShowGold();

@@ -44,11 +44,11 @@ public class Psd_gameStart : PadBase
         {
             if (but.name == button.name)
             {
-                but.localScale = new Vector2(1.2f, 1.2f);
+                but.localScale = new Vector3(1.2f, 1.2f, 1f);
             }
             else
             {
-                but.localScale = new Vector2(1f, 1f);
+                but.localScale = new Vector3(1f, 1f, 1f);
             }
         }
     }

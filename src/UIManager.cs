@@ -78,6 +78,7 @@ public class UIManager : MonoBehaviour
             if (Resources.Load<GameObject>("PadPrefabs/" + padName) == null)
                 return null;
             GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>("PadPrefabs/" + padName));
+            obj.name = padName;
             obj.transform.parent = this.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localScale = Vector3.one;

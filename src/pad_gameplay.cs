@@ -668,7 +668,7 @@ public class Pad_GamePlay : PadBase {
         if (num >= 10000) {
             str = Convert.ToInt32(num / 1000f) + "K";
             if (num >= 1000000) {
-                str = Convert.ToInt32(num / 100000f) + "M";
+                str = Convert.ToInt32(num / 1000000f) + "M";
             }
         }
         return str;

@@ -100,6 +100,34 @@ public class MenuTests : GameTest
         NoExceptions();
     }
 
+    // No video ready: the waiting overlay goes and no diamond is given.
+    [Fact]
+    public void AFreeDiamondVideoThatFailsToLoadTakesAwayItsWaitingOverlay()
+    {
+        BootToMenu();
+        int diamonds = Player.diamond;
+        VideoAdSdk.CacheResult = "fail";
+        try { Click(Menu.FreeDiamond.gameObject); }
+        finally { VideoAdSdk.CacheResult = "success"; }
+        Assert.Equal(diamonds, Player.diamond);
+        Assert.DoesNotContain(Menu.transform.Cast<Transform>(), c => c.name.StartsWith("UI_Wait"));
+        NoExceptions();
+    }
+
+    // A pad the scene does not hold is made from its prefab once, then found and closed by its name.
+    [Fact]
+    public void APadMadeFromItsPrefabIsFoundAgainByItsName()
+    {
+        BootToMenu();
+        int pads = UIManager.Instance.padList.Count;
+        UIManager.Instance.OpenPad("Pad_Loading");
+        PadBase pad = UIManager.Instance.GetPad("Pad_Loading");
+        UIManager.Instance.ClosePad("Pad_Loading");
+        Assert.Equal(pads + 1, UIManager.Instance.padList.Count);
+        Assert.False(pad.IsShow());
+        NoExceptions();
+    }
+
     [Theory]
     [InlineData("Shop", "Pad_Shop")]
     [InlineData("Achie", "Pad_achievement")]

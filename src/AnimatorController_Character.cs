@@ -244,7 +244,7 @@ public class AnimatorController_Character : MonoBehaviour
         AnimationClip clip = GetClipByName("skill");
         if (clip)
         {
-            float maxClipLength = cameraAnima.clip.length > clip.length ? cameraAnima.clip.length : clip.length ;
+            float maxClipLength = cameraAnima && cameraAnima.clip.length > clip.length ? cameraAnima.clip.length : clip.length ;
             StartStateCoolDown(maxClipLength + 0.2f);
         }
         PlayCameraAnima();
@@ -315,7 +315,7 @@ public class AnimatorController_Character : MonoBehaviour
         AnimationClip clip = GetClipByName("death");
         if (clip)
         {
-            float maxClipLength = cameraAnima_Death.clip.length > clip.length ? cameraAnima_Death.clip.length : clip.length;
+            float maxClipLength = cameraAnima_Death && cameraAnima_Death.clip.length > clip.length ? cameraAnima_Death.clip.length : clip.length;
             StartStateCoolDown(maxClipLength + 0.2f);
         }
 
@@ -670,7 +670,7 @@ public class AnimatorController_Character : MonoBehaviour
     public void StartCoolDown()
     {
         currentSeconds = 0;
-        timerID = TimerManager.CreateTimerEvent(new System.Action(CoolDown), 0.5f, true);
+        timerID = TimerManager.CreateTimerEvent(new System.Action(CoolDown), 1, true);
     }
 
     void CoolDown()

@@ -27,7 +27,8 @@ public class BossManager  {
         GlobalData.RemoveSurvivalEnemy(8);
 
         isCreateBossTrans = false;
-        Pad_BossUI.Instance.IsFindBoss();
+        if (Pad_BossUI.Instance)
+            Pad_BossUI.Instance.IsFindBoss();
         s_bossModel_A_ID = boss_id;
     }
     public static void AddCloneBossModel(int boss_id, Vector3 pos, Vector3 dir, Transform traget, bool isClone = false) {

@@ -71,7 +71,7 @@ public class BossSkill : MonoBehaviour {
 
 		if (skill_JiGuang != null) {
 			Destroy (skill_JiGuang);
-			skill_huoQiu = null;
+			skill_JiGuang = null;
 		}
 	}
 

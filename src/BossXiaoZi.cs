@@ -19,13 +19,13 @@ public class BossXiaoZi : BossBase
 		if (m_boss_hp > m_boss_max_hp * 0.7f && m_boss_hp <= m_boss_max_hp) {
 			Get (1);
 			isPursuitPlayer = false;
-		} else if (m_boss_hp > m_boss_max_hp * 0.5f && m_boss_hp <= m_boss_max_hp * 0.69f) {
+		} else if (m_boss_hp > m_boss_max_hp * 0.5f && m_boss_hp <= m_boss_max_hp * 0.7f) {
 			Get (2);
 			isPursuitPlayer = true;
-		} else if (m_boss_hp > m_boss_max_hp * 0.3f && m_boss_hp <= m_boss_max_hp * 0.49f) {
+		} else if (m_boss_hp > m_boss_max_hp * 0.3f && m_boss_hp <= m_boss_max_hp * 0.5f) {
 			Get (3);
 			isPursuitPlayer = true;
-		} else if (m_boss_hp > m_boss_max_hp * 0.1f && m_boss_hp <= m_boss_max_hp * 0.29f) {
+		} else if (m_boss_hp > 0 && m_boss_hp <= m_boss_max_hp * 0.3f) {
 			Get (4);
 			isPursuitPlayer = true;
 

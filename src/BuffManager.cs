@@ -91,7 +91,7 @@ public class BuffManager
         List<int> tempKeys = new List<int>(player_buff.Keys);
         foreach (int key in tempKeys)
         {
-            if (player_buff[key].second != -1)
+            if (player_buff.ContainsKey(key) && player_buff[key].second != -1)
             {
                 player_buff[key].ResetTimer();
             }
@@ -455,7 +455,7 @@ public class BuffManager
         }
         else
         {
-            Buff tempBuff = new Buff(scend, data.itemID, data.itemType, ResetAttributeAddition);
+            Buff tempBuff = new Buff(scend, data.itemID, data.itemType, item_id => ResetAttributeAddition(item_id));
             player_buff.Add(data.itemID, tempBuff);
             UseAttributeAddition(data);
             if (Pad_GameBuff.Instance && data.isShowBuff == 1)
@@ -467,7 +467,7 @@ public class BuffManager
     public static void AddPetAttributeAddition(ItemData data, int level_per)
     {
         BuffCover(data);
-        Buff tempBuff = new Buff(data.continueSeconds, data.itemID, data.itemType, ResetAttributeAddition);
+        Buff tempBuff = new Buff(data.continueSeconds, data.itemID, data.itemType, item_id => ResetAttributeAddition(item_id, level_per));
         player_buff.Add(data.itemID, tempBuff);
         UseAttributeAddition(data, level_per);
         if (Pad_GameBuff.Instance && data.isShowBuff == 1)
@@ -503,25 +503,25 @@ public class BuffManager
                 break;
         }
     }
-    private static void ResetAttributeAddition(int item_id)
+    private static void ResetAttributeAddition(int item_id, int level_per = 0)
     {
         ItemData data = DataBase.Instance.GetItemDataByItemID(item_id);
         switch ((BUFF_KIND)data.attributeAdditionType)
         {
             case BUFF_KIND.ADD_ATTACK_PER:
-                attack_addition -= data.attributeAdditionPer;
+                attack_addition -= data.attributeAdditionPer + level_per;
                 break;
             case BUFF_KIND.ADD_HP_PER:
-                hp_addition -= data.attributeAdditionPer;
+                hp_addition -= data.attributeAdditionPer + level_per;
                 break;
             case BUFF_KIND.ADD_SCORE_PER:
-                score_addition -= data.attributeAdditionPer;
+                score_addition -= data.attributeAdditionPer + level_per;
                 break;
             case BUFF_KIND.ADD_COIN_PER:
-                coin_addition -= data.attributeAdditionPer;
+                coin_addition -= data.attributeAdditionPer + level_per;
                 break;
             case BUFF_KIND.ADD_FOOD_PER:
-                food_addition -= data.attributeAdditionPer;
+                food_addition -= data.attributeAdditionPer + level_per;
                 break;
         }
     }

@@ -45,7 +45,7 @@ public class EffectDisable : MonoBehaviour {
         m_time = time;
         tmp_time = 0;
 
-        Invoke("CloseEffect", 0.5f);
+        Invoke("CloseEffect", time);
     }
 
     public void CloseEffect()

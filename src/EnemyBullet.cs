@@ -186,9 +186,9 @@ public class EnemyBullet
     }
 
     /// <summary>
-    /// bullet_num is used only for its parity. An odd count adds a shot straight ahead. A positive
-    /// max_angle adds two shots at plus and minus half of it. Example: 5 bullets over 60 degrees
-    /// gives shots at yaw, yaw+30 and yaw-30.
+    /// An odd bullet_num adds a shot straight ahead. A positive max_angle spreads the others in
+    /// pairs evenly up to plus and minus half of it. Example: 5 bullets over 60 degrees gives shots
+    /// at yaw, yaw+15, yaw-15, yaw+30 and yaw-30.
     /// </summary>
     public void AddPluralityBullet(float max_angle, int bullet_num)
     {
@@ -206,9 +206,10 @@ public class EnemyBullet
         if (max_angle > 0)
         {
             max_angle = max_angle / 2;
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < bullet_num / 2 * 2; i++)
             {
-                BulletBase bulletObject = BulletFactory.CreateButtle(GlobalData.BulletBallistic.Buttet_Angle, newSpawnPoint, GameMountPoint.Instance.m_bulletTargetPoint, m_transform.gameObject, m_bullet_index, GetAttack(), m_transform.eulerAngles.y + ((i == 0) ? max_angle : -max_angle));
+                float angle = max_angle - i / 2 * 2 * max_angle / (bullet_num - 1);
+                BulletBase bulletObject = BulletFactory.CreateButtle(GlobalData.BulletBallistic.Buttet_Angle, newSpawnPoint, GameMountPoint.Instance.m_bulletTargetPoint, m_transform.gameObject, m_bullet_index, GetAttack(), m_transform.eulerAngles.y + ((i % 2 == 0) ? angle : -angle));
                 GlobalData.s_bulletArray.Add(bulletObject);
             }
         }

@@ -101,7 +101,7 @@ public class GameMountPoint : MonoBehaviour
         }
 
         //碰撞
-        for (int i = 0; i < GlobalData.s_bulletArray.Count; i++)
+        for (int i = GlobalData.s_bulletArray.Count - 1; i >= 0; i--)
         {
             // Movement and collision are separate passes, so every bullet has moved before any hit
             // is resolved this frame.

@@ -141,9 +141,10 @@ public class HeroBullet
         if (max_angle > 0)
         {
             max_angle = max_angle / 2;
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < bullet_num / 2 * 2; i++)
             {
-                BulletBase bulletObject = BulletFactory.CreateButtle(GlobalData.BulletBallistic.Buttet_Angle, newSpawnPoint, GameMountPoint.Instance.m_bulletTargetPoint, m_heroTransform.gameObject, m_bullet_index, m_characterInfo.GatActualAttack(), isMoveangle ? m_heroTransform.eulerAngles.y + ((i == 0) ? max_angle : -max_angle) : GetAngleByForword() + ((i == 0) ? max_angle : -max_angle));
+                float angle = max_angle - i / 2 * 2 * max_angle / (bullet_num - 1);
+                BulletBase bulletObject = BulletFactory.CreateButtle(GlobalData.BulletBallistic.Buttet_Angle, newSpawnPoint, GameMountPoint.Instance.m_bulletTargetPoint, m_heroTransform.gameObject, m_bullet_index, m_characterInfo.GatActualAttack(), isMoveangle ? m_heroTransform.eulerAngles.y + ((i % 2 == 0) ? angle : -angle) : GetAngleByForword() + ((i % 2 == 0) ? angle : -angle));
                 GlobalData.s_bulletArray.Add(bulletObject);
                 AudioManager.Instance.SoundPlay("sound_role_attack");
             }

@@ -18,8 +18,8 @@ public class Obstacle_Cast : ObstacleBase
 
     public override void Born(ObstacleData dt, Transform trs, Vector3 pos, Vector3 dir)
     {
-        base.Born(dt, trs, pos, dir);
         pos.y = -5;
+        base.Born(dt, trs, pos, dir);
         direction = dir;
         gameObject.SetActive(true);
     }
@@ -48,7 +48,7 @@ public class Obstacle_Cast : ObstacleBase
             transform.localPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
         }
 
-        if (PlayerManager.instance && !isMove && data != null && Vector3.Distance(transform.position, PlayerManager.instance.transform.position) <= data.warning_range)
+        if (PlayerManager.instance && !isMove && !isTriggered && data != null && Vector3.Distance(transform.position, PlayerManager.instance.transform.position) <= data.warning_range)
         {
             StartMove();
         }

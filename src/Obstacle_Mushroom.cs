@@ -30,6 +30,7 @@ public class Obstacle_Mushroom : ObstacleBase
         timerID = -1;
         currentSeconds = 0;
         isUse = false;
+        isEnter = false;
     }
 
     private void Update()

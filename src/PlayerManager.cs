@@ -583,7 +583,7 @@ public class PlayerManager : MonoBehaviour
         }
 
         // More than one unit from the target, the lean grows by 0.1 per call toward that side;
-        // otherwise it drops to 0.
+        // more than 0.15 it steps by 0.1 toward the gap; otherwise it drops to 0.
         float m = moveTarget.x - nowPos.x;
 
         if (m > 1)
@@ -594,7 +594,7 @@ public class PlayerManager : MonoBehaviour
         {
             horAxisAttack += -0.1f;
         }
-        else if (m > 0.15f && m < -0.15f)
+        else if (m > 0.15f || m < -0.15f)
         {
             if (m < horAxisAttack)
             {
@@ -902,7 +902,7 @@ public class PlayerManager : MonoBehaviour
             transform.localEulerAngles = new Vector3(ver3.x, Mathf.RoundToInt(ver3.y), ver3.z);
             foreach (Transform trans in teamInfo.teamHorAxis)
             {
-                trans.localRotation = Quaternion.Euler(0, 0, 0);
+                if (trans != null) trans.localRotation = Quaternion.Euler(0, 0, 0);
             }
 
             if (BuffManager.player_buff.ContainsKey(10008) || BuffManager.player_buff.ContainsKey(11001))
@@ -944,8 +944,10 @@ public class PlayerManager : MonoBehaviour
 
             foreach (Transform trans in teamInfo.teamHorAxis)
             {
-                trans.localRotation = Quaternion.Euler(0, 0, 0);
+                if (trans != null) trans.localRotation = Quaternion.Euler(0, 0, 0);
             }
+
+            GameManager.Instance.gameAttribute.currentSpeed = BuffManager.player_buff.ContainsKey(10008) || BuffManager.player_buff.ContainsKey(11001) ? beforeTurnSpeed : GameManager.Instance.gameAttribute.currentUseCharacters[0].GetSpeed();
 
             yield return new WaitForSeconds(0.25f);
 

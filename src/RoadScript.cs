@@ -450,6 +450,8 @@ public class RoadScript : MonoBehaviour
 				nextRoads.RemoveAt (rmIndex [i]);
 			}
 		}
+		ClearCurItemList ();
+		ClearCurObstacleList ();
 		triggerState = TriggerState.Null;
 		this.gameObject.transform.localPosition = Vector3.zero;
 		this.gameObject.transform.localRotation = Quaternion.identity;

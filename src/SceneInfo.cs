@@ -72,7 +72,7 @@ public class SaveSceneInfo{
 
     public void LoadScene()
     {
-        Transform camera = GameObject.Find("Camera").transform;
+        Transform camera = GameObject.Find("Character/Camera").transform;
         camera.localPosition = m_sceneInfo[0].local_postion;
         camera.localRotation = m_sceneInfo[0].local_rotation;
         camera.localScale = m_sceneInfo[0].local_scale;

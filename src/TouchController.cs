@@ -6,7 +6,12 @@ public class TouchController : MonoBehaviour , IPointerClickHandler , IBeginDrag
 	public static bool isEnableInput = true;
 	private float m_fLastInputX;
 	private Vector3 m_CachedPos;
-	private float m_fValue = 8f / Screen.width;
+	private float m_fValue;
+
+	void Awake()
+	{
+		m_fValue = 8f / Screen.width;
+	}
 
 	#region IPointerClickHandler 接口
 	public void OnPointerClick(PointerEventData eventData)

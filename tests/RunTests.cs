@@ -53,7 +53,9 @@ public class RunTests : GameTest
         Assert.True(Until(() => Team.isTurn, 3));
         Assert.Same(crossing, generator.currentRoad);
         // Its middle lane would have gone straight on, to a road ahead.
-        Assert.Contains(crossing.nextRoads, r => r.transform.position.x == crossing.transform.position.x && r.transform.position.z > crossing.transform.position.z);
+        RoadScript ahead = crossing.nextRoads.Single(r => r.transform.position.x == crossing.transform.position.x && r.transform.position.z > crossing.transform.position.z);
+        ItemScript[] items = ahead.curItemList.ToArray();
+        Assert.NotEmpty(items);
         Assert.True(Until(() => !Team.isTurn, 5));
         Assert.Equal(Vector3.left, Team.moveDirection);
         Assert.True(Until(() => generator.currentRoad != crossing, 3));
@@ -65,6 +67,10 @@ public class RunTests : GameTest
             Enumerable.Range(1, 5).Select(i => Hud("Distance/DistanveImg" + i + "/Text")).OrderBy(t => t));
         Assert.True(GlobalData.Coin > 0);
         Assert.True(Until(() => Hud("IconList/Icon0/Value") == GlobalData.Coin.ToString("#,0"), 1));
+
+        // Two roads on, the road the team did not take is given back to the pool, its items too.
+        Assert.True(Until(() => !ahead.isUse, 20));
+        Assert.All(items, i => Assert.False(i.isUse));
         NoExceptions();
     }
 

@@ -132,6 +132,7 @@ public class RunTests : GameTest
         Obstacle_Mushroom mushroom = obstacles.OfType<Obstacle_Mushroom>().Single(ob => ob.transform.position.z == 114);
         Obstacle_Barricade barricade = obstacles.OfType<Obstacle_Barricade>().Single(ob => ob.transform.position.z == 116);
         Assert.False(rock.rockObj.activeSelf);
+        Assert.Equal(-5, cast.transform.localPosition.y);
 
         // Rush and invincibility from the second road; then the third road's right lane.
         Assert.True(RunTo(25.5f));
@@ -162,6 +163,16 @@ public class RunTests : GameTest
         Assert.True(Until(() => { if (!next.isTriggered) before = Heroes[0].GetHp(); return next.isTriggered; }, 3));
         Assert.False(next.noBroken.activeSelf);
         Assert.Equal(before - Mathf.CeilToInt(Heroes[0].GetMaxHp() * 0.1f), Heroes[0].GetHp());
+        // Broken, it rolls no further.
+        Vector3 at = next.noBroken.transform.position;
+        Run(0.2f);
+        Assert.Equal(at, next.noBroken.transform.position);
+
+        // The mushroom, put away 3 s after it played, is taken from the pool again ahead of the team: it plays again.
+        Assert.True(Until(() => !mushroom.gameObject.activeSelf, 3));
+        third.CreateObstacle(70006, third.itemParent, new Vector3(-4, 0, 95), third.inDirection.normalized);
+        Assert.Same(mushroom, third.curObstacleList.Last());
+        Assert.True(Until(() => mushroom.defaultAnima.isPlaying, 2));
         NoExceptions();
     }
 }

@@ -54,6 +54,14 @@ public class CombatTests : GameTest
         // The first is gone a second after its death, the thrown one once it has turned twice.
         Assert.True(Until(() => !shooter.gameObject.activeSelf, 1));
         Assert.True(Until(() => !next.gameObject.activeSelf, 1));
+
+        // A spread row fires as many bullets as it gives: five.
+        DataBase.Instance.GetBulletDataByIndex(21101).wave_bullet_num = 5;
+        HeroBullet gun = Team.teamInfo.animatorControllers[0].heroBullet;
+        gun.InitBulletData(21101);
+        int count = GlobalData.s_bulletArray.Count;
+        gun.Updata();
+        Assert.Equal(count + 5, GlobalData.s_bulletArray.Count);
         NoExceptions();
     }
 

@@ -75,6 +75,20 @@ public class TrainingTests : GameTest
         NoExceptions();
     }
 
+    [Fact]
+    public void AnObstacleHitStunsTheTeamForItsThreeSeconds()
+    {
+        StartTraining();
+        PlayerManager.instance.teamInfo.animatorControllers[0].StopAndDizzy(3);   // as a hit in training does
+        Assert.Equal(0, GameAttribute.gameAttribute.currentSpeed);
+        Run(2.5f);
+        Assert.Equal(0, GameAttribute.gameAttribute.currentSpeed);
+        Assert.False(TouchController.isEnableInput);
+        Assert.True(Until(() => TouchController.isEnableInput, 1));
+        Assert.True(GameAttribute.gameAttribute.currentSpeed > 0);
+        NoExceptions();
+    }
+
     // The fee, 2,000 coins for the first entry, is refused with 1,500: a dialog offers the shop.
     [Fact]
     public void TheFeeIsRefusedWithoutEnoughCoins()

@@ -17,21 +17,21 @@ public class LoadTools : MonoBehaviour {
 	{
         // Position is set before parenting, and SetParent keeps world position by default, so pos
         // is a world position either way.
-        GameObject a = PoolManager.Pools[pool_name].Spawn(name).gameObject;
-        a.transform.position = pos;
+        GameObject go = PoolManager.Pools[pool_name].Spawn(name).gameObject;
+        go.transform.position = pos;
         if (node != null)
         {
-            a.transform.SetParent(node.transform);
+            go.transform.SetParent(node.transform);
         }
-        return a;
+        return go;
 	}
     public static void CreatePoolPrefab2(string pool_name, string name, Vector3 pos, GameObject node)
     {
-        GameObject a = PoolManager.Pools[pool_name].Spawn(name).gameObject;
-        a.transform.position = pos;
+        GameObject go = PoolManager.Pools[pool_name].Spawn(name).gameObject;
+        go.transform.position = pos;
         if (node != null)
         {
-            a.transform.SetParent(node.transform);
+            go.transform.SetParent(node.transform);
         }
     }
 
@@ -68,18 +68,18 @@ public class LoadTools : MonoBehaviour {
         Object obj = Resources.Load(datapath, typeof(GameObject));
         if (obj)
         {
-            GameObject enemy = (GameObject)Instantiate(obj, pos, Quaternion.identity);
+            GameObject go = (GameObject)Instantiate(obj, pos, Quaternion.identity);
 
             if (node != null)
             {
-                enemy.transform.SetParent(node.transform);
+                go.transform.SetParent(node.transform);
             }
-            if (enemy == null)
+            if (go == null)
             {
                 Debug.LogError(" the prefab create failed!!!!!!");
             }
 
-            return enemy;
+            return go;
         }
         else
         {
@@ -91,14 +91,14 @@ public class LoadTools : MonoBehaviour {
     public static GameObject CreateUIPrefab(string path,Vector2 pos ,GameObject parent)
     {
         // The load result is not checked for null here, so the path must name a GameObject prefab.
-        GameObject temp = Instantiate((Resources.Load(path, typeof(GameObject)) as GameObject)) as GameObject;
-        temp.transform.SetParent(parent.transform);
-        temp.transform.GetComponent<RectTransform>().anchoredPosition = pos;
+        GameObject go = Instantiate(Resources.Load(path, typeof(GameObject)) as GameObject);
+        go.transform.SetParent(parent.transform);
+        go.transform.GetComponent<RectTransform>().anchoredPosition = pos;
         // SetParent keeps world scale by default, which changes the local scale under a scaled
         // canvas; resetting it to one keeps the prefab at its authored size.
-        temp.transform.localScale = Vector3.one;
+        go.transform.localScale = Vector3.one;
 
-        return temp;
+        return go;
     }
 
     /// <summary>

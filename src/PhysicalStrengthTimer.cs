@@ -88,9 +88,9 @@ public class PhysicalStrengthTimer : MonoBehaviour {
         }
 
         //通过计算获得倒计时 
-        int num = (int)(_recoverStrengthTime - (pasedTime % _recoverStrengthTime));
+        int secondsToNext = (int)(_recoverStrengthTime - (pasedTime % _recoverStrengthTime));
 
-        // With interval 300 and 750 elapsed in the partial branch, num is 300 - 750 % 300 = 150,
+        // With interval 300 and 750 elapsed in the partial branch, secondsToNext is 300 - 750 % 300 = 150,
         // shown as 2:30; the full branch recomputes the elapsed time as 0, giving 5:00.
         if (UIManager.Instance)
             if (SceneManager.GetActiveScene().name == "GameStart")
@@ -107,7 +107,7 @@ public class PhysicalStrengthTimer : MonoBehaviour {
                     else
                         pad_buy.text.gameObject.SetActive(false);
 
-                    pad_buy.text.text = (num/ 60).ToString() + ":" + (num % 60).ToString("00") ;
+                    pad_buy.text.text = (secondsToNext/ 60).ToString() + ":" + (secondsToNext % 60).ToString("00") ;
                 }
             }
 

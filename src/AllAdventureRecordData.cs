@@ -74,12 +74,12 @@ public class AllAdventureRecordData:IComparable
     {
         if(obj != null && obj is AllAdventureRecordData)
         {
-            AllAdventureRecordData temp = obj as AllAdventureRecordData;
-            if(this.record_num > temp.record_num)
+            AllAdventureRecordData other = obj as AllAdventureRecordData;
+            if(this.record_num > other.record_num)
             {
                 return -1;
             }
-            else if(this.record_num == temp.record_num)
+            else if(this.record_num == other.record_num)
             {
                 return 0;
             }

@@ -76,9 +76,9 @@ public static class AnalysisMessage
         // index 3.
         if (int.Parse(jd["resultCode"].ToString()) != -1)
         {
-            float temp = float.Parse(jd["resultDesc"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+            float index = float.Parse(jd["resultDesc"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
-            m2c_pi.package_index = System.Convert.ToInt32(temp);
+            m2c_pi.package_index = System.Convert.ToInt32(index);
         }
         else
         {
@@ -96,14 +96,14 @@ public static class AnalysisMessage
 
         m2c_check_version m2c_cv = new m2c_check_version();
 
-        string temp = jd["resultDesc"].ToString();
+        string resultDesc = jd["resultDesc"].ToString();
 
         // resultDesc has the form version@flag: "1.3@1" gives version 1.3 and isUpdate true, and
         // any flag other than "1" gives false.
-        string[] ss = temp.Split('@');
+        string[] parts = resultDesc.Split('@');
 
-        m2c_cv.version = float.Parse(ss[0], System.Globalization.CultureInfo.InvariantCulture);
-        m2c_cv.isUpdate = ss[1] =="1" ? true:false;
+        m2c_cv.version = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture);
+        m2c_cv.isUpdate = parts[1] =="1" ? true:false;
 
         NetManager.Instance.WhenRetCheckVersion(m2c_cv);
     }

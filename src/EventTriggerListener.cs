@@ -42,13 +42,13 @@ public class EventTriggerListener : EventTrigger
     /// </summary>
     public static int GetKey(GameObject go) {  return  go.GetComponent<EventTriggerListener>().Key;   }
 
-    public void OnDown(VoidDelegate _onClick, int _key) {
+    public void OnDown(VoidDelegate _onDown, int _key) {
         Key = _key;
-        onDown = _onClick;
+        onDown = _onDown;
     }
-    public void OnUp(VoidDelegate _onClick, int _key) {
+    public void OnUp(VoidDelegate _onUp, int _key) {
         Key = _key;
-        onUp = _onClick;
+        onUp = _onUp;
     }
     public void OnClick(VoidDelegate _onClick, int _key)
     {

@@ -36,9 +36,9 @@ public class Shoptype : PadBase
     private int Hp;
 
     private ShopData shopData;
-    private int ShopType;
-    private int Shoptypes;
-    private int shoptype;
+    private int consumeType;
+    private int commodityType;
+    private int propType;
 
     public void Init(int commodity_IndexID)
     {
@@ -48,9 +48,9 @@ public class Shoptype : PadBase
         }
 
         shopIcon.SetNativeSize();
-        ShopType = shopData.consume_type;
-        Shoptypes = shopData.commodity_type;
-        shoptype = shopData.Prop_type01;
+        consumeType = shopData.consume_type;
+        commodityType = shopData.commodity_type;
+        propType = shopData.Prop_type01;
 
         haveCoin = PlayerData.GetInstance().coin;
         Hp = PlayerData.GetInstance().physical_strength;
@@ -59,10 +59,10 @@ public class Shoptype : PadBase
         ShopName.text = shopData.commodity_Name;
         string shopNameText = shopData.commodity_Name;
         shopNameText = shopNameText.Replace("{0}", MyMath.ThousandsFormat(shopData.Prop_numb01));
-        Setinfoe(shopNameText);
+        SetShopName(shopNameText);
         Food = PlayerData.GetInstance().food;
         yuan.gameObject.SetActive(false);
-        if (ShopType == 3)
+        if (consumeType == 3)
         {
             if (needNumb.text.Length == 1)
             {
@@ -102,7 +102,7 @@ public class Shoptype : PadBase
         Destext.text = start;
     }
 
-    public void Setinfoe(string start)
+    public void SetShopName(string start)
     {
         ShopName.text = start;
     }

@@ -4,7 +4,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // Combat (jobs 9, 12, 13): the boss models, the boss skills' effect prefabs.
+    // Combat: the boss models, the boss skills' effect prefabs.
     public static partial class Prefabs
     {
         static partial void RegisterCombat()

@@ -6,7 +6,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // Main menu, loading and pre-battle (jobs 6-7): the menu's prefabs, what its pads hold, the GameLoading scene.
+    // Main menu, loading and pre-battle: the menu's prefabs, what its pads hold, the GameLoading scene.
     public static partial class Prefabs
     {
         static partial void RegisterMenu()

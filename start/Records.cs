@@ -5,7 +5,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // Achievements, adventure records, redeem codes, share, photo (jobs 22-26): the prefabs these pads load and what they hold.
+    // Achievements, adventure records, redeem codes, share, photo: the prefabs these pads load and what they hold.
     public static partial class Prefabs
     {
         static partial void RegisterRecords()

@@ -4,7 +4,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // The run's end and its side roads (jobs 14-17): the bonus level and the training ground, the pause, settings,
+    // The run's end and its side roads: the bonus level and the training ground, the pause, settings,
     // revive and results pads, and the training entry.
     public static partial class Scenes
     {

@@ -7,7 +7,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // The adventure run (jobs 8, 10, 11): the run scenes, the road, item, obstacle, enemy and bullet prefabs, the HUD pads.
+    // The adventure run: the run scenes, the road, item, obstacle, enemy and bullet prefabs, the HUD pads.
     public static partial class Scenes
     {
         // ---- Running / RunningGarden: the team and its camera, the road generator with the map's first road, the

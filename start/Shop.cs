@@ -5,7 +5,7 @@ using static Start.Scenes;
 
 namespace Start
 {
-    // Shop and gift packs (jobs 18-19): the prefabs the shop loads and what its pads hold.
+    // Shop and gift packs: the prefabs the shop loads and what its pads hold.
     public static partial class Prefabs
     {
         static partial void RegisterShop()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Start
 {
-    // The tutorial (job 27): what the Boot scene's NoviceGuide canvas holds beyond placeholders.
+    // The tutorial: what the Boot scene's NoviceGuide canvas holds beyond placeholders.
     public static partial class Scenes
     {
         // The guide's canvas spans the screen (1080 x 1920, the frame the teach table's rects are written in), so a

@@ -209,7 +209,6 @@ public class GameManager : MonoBehaviour
 
     IEnumerator OnUpdateResource()
     {
-        string dataPath = Util.DataPath;  //数据目录
         StartGame();
         yield break;  //测试
     }

@@ -227,11 +227,11 @@ public class MyTimer  {
 
 
         // TimeSpan.Hours leaves out whole days, so 90000 seconds shows as 01:00:00.
-        TimeSpan strHMS = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
+        TimeSpan timeSpan = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
 
-        int hour = strHMS.Hours;
-        int minute = strHMS.Minutes;
-        int second = strHMS.Seconds;
+        int hour = timeSpan.Hours;
+        int minute = timeSpan.Minutes;
+        int second = timeSpan.Seconds;
 
         string strHour = (hour < 10) ? ("0" + hour.ToString()) : hour.ToString();
         string strMinute = (minute < 10) ? ("0" + minute.ToString()) : minute.ToString();
@@ -252,11 +252,11 @@ public class MyTimer  {
         string strTime = string.Empty;
 
         // Hours are dropped: 3725 seconds gives 02:05.
-        TimeSpan strHMS = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
+        TimeSpan timeSpan = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
 
 
-        int minute = strHMS.Minutes;
-        int second = strHMS.Seconds;
+        int minute = timeSpan.Minutes;
+        int second = timeSpan.Seconds;
 
         string strMinute = (minute < 10) ? ("0" + minute.ToString()) : minute.ToString();
         string strSecond = (second < 10) ? ("0" + second.ToString()) : second.ToString();
@@ -271,11 +271,11 @@ public class MyTimer  {
         string strTime = string.Empty;
 
 
-        TimeSpan strHMS = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
+        TimeSpan timeSpan = new TimeSpan(0, 0, System.Convert.ToInt32(m_curTime));
 
-        int hour = strHMS.Hours;
-        int minute = strHMS.Minutes;
-        int second = strHMS.Seconds;
+        int hour = timeSpan.Hours;
+        int minute = timeSpan.Minutes;
+        int second = timeSpan.Seconds;
 
         string strHour = (hour < 10) ? ("0" + hour.ToString()) : hour.ToString();
         string strMinute = (minute < 10) ? ("0" + minute.ToString()) : minute.ToString();

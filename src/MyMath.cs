@@ -64,7 +64,7 @@ public class MyMath
         }
 
         float dis = area[area.Length - 1] - area[0];
-        float sigmentDis = dis / (float)segmentPoint;
+        float sigmentDis = dis / segmentPoint;
 
         float curdis = curVal - area[0];
 

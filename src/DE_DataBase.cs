@@ -369,9 +369,9 @@ public class DataBase : MonoBehaviour
         return FashionDatas.FirstOrDefault(obj => obj.roleID == heroID && obj.index == idx);
     }
 
-    public FashionData GetFashionDataByDressIndex(int heroID)
+    public FashionData GetFashionDataByDressIndex(int dressIndex)
     {
-        return FashionDatas.FirstOrDefault(obj => obj.Dressindex == heroID);
+        return FashionDatas.FirstOrDefault(obj => obj.Dressindex == dressIndex);
     }
 
     //***************************技能*************************//

@@ -48,9 +48,9 @@ public class GetAddress : MonoBehaviour {
 
             Debug.Log(www.text);
             LitJson.JsonData jsObj = LitJson.JsonMapper.ToObject(www.text);
-            Address_Detail req = new Address_Detail(jsObj["content"]["address_detail"]);
-            NetManager.Instance.AskPackageIndex(req.province, cid);
-            Debug.Log(req.province);
+            Address_Detail detail = new Address_Detail(jsObj["content"]["address_detail"]);
+            NetManager.Instance.AskPackageIndex(detail.province, cid);
+            Debug.Log(detail.province);
         }
     }
 }

@@ -6,7 +6,7 @@
  * ShowModelAndAttribute, Unlockdress and Fulllevel in that order, because Unlockdress reads the
  * model that ShowModelAndAttribute has just created. Feeding sets flags that Update uses to count
  * the shown attack and hp up frame by frame. Wearing a costume runs a timed chain, DressMOdle to
- * OnSpecialEffects to OnA, driven by Invoke, which swaps the model and saves the choice.
+ * OnSpecialEffects to WearDress, driven by Invoke, which swaps the model and saves the choice.
  */
 using System;
 using UnityEngine;
@@ -1246,7 +1246,7 @@ public class Pad_Nest : PadBase {
         }
     }
 
-    public void iiii()
+    public void OnHatched()
     {
         Img_Facelift.gameObject.SetActive(true);
         // Called 3 s after hatching; it brings the costume strip back to x 170.
@@ -1298,7 +1298,7 @@ public class Pad_Nest : PadBase {
         IpaManager.Instance.StartPay(GameAttribute.gameAttribute.allCharacters[index].hero_id + 100000, (PayResult result, ItemType type) =>
         {
             // This path does not call levelUP; it refreshes the stats and plays the hatch on the
-            // current egg model, then runs iiii after 3 s.
+            // current egg model, then runs OnHatched after 3 s.
             if (result == PayResult.kPaySuccess)
             {
                 add_Attack.gameObject.SetActive(true);
@@ -1309,7 +1309,7 @@ public class Pad_Nest : PadBase {
                 ShowAttribute(GameAttribute.gameAttribute.allCharacters[index]);
                 Fulllevel(GameAttribute.gameAttribute.allCharacters[index]);
                 Uphatch();
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 //播放音效
                 AudioManager.Instance.SoundPlay("sound_egg_birth");
@@ -1356,7 +1356,7 @@ public class Pad_Nest : PadBase {
                 // hatch animation.
                 Uphatch();
 
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 Fuhua_Feed.SetActive(false);
                 btn_TakePhoto.gameObject.SetActive(true);
@@ -1389,7 +1389,7 @@ public class Pad_Nest : PadBase {
                 Fulllevel(GameAttribute.gameAttribute.allCharacters[index]);
                 Uphatch();
 
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 Fuhua_Feed.SetActive(false);
                 btn_TakePhoto.gameObject.SetActive(true);
@@ -1415,9 +1415,9 @@ public class Pad_Nest : PadBase {
         // Second step of the costume chain; it runs 1 s after DressMOdle or IconScole started
         // effect 1.
         SpecialEffects2.SetActive(true);
-        // OnA follows 0.3 s later. The whole timeline is: t=0 effect 1, t=1 effect 2, t=1.3 model
+        // WearDress follows 0.3 s later. The whole timeline is: t=0 effect 1, t=1 effect 2, t=1.3 model
         // swap, t=1.8 effects off, t=2.3 the show image hides.
-        Invoke("OnA", 0.3f);
+        Invoke("WearDress", 0.3f);
     }
 
     /// <summary>
@@ -1509,7 +1509,7 @@ public class Pad_Nest : PadBase {
         //匹配显示
         if (button.transform.Find("Have").gameObject.activeSelf)
         {
-            // Owned slot: the matching icon is ticked, the effect chain starts and OnA changes the
+            // Owned slot: the matching icon is ticked, the effect chain starts and WearDress changes the
             // model; all other icons lose their tick.
             for (int i = 0; i < Icon_1.Length; i++)
             {
@@ -1525,7 +1525,7 @@ public class Pad_Nest : PadBase {
                     SpecialEffects1.SetActive(true);
 
                    
-                    // OnA reads icon_dress_touch_index when the chain reaches it, so the index
+                    // WearDress reads icon_dress_touch_index when the chain reaches it, so the index
                     // must not change during the roughly 1.3 s delay.
                     Invoke("OnSpecialEffects", 1f);
 
@@ -1586,7 +1586,7 @@ public class Pad_Nest : PadBase {
         Pan_Dress.SetActive(false);
     }
 
-    public void OnA()
+    public void WearDress()
     {
         // Third step of the chain: the current model is swapped for the costume model of the
         // touched slot.

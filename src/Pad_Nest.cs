@@ -28,7 +28,7 @@ public class Pad_Nest : PadBase {
     public Vector3[] food_end_pos = new Vector3[] { new Vector3(0, 5, -475), new Vector3(0, -110, -475), new Vector3(0, 70, -475), new Vector3(0, 200, -475), new Vector3(0, 180, -475) };
     /// <summary>
     /// Costume slot icons; each one must have children named "Background", "Have" and "Checkmark",
-    /// which are looked up by name throughout. Their GameObject names are matched against ii and
+    /// which are looked up by name throughout. Their GameObject names are matched against selectedIcon and
     /// the clicked button, so they must be distinct.
     /// </summary>
     public RectTransform[] Icon_1;
@@ -118,7 +118,7 @@ public class Pad_Nest : PadBase {
     /// Icon of the currently selected costume slot, set by SetIconModeScale and IconScole;
     /// unLockdress and DressMOdle read it, so a slot must be selected before unlocking.
     /// </summary>
-    GameObject ii;
+    GameObject selectedIcon;
 
 
 
@@ -868,11 +868,11 @@ public class Pad_Nest : PadBase {
     public void SetIconModeScale( CharacterInfos hero )
     {
         int mode_index = hero.modelChangedIndex;
-        // Only slots 0 to 3 are handled; a higher modelChangedIndex leaves ii, the checkmarks and
+        // Only slots 0 to 3 are handled; a higher modelChangedIndex leaves selectedIcon, the checkmarks and
         // the bonus texts unchanged.
         if (mode_index < 4)
         {
-            ii = Icon_1[mode_index].gameObject;
+            selectedIcon = Icon_1[mode_index].gameObject;
             Icon_1[mode_index].transform.Find("Checkmark").gameObject.SetActive(true);
             for ( int j = 0; j < Icon_1.Length; j++)
             {
@@ -1025,7 +1025,7 @@ public class Pad_Nest : PadBase {
                 AudioManager.Instance.SoundPlay("sound_ribbon_boom");
                     _Modles.SetActive(true);
                     // unLockdress runs before the deduction and starts the costume effect chain
-                    // using ii and icon_dress_touch_index from the last icon click.
+                    // using selectedIcon and icon_dress_touch_index from the last icon click.
                     unLockdress();
 
                 //消化钻石
@@ -1426,7 +1426,7 @@ public class Pad_Nest : PadBase {
     public void unLockdress()
     {
 
-        // Plays the wear sequence for the slot held in ii and icon_dress_touch_index, which
+        // Plays the wear sequence for the slot held in selectedIcon and icon_dress_touch_index, which
         // IconScole set when the icon was tapped.
         DressMOdle();
 
@@ -1435,7 +1435,7 @@ public class Pad_Nest : PadBase {
         AchievementManager.SetAchiProgress(PlayerAchievementType.FirstDress2Nest, 1);
 
 
-        ii.transform.FindChild("Have").gameObject.SetActive(true);
+        selectedIcon.transform.FindChild("Have").gameObject.SetActive(true);
         // Writes 1 into this pet's dress-up row at the touched slot, which ShowAttribute later
         // reads to show the owned marker.
         GlobalData.SetDressUpData(index, icon_dress_touch_index, 1);
@@ -1457,10 +1457,10 @@ public class Pad_Nest : PadBase {
        
         Invoke("OnSpecialEffects", 1f);
 
-        // Only the icon whose name matches ii keeps its checkmark, so icon names must be distinct.
+        // Only the icon whose name matches selectedIcon keeps its checkmark, so icon names must be distinct.
         for (int i = 0; i < Icon_1.Length; i++)
         {
-            if (Icon_1[i].name != ii.name)
+            if (Icon_1[i].name != selectedIcon.name)
             {
                 Icon_1[i].transform.Find("Checkmark").gameObject.SetActive(false);
             }
@@ -1503,8 +1503,8 @@ public class Pad_Nest : PadBase {
             return;
         }
 
-        // ii is stored before either branch, so later unlock calls work on this icon.
-        ii = button;
+        // selectedIcon is stored before either branch, so later unlock calls work on this icon.
+        selectedIcon = button;
 
         //匹配显示
         if (button.transform.Find("Have").gameObject.activeSelf)

@@ -700,7 +700,7 @@ public class Pad_Nest : PadBase {
         // Opens the shop through Pad_GameStart with the shangcheng button type.
         Pad_GameStart.Instance.OnUIClick((int)Pad_NestButtonType.shangcheng);
     }
-    private void diamond()
+    private void HideDressModel()
     {
         // Hides the costume preview; it is the cancel callback of the coin dialog and the confirm
         // callback of the diamond dialog.
@@ -778,13 +778,13 @@ public class Pad_Nest : PadBase {
             else
             {
 
-                // Not enough coins: the dialog's confirm opens the shop, and cancel runs diamond,
+                // Not enough coins: the dialog's confirm opens the shop, and cancel runs HideDressModel,
                 // which hides the costume preview.
                 Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
                 ShopData[] goldItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.coin);
                 ShopData sd = goldItems[goldItems.Length - 1];                    
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.coin,0, "金币不足", textDesc, "确定", SuregetSau, "取消", diamond );
+                dialog.ShowConfirmAndCancel(ItemType.coin,0, "金币不足", textDesc, "确定", SuregetSau, "取消", HideDressModel );
             }
         }
         else
@@ -1044,7 +1044,7 @@ public class Pad_Nest : PadBase {
                 ShopData[] gemItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.diamond);
                 ShopData sd = gemItems[gemItems.Length - 1];                    
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", diamond, "取消", CancelFeed);
+                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
         else if (unlockType1 == 2)
@@ -1100,7 +1100,7 @@ public class Pad_Nest : PadBase {
                 ShopData[] gemItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.diamond);
                 ShopData sd = gemItems[gemItems.Length - 1];
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", diamond, "取消", CancelFeed);
+                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
         else if (unlockType2 == 2)
@@ -1144,7 +1144,7 @@ public class Pad_Nest : PadBase {
             AudioManager.Instance.SoundPlay("sound_click");
             Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
             dialog.transform.localPosition = new Vector3(0f, 0f, -700f);
-            dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", "不足,是否购买？", "确定", SuregetSau, "取消", diamond);
+            dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", "不足,是否购买？", "确定", SuregetSau, "取消", HideDressModel);
         }
     }
 

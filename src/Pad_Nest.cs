@@ -1010,12 +1010,13 @@ public class Pad_Nest : PadBase {
     //装扮解锁处理
     public void OnlockFashi1()
     {
-        // Compares raw numbers: 1 buys with diamonds, 2 with coins, 3 opens the shop, 4 leaves the
-        // nest for the Game and Pre screens; 0, 5 and other values do nothing.
-        if (unlockType1 == 0)
+        // blueJewelWeigh buys with diamonds, goldJewelWeigh with coins, Advance opens the shop,
+        // levelUp leaves the nest for the Game and Pre screens; jewelWeight, old and other values
+        // do nothing.
+        if (unlockType1 == (int)DressUnlockMethod.jewelWeight)
         {
         }
-        else if (unlockType1 == 1)
+        else if (unlockType1 == (int)DressUnlockMethod.blueJewelWeigh)
         {
 
             // A balance equal to the price is enough here, unlike the coin check for training.
@@ -1047,17 +1048,17 @@ public class Pad_Nest : PadBase {
                 dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
-        else if (unlockType1 == 2)
+        else if (unlockType1 == (int)DressUnlockMethod.goldJewelWeigh)
         {
             OnlockFashiByCoin(AcquiManny);
         }
-        else if (unlockType1 == 3)
+        else if (unlockType1 == (int)DressUnlockMethod.Advance)
         {
             // Opens the shop and hides the costume preview.
             shop.SetActive(true);
             DressModel.SetActive(false);
         }
-        else if (unlockType1 == 4)
+        else if (unlockType1 == (int)DressUnlockMethod.levelUp)
         {
             // Removes the preview, hides the dress panel and this pad, and shows the Game and Pre
             // objects.
@@ -1069,17 +1070,17 @@ public class Pad_Nest : PadBase {
             gameObject.SetActive(false);
             Pre.SetActive(true);
         }
-        else if (unlockType1 == 5)
+        else if (unlockType1 == (int)DressUnlockMethod.old)
         {
         }
     }
     //装扮解锁2
     public void OnlockFashi2()
     {
-        if (unlockType2 == 0)
+        if (unlockType2 == (int)DressUnlockMethod.jewelWeight)
         {
         }
-        else if (unlockType2 == 1)
+        else if (unlockType2 == (int)DressUnlockMethod.blueJewelWeigh)
         {
 
             // Second unlock way; it unlocks before showing _Modles and plays no purchase sound.
@@ -1103,16 +1104,16 @@ public class Pad_Nest : PadBase {
                 dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
-        else if (unlockType2 == 2)
+        else if (unlockType2 == (int)DressUnlockMethod.goldJewelWeigh)
         {
             OnlockFashiByCoin(AcquiManny2);
         }
-        else if (unlockType2 == 3)
+        else if (unlockType2 == (int)DressUnlockMethod.Advance)
         {
             shop.SetActive(true);
             DressModel.SetActive(false);
         }
-        else if (unlockType2 == 4)
+        else if (unlockType2 == (int)DressUnlockMethod.levelUp)
         {
             _Modles.SetActive(true);
 
@@ -1122,7 +1123,7 @@ public class Pad_Nest : PadBase {
             Game.SetActive(true);
             Pre.SetActive(true);
         }
-        else if (unlockType2 == 5)
+        else if (unlockType2 == (int)DressUnlockMethod.old)
         {
         }
     }

@@ -452,17 +452,17 @@ public class Pad_Nest : PadBase {
     {
         // Copies the skill name, description, level, attack and skill icon into the ShowProp2
         // display by fixed child paths, which must exist under that object.
-        var needDis = ShowProp2.transform.FindChild("iTEM/name_skill").GetComponent<Text>();
-        needDis.text = skillname.text;
-        var needD = ShowProp2.transform.FindChild("iTEM/bt_skilldes/text_skilldes").GetComponent<Text>();
-        needD.text = skilldes.text;
-        var needDisp = ShowProp2.transform.FindChild("text_grade/level").GetComponent<Text>();
-        needDisp.text = m_level.text;
-        var needDispl = ShowProp2.transform.FindChild("text_attack/Attack").GetComponent<Text>();
-        needDispl.text = m_attack.text;
-        var needDispla = ShowProp1.transform.FindChild("Btn_Feed/Tex_Sausage").GetComponent<Text>();
-        var needDisplay = ShowProp2.transform.FindChild("iTEM/img/icon_skill").GetComponent<Image>();
-        SetImageSprite(needDisplay.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
+        var skillNameText = ShowProp2.transform.FindChild("iTEM/name_skill").GetComponent<Text>();
+        skillNameText.text = skillname.text;
+        var skillDesText = ShowProp2.transform.FindChild("iTEM/bt_skilldes/text_skilldes").GetComponent<Text>();
+        skillDesText.text = skilldes.text;
+        var levelText = ShowProp2.transform.FindChild("text_grade/level").GetComponent<Text>();
+        levelText.text = m_level.text;
+        var attackText = ShowProp2.transform.FindChild("text_attack/Attack").GetComponent<Text>();
+        attackText.text = m_attack.text;
+        var sausageText = ShowProp1.transform.FindChild("Btn_Feed/Tex_Sausage").GetComponent<Text>();
+        var skillIconImage = ShowProp2.transform.FindChild("iTEM/img/icon_skill").GetComponent<Image>();
+        SetImageSprite(skillIconImage.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
 
         
     }

@@ -45,14 +45,14 @@ public class Pad_ModleMove : MonoBehaviour
         surface.transform.localPosition = start_pos;
 
         int[] indexs = GlobalData.GetBattlePlayerIndexData();
-        int index1 = surface.GetComponent<Pad_ModleMove>().roleParentIndexs;
-        int index2 = indexs[roleParentIndexs];
-        indexs[roleParentIndexs] = indexs[index1];
-        indexs[index1] = index2;
+        int otherSlot = surface.GetComponent<Pad_ModleMove>().roleParentIndexs;
+        int myPlayer = indexs[roleParentIndexs];
+        indexs[roleParentIndexs] = indexs[otherSlot];
+        indexs[otherSlot] = myPlayer;
 
-        int index3 = roleParentIndexs;
+        int mySlot = roleParentIndexs;
         roleParentIndexs = surface.GetComponent<Pad_ModleMove>().roleParentIndexs;
-        surface.GetComponent<Pad_ModleMove>().roleParentIndexs = index3;
+        surface.GetComponent<Pad_ModleMove>().roleParentIndexs = mySlot;
 
         GlobalData.SaveBattlePlayerIndexData("BattlePlayer", indexs);
     }

@@ -21,7 +21,6 @@ public class Pad_Sau : PadBase
         if (Gold)
         {
             Gold.text = PlayerData.GetInstance().coin.ToString();
-            var temp= MyMath.ThousandsFormat(PlayerData.GetInstance().coin);
         }
 		if (Diamonds)
 		{

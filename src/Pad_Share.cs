@@ -181,7 +181,6 @@ public class Pad_Share : PadBase
         ShopData data = DataBase.Instance.GetShopDataByIndex(s_ShopId);
         int[] num = new int[] { data.Prop_numb01, data.Prop_numb02, data.Prop_numb03, data.Prop_numb04, data.Prop_numb05 };
         int[] type = new int[] { data.Prop_type01, data.Prop_type02, data.Prop_type03, data.Prop_type04, data.Prop_type05 };
-        int[] id = new int[] { data.Prop_ID01, data.Prop_ID02, data.Prop_ID03, data.Prop_ID04, data.Prop_ID05 };
         string[] icon = new string[] { data.get_typeIcon1, data.get_typeIcon2, data.get_typeIcon3, data.get_typeIcon4, data.get_typeIcon5 };
         for (int i = 0; i < icon.Length; i++)
         {

@@ -14,7 +14,7 @@ public class ShowModle : MonoBehaviour
     private void Start()
     {
         render = new GameObject("_Rendering");
-        tagerObj = (GameObject)GameObject.Instantiate(tagerModel, new Vector3(0f, 0f, 0f),
+        tagerObj = GameObject.Instantiate(tagerModel, new Vector3(0f, 0f, 0f),
             this.transform.rotation);
         tagerObj.transform.parent = render.transform;
 

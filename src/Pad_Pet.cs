@@ -87,11 +87,11 @@ public class Pad_Pet : PadBase
         }
         foreach (PetData p in petDatas)
         {
-            GameObject temp = Instantiate(petItemGO);
-            temp.transform.SetParent(ListParentTras.transform);
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localPosition = Vector3.one;
-            petItem item = temp.GetComponent<petItem>();
+            GameObject card = Instantiate(petItemGO);
+            card.transform.SetParent(ListParentTras.transform);
+            card.transform.localScale = Vector3.one;
+            card.transform.localPosition = Vector3.one;
+            petItem item = card.GetComponent<petItem>();
             //设置图标
             SetImageSprite(item.icon,p.icon_rolecard);
             //设置等级
@@ -99,12 +99,12 @@ public class Pad_Pet : PadBase
 
             if (PetManager.GetPetLv(p.pet_index) == 0)
             {
-                Image[] imgs = temp.GetComponentsInChildren<Image>();
+                Image[] imgs = card.GetComponentsInChildren<Image>();
                 foreach (Image img in imgs)
                 {
                     img.material = new Material(Shader.Find("UI/Default Grey"));
                 }
-                Text[] texts = temp.GetComponentsInChildren<Text>();
+                Text[] texts = card.GetComponentsInChildren<Text>();
 
                 foreach(Text t in texts)
                 {
@@ -352,10 +352,10 @@ public class Pad_Pet : PadBase
         if (tx_count <= 5)
         {
             tx_count += 1;
-            GameObject temp = Instantiate(tx_chongwushengji);
-            temp.transform.SetParent(model.transform);
-            temp.transform.localPosition = new Vector3(0,0,950);
-            Destroy(temp, 2);
+            GameObject effect = Instantiate(tx_chongwushengji);
+            effect.transform.SetParent(model.transform);
+            effect.transform.localPosition = new Vector3(0,0,950);
+            Destroy(effect, 2);
             yield return new WaitForSeconds(2);
             tx_count -= 1;
         }

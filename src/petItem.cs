@@ -9,9 +9,9 @@ public class petItem : MonoBehaviour
     public GameObject UnselectedImg;
     public GameObject UnlockTx;
     //点击设置选中的样式
-    public void setSelected(bool boolean)
+    public void setSelected(bool selected)
     {
-        if (boolean)
+        if (selected)
         {
             SelectedImg.SetActive(true);
             UnselectedImg.SetActive(false);

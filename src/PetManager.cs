@@ -31,9 +31,9 @@ public class PetManager : MonoBehaviour
         int index1 = SaveData.GetInt("PetTeam1");
         int index2 = SaveData.GetInt("PetTeam2");
 
-        list.Add(SetPetTeamInfo(index0));
-        list.Add(SetPetTeamInfo(index1));
-        list.Add(SetPetTeamInfo(index2));
+        list.Add(GetPetTeamInfo(index0));
+        list.Add(GetPetTeamInfo(index1));
+        list.Add(GetPetTeamInfo(index2));
 
         return list;
     }
@@ -44,12 +44,12 @@ public class PetManager : MonoBehaviour
 
         int indexId = SaveData.GetInt("PetTeam" + pos);
 
-        pti = SetPetTeamInfo(indexId);
+        pti = GetPetTeamInfo(indexId);
 
         return pti;
     }
 
-    public static PetTeamInfo SetPetTeamInfo(int index)
+    public static PetTeamInfo GetPetTeamInfo(int index)
     {
         PetData pi = DataBase.Instance.GetPetDataByIndex(index);
         PetTeamInfo pti = new PetTeamInfo();

@@ -186,37 +186,37 @@ public class Pad_Package : PadBase
     string GetItemNameByTypeAndID(int type,int id)
     {
         string name = string.Empty;
-        if (type == 0)
+        if (type == (int)ItemType.none)
         {
             name = "";
 
         }
-        else if (type == 1)
+        else if (type == (int)ItemType.coin)
         {//金币
             name = "金币";
         }
-        else if (type == 2)
+        else if (type == (int)ItemType.diamond)
         {//钻石
             name = "钻石";
 
         }
-        else if (type == 3)
+        else if (type == (int)ItemType.physical_strength)
         {//体力
             name = "体力";
 
         }
-        else if (type == 4)
+        else if (type == (int)ItemType.food)
         {//烤肠
             name = "烤肠";
 
         }
-        else if (type == 5)
+        else if (type == (int)ItemType.Fashion)
         {//衣服
             FashionData fashionData = DataBase.Instance.GetFashionDataByDressIndex(id);
             if (fashionData != null)
                 name = fashionData.name;
         }
-        else if (type == 6 || type == 7)
+        else if (type == (int)ItemType.Chip || type == (int)ItemType.zhanqiandaoju)
         {//道具
             ItemData itemData = DataBase.Instance.GetItemDataByItemID(id);
             if(itemData!= null)

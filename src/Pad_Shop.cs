@@ -302,14 +302,14 @@ public class Pad_Shop : PadBase
     /// <summary>
     /// 商城退出按钮
     /// </summary>
-    public void Quit(GameObject uu)
+    public void Quit(GameObject panel)
     {
         if (CallBack != null)
         {
             CallBack();
         }
         AudioManager.Instance.SoundPlay("sound_click");
-        uu.SetActive(false);  
+        panel.SetActive(false);  
          if (Pad_Nest.Instance)
          {
              Pad_Nest.Instance.DressModel.SetActive(true);

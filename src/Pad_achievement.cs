@@ -267,10 +267,10 @@ public class Pad_achievement : PadBase
 
     #endregion
 
-    public void Quit(GameObject uu)
+    public void Quit(GameObject panel)
     {
         AudioManager.Instance.SoundPlay("sound_click");
-        uu.SetActive(false);
+        panel.SetActive(false);
     }
 }
 

@@ -20,7 +20,7 @@ public class Pad_Shop : PadBase
     public List<Packageshop> Packages = new List<Packageshop>();
 
     private ShopData[] coinShopDatas;
-    private ShopData[] diamondShopDatas5;
+    private ShopData[] diamondShopDatas;
 
     private ShopData[] RMBShopDatas;
     private ShopData[] PackageShopDatas;
@@ -61,23 +61,23 @@ public class Pad_Shop : PadBase
         ShopData[] diamondShopDatas4 = DataBase.Instance.GetShopDataByItemType(8);
         length += diamondShopDatas4.Length;
 
-        diamondShopDatas5 = new ShopData[length];
+        diamondShopDatas = new ShopData[length];
         for (int i = 0; i < diamondShopDatas1.Length; i++)
         {
-            diamondShopDatas5[i] = diamondShopDatas1[i];
+            diamondShopDatas[i] = diamondShopDatas1[i];
         }
 
         for (int i = 0; i <diamondShopDatas2.Length; i++)
         {
-            diamondShopDatas5[diamondShopDatas1.Length + i] = diamondShopDatas2[i];
+            diamondShopDatas[diamondShopDatas1.Length + i] = diamondShopDatas2[i];
         }
         for (int i = 0; i <diamondShopDatas3.Length; i++)
         {
-            diamondShopDatas5[diamondShopDatas1.Length + diamondShopDatas2.Length+i] = diamondShopDatas3[i];
+            diamondShopDatas[diamondShopDatas1.Length + diamondShopDatas2.Length+i] = diamondShopDatas3[i];
         }
         for (int i = 0; i < diamondShopDatas4.Length; i++)
         {
-            diamondShopDatas5[diamondShopDatas1.Length + diamondShopDatas2.Length+diamondShopDatas3.Length+ i] = diamondShopDatas4[i];
+            diamondShopDatas[diamondShopDatas1.Length + diamondShopDatas2.Length+diamondShopDatas3.Length+ i] = diamondShopDatas4[i];
         }
         //====加载数据库中所有人民币购买数据
         RMBShopDatas = DataBase.Instance.GetShopDataByItemType(3);
@@ -99,7 +99,7 @@ public class Pad_Shop : PadBase
             items.Add(item.GetComponent<Shoptype>());
         }
         // 钻石实例化
-        for (int i = 0; i < diamondShopDatas5.Length; i++)
+        for (int i = 0; i < diamondShopDatas.Length; i++)
         {
             GameObject item = LoadTools.CreateUIPrefab("UIPrefabs/Shop_type", Vector2.zero, DimaObj);
             item.transform.localPosition = Vector3.zero;
@@ -167,13 +167,13 @@ public class Pad_Shop : PadBase
             {
                 m_ShopList[1].sizeDelta = new Vector2(0, (Dimaons.Count - 3) * 180);
                 m_ShopList[1].localPosition = new Vector3(0, (Dimaons.Count - 3) * (-180) / 2, 0);
-                Dimaons[i].Init(diamondShopDatas5[i].commodity_IndexID);
+                Dimaons[i].Init(diamondShopDatas[i].commodity_IndexID);
             }
             else
             {
                 m_ShopList[1].transform.localPosition = Vector3.zero;
             }
-            Dimaons[i].Init(diamondShopDatas5[i].commodity_IndexID);
+            Dimaons[i].Init(diamondShopDatas[i].commodity_IndexID);
         }
         //====人民币购买列表
         for (int i = 0; i < RMB.Count; i++)

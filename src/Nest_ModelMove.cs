@@ -23,14 +23,14 @@ public class Nest_ModelMove : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
     public void OnDrag(PointerEventData eventData)
     {
-        float tempX = eventData.position.x - m_fLastInputX;
-        m_CachedPos.x += m_fValue * tempX * 5f;
+        float deltaX = eventData.position.x - m_fLastInputX;
+        m_CachedPos.x += m_fValue * deltaX * 5f;
         m_fLastInputX = eventData.position.x;
 
         Vector3 euler = model.transform.localRotation.eulerAngles;
         // Only the Y angle is kept; a 100-pixel drag to the right on a 1080-pixel-wide screen
         // turns the model by 100 × -50 × 8 / 1080 ≈ -37 degrees.
-        model.transform.localRotation = Quaternion.AngleAxis(euler.y + tempX * -50f * m_fValue, Vector3.up);
+        model.transform.localRotation = Quaternion.AngleAxis(euler.y + deltaX * -50f * m_fValue, Vector3.up);
     }
 
     public void OnEndDrag(PointerEventData eventData)

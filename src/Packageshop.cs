@@ -56,10 +56,10 @@ public class Packageshop : MonoBehaviour
         shopIcon4.SetNativeSize();
         shopIcon4.transform.localScale = new Vector3(0.5f, 0.5f, 1);
 
-        getNumb1.text = MyMath.ThousandsFormat(shopData.Prop_numb01).ToString();
-        getNumb2.text = MyMath.ThousandsFormat(shopData.Prop_numb02).ToString();
-        getNumb3.text = MyMath.ThousandsFormat(shopData.Prop_numb03).ToString();
-        getNumb4.text = MyMath.ThousandsFormat(shopData.Prop_numb04).ToString();
+        getNumb1.text = MyMath.ThousandsFormat(shopData.Prop_numb01);
+        getNumb2.text = MyMath.ThousandsFormat(shopData.Prop_numb02);
+        getNumb3.text = MyMath.ThousandsFormat(shopData.Prop_numb03);
+        getNumb4.text = MyMath.ThousandsFormat(shopData.Prop_numb04);
 
         needNumb.text = shopData.Need_numb.ToString();
         // The price is measured as text, so a price of 99 (two characters) moves element to a

@@ -318,7 +318,7 @@ public class Pad_Nest : PadBase {
         // The entry count is read from save data each time, and the cost comes from the table for
         // that count; the label shows it in thousands format while goldnumb keeps the raw value.
         enterNumb = SaveData.GetInt("enterNumb");
-        GoldNumb.text = (MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime(enterNumb) )).ToString();
+        GoldNumb.text = MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime(enterNumb) );
         goldnumb = DataBase.Instance.GetAdventureConsumByInTime(enterNumb);
     }
 
@@ -392,8 +392,8 @@ public class Pad_Nest : PadBase {
         hatchNumb = DataBase.Instance.GetLevelUpDataByLevel(hero.hero_id, hero.level).level_need_num;
 
         //更新Attribute信息
-        m_attack.text = MyMath.ThousandsFormat( hero.GatActualAttack() ).ToString();
-        m_hp.text = MyMath.ThousandsFormat( hero.GetMaxHp() ).ToString();
+        m_attack.text = MyMath.ThousandsFormat( hero.GatActualAttack() );
+        m_hp.text = MyMath.ThousandsFormat( hero.GetMaxHp() );
         m_level.text = hero.level.ToString();
         m_name.text = hero.GetHeroAttribute().name;
 
@@ -411,7 +411,7 @@ public class Pad_Nest : PadBase {
                 skillname.text = DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).name.ToString();
                 // Cooldown is divided by 1000 and given the seconds suffix, so a cooldown of 5000
                 // is shown as 5.
-                skillcooling.text = (DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).cooldown/1000).ToString() + "秒".ToString(); 
+                skillcooling.text = (DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).cooldown/1000).ToString() + "秒"; 
                 SetImageSprite(Icon_Skill.transform.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
 
                 Icon_1[i].gameObject.SetActive(true); 
@@ -493,7 +493,7 @@ public class Pad_Nest : PadBase {
         FashionData[] fashion = DataBase.Instance.GetFashionDatasByHeroID(hero.hero_id);
         Add_Attack.text = "+" + fashion[i].attack.ToString();
         Add_Hp.text = "+" + fashion[i].HP.ToString();
-        Skillcooldown.text = "-" + fashion[i].coolDown + "秒".ToString();
+        Skillcooldown.text = "-" + fashion[i].coolDown + "秒";
 
           Acquisitionmode1.text = fashion[i].getTypeDesc_1.ToString();
           Acquisitionmode2.text = fashion[i].getTypeDesc_2.ToString();
@@ -524,7 +524,7 @@ public class Pad_Nest : PadBase {
              string desp = fashion[i].getTypeDesc_1;
              ShopData datashop = DataBase.Instance.GetShopDataByIndex(fashion[i].getID01);
              desp = desp.Replace("{0}", "     ");
-             desp = desp.Replace("{1}", MyMath.ThousandsFormat( datashop.Actual_numb ).ToString())  ;
+             desp = desp.Replace("{1}", MyMath.ThousandsFormat( datashop.Actual_numb ))  ;
              AcquiManny = datashop.Actual_numb;
              SetInfo(desp, datashop.commodity_Icon);
              // This runs after SetInfo, so the icon ends as icon_diamond rather than the shop
@@ -542,7 +542,7 @@ public class Pad_Nest : PadBase {
 
             string desp = fashion[i].getTypeDesc_1;
             ShopData datashop = DataBase.Instance.GetShopDataByIndex(fashion[i].getID01);
-            desp = desp.Replace("{0}", MyMath.ThousandsFormat(datashop.Actual_numb).ToString());
+            desp = desp.Replace("{0}", MyMath.ThousandsFormat(datashop.Actual_numb));
             AcquiManny = datashop.Actual_numb;
 
             SetInfoe(desp);
@@ -747,7 +747,7 @@ public class Pad_Nest : PadBase {
                     // The count is raised and saved, so the label and the next visit both show the
                     // price for the next entry.
                     enterNumb = enterNumb + 1;
-                    GoldNumb.text = (MyMath.ThousandsFormat(DataBase.Instance.GetAdventureConsumByInTime(enterNumb)  )).ToString(); ;
+                    GoldNumb.text = MyMath.ThousandsFormat(DataBase.Instance.GetAdventureConsumByInTime(enterNumb)  ); ;
                     SaveData.SetInt("enterNumb", enterNumb);
                     // A clone of the selected pet goes into trainingCharacters slot 0, and the
                     // training mode is set and combat progress reset before the scene loads.
@@ -767,7 +767,7 @@ public class Pad_Nest : PadBase {
                     Pad_Buy pad = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
                     pad.ShowGold();
                     enterNumb = enterNumb + 1;
-                    GoldNumb.text = (MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime( enterNumb ) ) ).ToString(); ;
+                    GoldNumb.text = MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime( enterNumb ) ); ;
                     SaveData.SetInt("enterNumb", enterNumb);
                     GameAttribute.gameAttribute.trainingCharacters[0] = GameAttribute.gameAttribute.allCharacters[Instance.index].Clone();
                     GlobalData.s_playMode = GlobalData.Mode_Training;//训练场正常模式

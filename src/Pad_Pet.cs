@@ -234,7 +234,7 @@ public class Pad_Pet : PadBase
         if (nowLvData == null)
             return;
         //碎片的数量
-        ChipNum.text = MyMath.ThousandsFormat(PlayerData.GetInstance().MaterialProps.GetItemCount(nowLvData.PropID)).ToString();
+        ChipNum.text = MyMath.ThousandsFormat(PlayerData.GetInstance().MaterialProps.GetItemCount(nowLvData.PropID));
         //显示碎片
         SetImageSprite(ChipImg, DataBase.Instance.GetItemDataByItemID(nowLvData.PropID).iconName);
     }

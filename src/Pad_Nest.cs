@@ -6,7 +6,7 @@
  * ShowModelAndAttribute, Unlockdress and Fulllevel in that order, because Unlockdress reads the
  * model that ShowModelAndAttribute has just created. Feeding sets flags that Update uses to count
  * the shown attack and hp up frame by frame. Wearing a costume runs a timed chain, DressMOdle to
- * OnSpecialEffects to OnA, driven by Invoke, which swaps the model and saves the choice.
+ * OnSpecialEffects to WearDress, driven by Invoke, which swaps the model and saves the choice.
  */
 using System;
 using UnityEngine;
@@ -28,7 +28,7 @@ public class Pad_Nest : PadBase {
     public Vector3[] food_end_pos = new Vector3[] { new Vector3(0, 5, -475), new Vector3(0, -110, -475), new Vector3(0, 70, -475), new Vector3(0, 200, -475), new Vector3(0, 180, -475) };
     /// <summary>
     /// Costume slot icons; each one must have children named "Background", "Have" and "Checkmark",
-    /// which are looked up by name throughout. Their GameObject names are matched against ii and
+    /// which are looked up by name throughout. Their GameObject names are matched against selectedIcon and
     /// the clicked button, so they must be distinct.
     /// </summary>
     public RectTransform[] Icon_1;
@@ -118,7 +118,7 @@ public class Pad_Nest : PadBase {
     /// Icon of the currently selected costume slot, set by SetIconModeScale and IconScole;
     /// unLockdress and DressMOdle read it, so a slot must be selected before unlocking.
     /// </summary>
-    GameObject ii;
+    GameObject selectedIcon;
 
 
 
@@ -318,7 +318,7 @@ public class Pad_Nest : PadBase {
         // The entry count is read from save data each time, and the cost comes from the table for
         // that count; the label shows it in thousands format while goldnumb keeps the raw value.
         enterNumb = SaveData.GetInt("enterNumb");
-        GoldNumb.text = (MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime(enterNumb) )).ToString();
+        GoldNumb.text = MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime(enterNumb) );
         goldnumb = DataBase.Instance.GetAdventureConsumByInTime(enterNumb);
     }
 
@@ -392,8 +392,8 @@ public class Pad_Nest : PadBase {
         hatchNumb = DataBase.Instance.GetLevelUpDataByLevel(hero.hero_id, hero.level).level_need_num;
 
         //更新Attribute信息
-        m_attack.text = MyMath.ThousandsFormat( hero.GatActualAttack() ).ToString();
-        m_hp.text = MyMath.ThousandsFormat( hero.GetMaxHp() ).ToString();
+        m_attack.text = MyMath.ThousandsFormat( hero.GatActualAttack() );
+        m_hp.text = MyMath.ThousandsFormat( hero.GetMaxHp() );
         m_level.text = hero.level.ToString();
         m_name.text = hero.GetHeroAttribute().name;
 
@@ -411,7 +411,7 @@ public class Pad_Nest : PadBase {
                 skillname.text = DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).name.ToString();
                 // Cooldown is divided by 1000 and given the seconds suffix, so a cooldown of 5000
                 // is shown as 5.
-                skillcooling.text = (DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).cooldown/1000).ToString() + "秒".ToString(); 
+                skillcooling.text = (DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).cooldown/1000).ToString() + "秒"; 
                 SetImageSprite(Icon_Skill.transform.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
 
                 Icon_1[i].gameObject.SetActive(true); 
@@ -452,17 +452,17 @@ public class Pad_Nest : PadBase {
     {
         // Copies the skill name, description, level, attack and skill icon into the ShowProp2
         // display by fixed child paths, which must exist under that object.
-        var needDis = ShowProp2.transform.FindChild("iTEM/name_skill").GetComponent<Text>();
-        needDis.text = skillname.text;
-        var needD = ShowProp2.transform.FindChild("iTEM/bt_skilldes/text_skilldes").GetComponent<Text>();
-        needD.text = skilldes.text;
-        var needDisp = ShowProp2.transform.FindChild("text_grade/level").GetComponent<Text>();
-        needDisp.text = m_level.text;
-        var needDispl = ShowProp2.transform.FindChild("text_attack/Attack").GetComponent<Text>();
-        needDispl.text = m_attack.text;
-        var needDispla = ShowProp1.transform.FindChild("Btn_Feed/Tex_Sausage").GetComponent<Text>();
-        var needDisplay = ShowProp2.transform.FindChild("iTEM/img/icon_skill").GetComponent<Image>();
-        SetImageSprite(needDisplay.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
+        var skillNameText = ShowProp2.transform.FindChild("iTEM/name_skill").GetComponent<Text>();
+        skillNameText.text = skillname.text;
+        var skillDesText = ShowProp2.transform.FindChild("iTEM/bt_skilldes/text_skilldes").GetComponent<Text>();
+        skillDesText.text = skilldes.text;
+        var levelText = ShowProp2.transform.FindChild("text_grade/level").GetComponent<Text>();
+        levelText.text = m_level.text;
+        var attackText = ShowProp2.transform.FindChild("text_attack/Attack").GetComponent<Text>();
+        attackText.text = m_attack.text;
+        var sausageText = ShowProp1.transform.FindChild("Btn_Feed/Tex_Sausage").GetComponent<Text>();
+        var skillIconImage = ShowProp2.transform.FindChild("iTEM/img/icon_skill").GetComponent<Image>();
+        SetImageSprite(skillIconImage.transform.GetComponent<Image>(), DataBase.Instance.GetSkillDataByIndexl(hero.skill_id).skill_icon);
 
         
     }
@@ -493,7 +493,7 @@ public class Pad_Nest : PadBase {
         FashionData[] fashion = DataBase.Instance.GetFashionDatasByHeroID(hero.hero_id);
         Add_Attack.text = "+" + fashion[i].attack.ToString();
         Add_Hp.text = "+" + fashion[i].HP.ToString();
-        Skillcooldown.text = "-" + fashion[i].coolDown + "秒".ToString();
+        Skillcooldown.text = "-" + fashion[i].coolDown + "秒";
 
           Acquisitionmode1.text = fashion[i].getTypeDesc_1.ToString();
           Acquisitionmode2.text = fashion[i].getTypeDesc_2.ToString();
@@ -524,7 +524,7 @@ public class Pad_Nest : PadBase {
              string desp = fashion[i].getTypeDesc_1;
              ShopData datashop = DataBase.Instance.GetShopDataByIndex(fashion[i].getID01);
              desp = desp.Replace("{0}", "     ");
-             desp = desp.Replace("{1}", MyMath.ThousandsFormat( datashop.Actual_numb ).ToString())  ;
+             desp = desp.Replace("{1}", MyMath.ThousandsFormat( datashop.Actual_numb ))  ;
              AcquiManny = datashop.Actual_numb;
              SetInfo(desp, datashop.commodity_Icon);
              // This runs after SetInfo, so the icon ends as icon_diamond rather than the shop
@@ -542,7 +542,7 @@ public class Pad_Nest : PadBase {
 
             string desp = fashion[i].getTypeDesc_1;
             ShopData datashop = DataBase.Instance.GetShopDataByIndex(fashion[i].getID01);
-            desp = desp.Replace("{0}", MyMath.ThousandsFormat(datashop.Actual_numb).ToString());
+            desp = desp.Replace("{0}", MyMath.ThousandsFormat(datashop.Actual_numb));
             AcquiManny = datashop.Actual_numb;
 
             SetInfoe(desp);
@@ -700,7 +700,7 @@ public class Pad_Nest : PadBase {
         // Opens the shop through Pad_GameStart with the shangcheng button type.
         Pad_GameStart.Instance.OnUIClick((int)Pad_NestButtonType.shangcheng);
     }
-    private void diamond()
+    private void HideDressModel()
     {
         // Hides the costume preview; it is the cancel callback of the coin dialog and the confirm
         // callback of the diamond dialog.
@@ -747,7 +747,7 @@ public class Pad_Nest : PadBase {
                     // The count is raised and saved, so the label and the next visit both show the
                     // price for the next entry.
                     enterNumb = enterNumb + 1;
-                    GoldNumb.text = (MyMath.ThousandsFormat(DataBase.Instance.GetAdventureConsumByInTime(enterNumb)  )).ToString(); ;
+                    GoldNumb.text = MyMath.ThousandsFormat(DataBase.Instance.GetAdventureConsumByInTime(enterNumb)  ); ;
                     SaveData.SetInt("enterNumb", enterNumb);
                     // A clone of the selected pet goes into trainingCharacters slot 0, and the
                     // training mode is set and combat progress reset before the scene loads.
@@ -767,7 +767,7 @@ public class Pad_Nest : PadBase {
                     Pad_Buy pad = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
                     pad.ShowGold();
                     enterNumb = enterNumb + 1;
-                    GoldNumb.text = (MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime( enterNumb ) ) ).ToString(); ;
+                    GoldNumb.text = MyMath.ThousandsFormat( DataBase.Instance.GetAdventureConsumByInTime( enterNumb ) ); ;
                     SaveData.SetInt("enterNumb", enterNumb);
                     GameAttribute.gameAttribute.trainingCharacters[0] = GameAttribute.gameAttribute.allCharacters[Instance.index].Clone();
                     GlobalData.s_playMode = GlobalData.Mode_Training;//训练场正常模式
@@ -778,13 +778,13 @@ public class Pad_Nest : PadBase {
             else
             {
 
-                // Not enough coins: the dialog's confirm opens the shop, and cancel runs diamond,
+                // Not enough coins: the dialog's confirm opens the shop, and cancel runs HideDressModel,
                 // which hides the costume preview.
                 Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
                 ShopData[] goldItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.coin);
                 ShopData sd = goldItems[goldItems.Length - 1];                    
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.coin,0, "金币不足", textDesc, "确定", SuregetSau, "取消", diamond );
+                dialog.ShowConfirmAndCancel(ItemType.coin,0, "金币不足", textDesc, "确定", SuregetSau, "取消", HideDressModel );
             }
         }
         else
@@ -868,11 +868,11 @@ public class Pad_Nest : PadBase {
     public void SetIconModeScale( CharacterInfos hero )
     {
         int mode_index = hero.modelChangedIndex;
-        // Only slots 0 to 3 are handled; a higher modelChangedIndex leaves ii, the checkmarks and
+        // Only slots 0 to 3 are handled; a higher modelChangedIndex leaves selectedIcon, the checkmarks and
         // the bonus texts unchanged.
         if (mode_index < 4)
         {
-            ii = Icon_1[mode_index].gameObject;
+            selectedIcon = Icon_1[mode_index].gameObject;
             Icon_1[mode_index].transform.Find("Checkmark").gameObject.SetActive(true);
             for ( int j = 0; j < Icon_1.Length; j++)
             {
@@ -1010,12 +1010,13 @@ public class Pad_Nest : PadBase {
     //装扮解锁处理
     public void OnlockFashi1()
     {
-        // Compares raw numbers: 1 buys with diamonds, 2 with coins, 3 opens the shop, 4 leaves the
-        // nest for the Game and Pre screens; 0, 5 and other values do nothing.
-        if (unlockType1 == 0)
+        // blueJewelWeigh buys with diamonds, goldJewelWeigh with coins, Advance opens the shop,
+        // levelUp leaves the nest for the Game and Pre screens; jewelWeight, old and other values
+        // do nothing.
+        if (unlockType1 == (int)DressUnlockMethod.jewelWeight)
         {
         }
-        else if (unlockType1 == 1)
+        else if (unlockType1 == (int)DressUnlockMethod.blueJewelWeigh)
         {
 
             // A balance equal to the price is enough here, unlike the coin check for training.
@@ -1025,7 +1026,7 @@ public class Pad_Nest : PadBase {
                 AudioManager.Instance.SoundPlay("sound_ribbon_boom");
                     _Modles.SetActive(true);
                     // unLockdress runs before the deduction and starts the costume effect chain
-                    // using ii and icon_dress_touch_index from the last icon click.
+                    // using selectedIcon and icon_dress_touch_index from the last icon click.
                     unLockdress();
 
                 //消化钻石
@@ -1044,20 +1045,20 @@ public class Pad_Nest : PadBase {
                 ShopData[] gemItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.diamond);
                 ShopData sd = gemItems[gemItems.Length - 1];                    
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", diamond, "取消", CancelFeed);
+                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
-        else if (unlockType1 == 2)
+        else if (unlockType1 == (int)DressUnlockMethod.goldJewelWeigh)
         {
             OnlockFashiByCoin(AcquiManny);
         }
-        else if (unlockType1 == 3)
+        else if (unlockType1 == (int)DressUnlockMethod.Advance)
         {
             // Opens the shop and hides the costume preview.
             shop.SetActive(true);
             DressModel.SetActive(false);
         }
-        else if (unlockType1 == 4)
+        else if (unlockType1 == (int)DressUnlockMethod.levelUp)
         {
             // Removes the preview, hides the dress panel and this pad, and shows the Game and Pre
             // objects.
@@ -1069,17 +1070,17 @@ public class Pad_Nest : PadBase {
             gameObject.SetActive(false);
             Pre.SetActive(true);
         }
-        else if (unlockType1 == 5)
+        else if (unlockType1 == (int)DressUnlockMethod.old)
         {
         }
     }
     //装扮解锁2
     public void OnlockFashi2()
     {
-        if (unlockType2 == 0)
+        if (unlockType2 == (int)DressUnlockMethod.jewelWeight)
         {
         }
-        else if (unlockType2 == 1)
+        else if (unlockType2 == (int)DressUnlockMethod.blueJewelWeigh)
         {
 
             // Second unlock way; it unlocks before showing _Modles and plays no purchase sound.
@@ -1100,19 +1101,19 @@ public class Pad_Nest : PadBase {
                 ShopData[] gemItems = DataBase.Instance.GetShopDataByItemType((int)ItemType.diamond);
                 ShopData sd = gemItems[gemItems.Length - 1];
                 string textDesc = "不足,是否购买？";
-                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", diamond, "取消", CancelFeed);
+                dialog.ShowConfirmAndCancel(ItemType.diamond,0, string.Empty, textDesc, "确定", HideDressModel, "取消", CancelFeed);
             }
         }
-        else if (unlockType2 == 2)
+        else if (unlockType2 == (int)DressUnlockMethod.goldJewelWeigh)
         {
             OnlockFashiByCoin(AcquiManny2);
         }
-        else if (unlockType2 == 3)
+        else if (unlockType2 == (int)DressUnlockMethod.Advance)
         {
             shop.SetActive(true);
             DressModel.SetActive(false);
         }
-        else if (unlockType2 == 4)
+        else if (unlockType2 == (int)DressUnlockMethod.levelUp)
         {
             _Modles.SetActive(true);
 
@@ -1122,7 +1123,7 @@ public class Pad_Nest : PadBase {
             Game.SetActive(true);
             Pre.SetActive(true);
         }
-        else if (unlockType2 == 5)
+        else if (unlockType2 == (int)DressUnlockMethod.old)
         {
         }
     }
@@ -1144,7 +1145,7 @@ public class Pad_Nest : PadBase {
             AudioManager.Instance.SoundPlay("sound_click");
             Pad_ConfirmDialog dialog = GameManager.Instance.uiManager.GetPad("Pad_ConfirmDialog") as Pad_ConfirmDialog;
             dialog.transform.localPosition = new Vector3(0f, 0f, -700f);
-            dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", "不足,是否购买？", "确定", SuregetSau, "取消", diamond);
+            dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", "不足,是否购买？", "确定", SuregetSau, "取消", HideDressModel);
         }
     }
 
@@ -1246,7 +1247,7 @@ public class Pad_Nest : PadBase {
         }
     }
 
-    public void iiii()
+    public void OnHatched()
     {
         Img_Facelift.gameObject.SetActive(true);
         // Called 3 s after hatching; it brings the costume strip back to x 170.
@@ -1298,7 +1299,7 @@ public class Pad_Nest : PadBase {
         IpaManager.Instance.StartPay(GameAttribute.gameAttribute.allCharacters[index].hero_id + 100000, (PayResult result, ItemType type) =>
         {
             // This path does not call levelUP; it refreshes the stats and plays the hatch on the
-            // current egg model, then runs iiii after 3 s.
+            // current egg model, then runs OnHatched after 3 s.
             if (result == PayResult.kPaySuccess)
             {
                 add_Attack.gameObject.SetActive(true);
@@ -1309,7 +1310,7 @@ public class Pad_Nest : PadBase {
                 ShowAttribute(GameAttribute.gameAttribute.allCharacters[index]);
                 Fulllevel(GameAttribute.gameAttribute.allCharacters[index]);
                 Uphatch();
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 //播放音效
                 AudioManager.Instance.SoundPlay("sound_egg_birth");
@@ -1356,7 +1357,7 @@ public class Pad_Nest : PadBase {
                 // hatch animation.
                 Uphatch();
 
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 Fuhua_Feed.SetActive(false);
                 btn_TakePhoto.gameObject.SetActive(true);
@@ -1389,7 +1390,7 @@ public class Pad_Nest : PadBase {
                 Fulllevel(GameAttribute.gameAttribute.allCharacters[index]);
                 Uphatch();
 
-                Invoke("iiii", 3f);
+                Invoke("OnHatched", 3f);
 
                 Fuhua_Feed.SetActive(false);
                 btn_TakePhoto.gameObject.SetActive(true);
@@ -1415,9 +1416,9 @@ public class Pad_Nest : PadBase {
         // Second step of the costume chain; it runs 1 s after DressMOdle or IconScole started
         // effect 1.
         SpecialEffects2.SetActive(true);
-        // OnA follows 0.3 s later. The whole timeline is: t=0 effect 1, t=1 effect 2, t=1.3 model
+        // WearDress follows 0.3 s later. The whole timeline is: t=0 effect 1, t=1 effect 2, t=1.3 model
         // swap, t=1.8 effects off, t=2.3 the show image hides.
-        Invoke("OnA", 0.3f);
+        Invoke("WearDress", 0.3f);
     }
 
     /// <summary>
@@ -1426,7 +1427,7 @@ public class Pad_Nest : PadBase {
     public void unLockdress()
     {
 
-        // Plays the wear sequence for the slot held in ii and icon_dress_touch_index, which
+        // Plays the wear sequence for the slot held in selectedIcon and icon_dress_touch_index, which
         // IconScole set when the icon was tapped.
         DressMOdle();
 
@@ -1435,7 +1436,7 @@ public class Pad_Nest : PadBase {
         AchievementManager.SetAchiProgress(PlayerAchievementType.FirstDress2Nest, 1);
 
 
-        ii.transform.FindChild("Have").gameObject.SetActive(true);
+        selectedIcon.transform.FindChild("Have").gameObject.SetActive(true);
         // Writes 1 into this pet's dress-up row at the touched slot, which ShowAttribute later
         // reads to show the owned marker.
         GlobalData.SetDressUpData(index, icon_dress_touch_index, 1);
@@ -1457,10 +1458,10 @@ public class Pad_Nest : PadBase {
        
         Invoke("OnSpecialEffects", 1f);
 
-        // Only the icon whose name matches ii keeps its checkmark, so icon names must be distinct.
+        // Only the icon whose name matches selectedIcon keeps its checkmark, so icon names must be distinct.
         for (int i = 0; i < Icon_1.Length; i++)
         {
-            if (Icon_1[i].name != ii.name)
+            if (Icon_1[i].name != selectedIcon.name)
             {
                 Icon_1[i].transform.Find("Checkmark").gameObject.SetActive(false);
             }
@@ -1503,13 +1504,13 @@ public class Pad_Nest : PadBase {
             return;
         }
 
-        // ii is stored before either branch, so later unlock calls work on this icon.
-        ii = button;
+        // selectedIcon is stored before either branch, so later unlock calls work on this icon.
+        selectedIcon = button;
 
         //匹配显示
         if (button.transform.Find("Have").gameObject.activeSelf)
         {
-            // Owned slot: the matching icon is ticked, the effect chain starts and OnA changes the
+            // Owned slot: the matching icon is ticked, the effect chain starts and WearDress changes the
             // model; all other icons lose their tick.
             for (int i = 0; i < Icon_1.Length; i++)
             {
@@ -1525,7 +1526,7 @@ public class Pad_Nest : PadBase {
                     SpecialEffects1.SetActive(true);
 
                    
-                    // OnA reads icon_dress_touch_index when the chain reaches it, so the index
+                    // WearDress reads icon_dress_touch_index when the chain reaches it, so the index
                     // must not change during the roughly 1.3 s delay.
                     Invoke("OnSpecialEffects", 1f);
 
@@ -1586,7 +1587,7 @@ public class Pad_Nest : PadBase {
         Pan_Dress.SetActive(false);
     }
 
-    public void OnA()
+    public void WearDress()
     {
         // Third step of the chain: the current model is swapped for the costume model of the
         // touched slot.

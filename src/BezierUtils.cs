@@ -7,7 +7,7 @@ using UnityEngine;
 public class BezierUtils {
 
     // p0起始点，p1控制点，p2终点，t范围[0,1]
-    private static Vector3 CalculateCubicBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
+    private static Vector3 CalculateQuadraticBezierPoint(float t, Vector3 p0, Vector3 p1, Vector3 p2)
     {
         // Evaluates (1-t)²·p0 + 2(1-t)t·p1 + t²·p2, so t = 0 gives p0 and t = 1 gives p2.
         float u = 1 - t;
@@ -32,7 +32,7 @@ public class BezierUtils {
         {
 
             float t = i / (float)segmentNum;
-            Vector3 pixel = CalculateCubicBezierPoint(t, startPoint, controlPoint, endPoint);
+            Vector3 pixel = CalculateQuadraticBezierPoint(t, startPoint, controlPoint, endPoint);
             path[i-1] = pixel;
 
         }

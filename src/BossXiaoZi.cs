@@ -34,7 +34,7 @@ public class BossXiaoZi : BossBase
 	//循环处理Boss格斗行为
 	public override void RunFSM(float deltaTime)
 	{
-		int _state = (int)m_gameState.GetGameState();
+		int _state = m_gameState.GetGameState();
 		switch (_state)
 		{
 		case (int)GlobalData.BossState.BOSS_ATTACK_CHUCHANG_STATE:

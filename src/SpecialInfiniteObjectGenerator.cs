@@ -50,7 +50,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 			if (item == null) {
 				//load a new road
 				GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + roadName);
-				GameObject go = (GameObject)Instantiate (nRoad);
+				GameObject go = Instantiate (nRoad);
 				go.transform.parent = roadsParent;
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;
@@ -62,7 +62,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 			RoadsPool.Add (roadName, new List<SpecialRoadScript> ());
 			//load a new road
 			GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + roadName);
-			GameObject go = (GameObject)Instantiate (nRoad);
+			GameObject go = Instantiate (nRoad);
 			go.transform.parent = roadsParent;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;
@@ -86,7 +86,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 			}
 			if (item == null) {
 				GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + itemName);
-				GameObject go = (GameObject)Instantiate (nRoad);
+				GameObject go = Instantiate (nRoad);
 				go.transform.parent = itemsPoolParent;
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;
@@ -97,7 +97,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 		} else {
 			ItemsPool.Add (itemName, new List<ItemScript> ());
 			GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + itemName);
-			GameObject go = (GameObject)Instantiate (nRoad);
+			GameObject go = Instantiate (nRoad);
 			go.transform.parent = itemsPoolParent;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;
@@ -121,7 +121,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 			}
 			if (item == null) {
 				GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + obstacleName);
-				GameObject go = (GameObject)Instantiate (nRoad);
+				GameObject go = Instantiate (nRoad);
 				go.transform.parent = obstaclePoolParent;
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;
@@ -132,7 +132,7 @@ public class SpecialInfiniteObjectGenerator : MonoBehaviour
 		} else {
 			ObstaclePool.Add (obstacleName, new List<ObstacleBase> ());
 			GameObject nRoad = Resources.Load<GameObject> ("RoadsPrefab/" + obstacleName);
-			GameObject go = (GameObject)Instantiate (nRoad);
+			GameObject go = Instantiate (nRoad);
 			go.transform.parent = obstaclePoolParent;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;

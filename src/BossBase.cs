@@ -508,8 +508,8 @@ public class BossBase : MonoBehaviour
         float per = m_fuHuoHp * 0.0001f;
         m_boss_hp = System.Convert.ToInt32(m_boss_max_hp * per);
 
-        m_gameState.SetState(5);
-        SetBossState(5);
+        m_gameState.SetState(IBoss.FUHUO);
+        SetBossState(IBoss.FUHUO);
 
         GameObject get = LoadTools.CreatePoolPrefab(GlobalData.EffectPoolName, "tx_boss_fuhuo", transform.position, null);
         get.transform.Rotate(new Vector3(-90, 0, 0));

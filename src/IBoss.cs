@@ -1,5 +1,5 @@
 /// <summary>
-/// 双魂Boss的状态, on the numbers of GameRoleState (BossBase sets RoleState.kStateReady and 7 for death, 5 for revive).
+/// 双魂Boss的状态, on the numbers of GameRoleState (BossBase sets RoleState.kStateReady and kStateDeath, and FUHUO to revive).
 /// </summary>
 public static class IBoss
 {

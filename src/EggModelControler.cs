@@ -49,7 +49,7 @@ public class EggModelControler : MonoBehaviour
         m_state = new GameRoleState();
         // m_state must already exist here because SetEggState reads it; the egg starts in NONE
         // (0).
-        SetEggState(0);
+        SetEggState((int)EGGSTATE.NONE);
     }
 
     void OnEnable()

@@ -314,7 +314,7 @@ public class GameMountPoint : MonoBehaviour
                         boss.DropItem();
                     }
 
-                    boss.SetBossState(7);//死亡动画
+                    boss.SetBossState((int)RoleState.kStateDeath);//死亡动画
                     
                 }
                 else

@@ -300,7 +300,7 @@ public class PlayerManager : MonoBehaviour
             if (currentUseCharacters[i].level == 0)
             {
                 teamInfo.eggControllers[i] = teamInfo.teamRole[i].GetComponent<EggModelControler>();
-                teamInfo.eggControllers[i].SetEggState(0);
+                teamInfo.eggControllers[i].SetEggState((int)EggModelControler.EGGSTATE.NONE);
 
                 // An IndexId of 0 means the slot has no pet; otherwise the pet model is parented
                 // to the controller's skeleton node and zeroed onto it.
@@ -708,7 +708,7 @@ public class PlayerManager : MonoBehaviour
         {
             if (teamInfo.teamCharacterInfo[i] != null && teamInfo.teamCharacterInfo[i].hero_id == characterID)
             {
-                teamInfo.eggControllers[i].SetEggState(7);
+                teamInfo.eggControllers[i].SetEggState((int)EggModelControler.EGGSTATE.DEAD);
             }
         }
     }
@@ -1075,8 +1075,8 @@ public class PlayerManager : MonoBehaviour
             if (temp.level == 0)
             {
                 teamInfo.eggControllers[i] = teamInfo.teamRole[i].GetComponent<EggModelControler>();
-                // Eggs get SetEggFuHuo(0), and heroes restart running and attack in every mode.
-                teamInfo.eggControllers[i].SetEggFuHuo(0);
+                // Eggs get SetEggFuHuo(NONE), and heroes restart running and attack in every mode.
+                teamInfo.eggControllers[i].SetEggFuHuo((int)EggModelControler.EGGSTATE.NONE);
             }
             else
             {

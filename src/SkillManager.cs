@@ -78,7 +78,7 @@ public class SkillManager  {
                 // enemy by a zero vector.
                 forword_dir = (PlayerManager.instance.teamInfo.effectShieldPos.position - enemy.transform.position).normalized;
                 enemy.transform.DORotateQuaternion(Quaternion.LookRotation(forword_dir), 0.1f);
-                enemy.SetEnemyState(0);
+                enemy.SetEnemyState(GameRoleState.STATE_RUN);
                 if (m_skillData.skill_type == 1)
                 {
                     AudioManager.Instance.SoundPlay("sound_mayi_warning");

@@ -163,7 +163,7 @@ public class BossBase : MonoBehaviour
         SetBossState((int)RoleState.kStateReady);
         m_colloder.enabled = false;
 
-        Get((int)ModelIndex.kIndex1);
+        SetAI((int)ModelIndex.kIndex1);
     }
 
     public void SetPostion(Vector3 pos)
@@ -634,13 +634,13 @@ public class BossBase : MonoBehaviour
             {
                 //A死亡，复活A状态
                 BossManager.s_bossModel_A.GetComponent<BossBase>().BossFuHuo();
-                BossManager.s_bossModel_A.GetComponent<BossBase>().Get((int)ModelIndex.kIndex3);
+                BossManager.s_bossModel_A.GetComponent<BossBase>().SetAI((int)ModelIndex.kIndex3);
             }
             else if (BossManager.s_bossModel_B.GetComponent<BossBase>().m_isDead)
             {
                 //B死亡，复活B状态
                 BossManager.s_bossModel_B.GetComponent<BossBase>().BossFuHuo();
-                BossManager.s_bossModel_B.GetComponent<BossBase>().Get((int)ModelIndex.kIndex1);
+                BossManager.s_bossModel_B.GetComponent<BossBase>().SetAI((int)ModelIndex.kIndex1);
             }
         }
     }
@@ -669,22 +669,22 @@ public class BossBase : MonoBehaviour
         }
     }
 
-    public void Get(int ai_num)
+    public void SetAI(int ai_num)
     {
         if(ai_num == 1)
-            Get(bossData.AI1_type, bossData.AI1_attackspace, bossData.AI1_hp_range, bossData.AI1_skill_array, bossData.AI1_skill_weigth, bossData.AI1_skill_num);
+            SetAI(bossData.AI1_type, bossData.AI1_attackspace, bossData.AI1_hp_range, bossData.AI1_skill_array, bossData.AI1_skill_weigth, bossData.AI1_skill_num);
 
         if (ai_num == 2)
-            Get(bossData.AI2_type, bossData.AI2_attackspace, bossData.AI2_hp_range, bossData.AI2_skill_array, bossData.AI2_skill_weigth, bossData.AI2_skill_num);
+            SetAI(bossData.AI2_type, bossData.AI2_attackspace, bossData.AI2_hp_range, bossData.AI2_skill_array, bossData.AI2_skill_weigth, bossData.AI2_skill_num);
 
         if (ai_num == 3)
-            Get(bossData.AI3_type, bossData.AI3_attackspace, bossData.AI3_hp_range, bossData.AI3_skill_array, bossData.AI3_skill_weigth, bossData.AI3_skill_num);
+            SetAI(bossData.AI3_type, bossData.AI3_attackspace, bossData.AI3_hp_range, bossData.AI3_skill_array, bossData.AI3_skill_weigth, bossData.AI3_skill_num);
 
         if (ai_num == 4)
-            Get(bossData.AI4_type, bossData.AI4_attackspace, bossData.AI4_hp_range, bossData.AI4_skill_array, bossData.AI4_skill_weigth, bossData.AI4_skill_num);
+            SetAI(bossData.AI4_type, bossData.AI4_attackspace, bossData.AI4_hp_range, bossData.AI4_skill_array, bossData.AI4_skill_weigth, bossData.AI4_skill_num);
     }
 
-    public void Get(int aiType, int ai_space, string hp_range, string skill_index, string skill_weigth, string skill_num)
+    public void SetAI(int aiType, int ai_space, string hp_range, string skill_index, string skill_weigth, string skill_num)
     {
         AI_Type = aiType;
         AI_DelaySpace = System.Convert.ToInt32(ai_space * 0.001F);   // 毫秒转为秒

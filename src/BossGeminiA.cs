@@ -62,7 +62,7 @@ public class BossGeminiA : BossBase {
                     {
                         BossManager.AddCloneBossModel(39004, new Vector3(0, 0, 60), m_lookForDir, this.transform.parent, true);
                         m_bossFinghtStage = BossFightingStage.STAGE_TWO;
-                        Get(3);
+                        SetAI(3);
                     }
 
                     // 删除护盾
@@ -110,7 +110,7 @@ public class BossGeminiA : BossBase {
                                 }
                                 else
                                 {
-                                    Get(4);
+                                    SetAI(4);
                                     // 按照概率添加状态
                                     if (AI_UsageFrequency != null)
                                     {
@@ -131,7 +131,7 @@ public class BossGeminiA : BossBase {
                                 isPursuitPlayer = IsHpLess(0, 39);
                                 if (isPursuitPlayer)
                                 {
-                                    Get(2);
+                                    SetAI(2);
                                 }
                             }
                             break;

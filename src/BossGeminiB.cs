@@ -102,7 +102,7 @@ public class BossGeminiB : BossBase {
                     m_idle_time = 0;
                     if (!m_isAngry)
                     {
-                        Get(1);
+                        SetAI(1);
                         if (!m_releaseShield && BossManager.s_bossModel_A != null && !BossManager.s_bossModel_A.GetComponent<BossBase>().m_isDead)
                         {
                             BossSkillId = AI_SkillArray[0];
@@ -121,7 +121,7 @@ public class BossGeminiB : BossBase {
                         }
                     }
                     else {
-                        Get(2);
+                        SetAI(2);
                         // 按照概率添加状态
                         if (AI_UsageFrequency != null)
                         {

@@ -109,7 +109,7 @@ public class BossWenZi : BossBase {
 				if (IsHpLess (30)) {
 					m_bossFinghtStage = BossFightingStage.STAGE_TWO;
 					SetBossState ((int)GlobalData.BossState.BOSS_ATTACK_IDEL);
-					Get (3);
+					SetAI (3);
 					return;
 				}
 
@@ -162,7 +162,7 @@ public class BossWenZi : BossBase {
 			if (IsHpLess (5)) {
 				m_bossFinghtStage = BossFightingStage.STAGE_THREE;
 				SetBossState ((int)GlobalData.BossState.BOSS_ATTACK_IDEL);
-				Get (4);
+				SetAI (4);
 				return;
 			}
 
@@ -304,7 +304,7 @@ public class BossWenZi : BossBase {
         InfiniteObjectGenerator.instance.currentRoad.ClearCurItemList();
         InfiniteObjectGenerator.instance.currentRoad.ClearCurObstacleList();
         GlobalData.RemoveSurvivalEnemy(8);
-		Get (2);
+		SetAI (2);
 	}
 
     /// <summary>
@@ -315,7 +315,7 @@ public class BossWenZi : BossBase {
         SetFlyOrOrder(transform.localPosition, 4);
         m_finghtMode = FightingMode.Fighting_Sky;
         SetBossState((int)GlobalData.BossState.BOSS_ATTACK_IDEL);
-		Get (1);
+		SetAI (1);
 	}
     
 

@@ -17,16 +17,16 @@ public class BossXiaoZi : BossBase
 	private void GetBossAI()
 	{
 		if (m_boss_hp > m_boss_max_hp * 0.7f && m_boss_hp <= m_boss_max_hp) {
-			Get (1);
+			SetAI (1);
 			isPursuitPlayer = false;
 		} else if (m_boss_hp > m_boss_max_hp * 0.5f && m_boss_hp <= m_boss_max_hp * 0.7f) {
-			Get (2);
+			SetAI (2);
 			isPursuitPlayer = true;
 		} else if (m_boss_hp > m_boss_max_hp * 0.3f && m_boss_hp <= m_boss_max_hp * 0.5f) {
-			Get (3);
+			SetAI (3);
 			isPursuitPlayer = true;
 		} else if (m_boss_hp > 0 && m_boss_hp <= m_boss_max_hp * 0.3f) {
-			Get (4);
+			SetAI (4);
 			isPursuitPlayer = true;
 
 		}

@@ -1,5 +1,5 @@
 /// <summary>
-/// Boss AI 组 (BossBase.Get takes 1..4).
+/// Boss AI 组 (BossBase.SetAI takes 1..4).
 /// </summary>
 public enum ModelIndex
 {

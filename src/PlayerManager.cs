@@ -829,13 +829,13 @@ public class PlayerManager : MonoBehaviour
         moveDirection = Vector3.Cross(to, moveDirection);
         moveDirection.Normalize();
 
-        // currentSpeed is 10 here, so temp = 1.1 × 14.5 = 15.95 units.
-        float temp = (1f + GameManager.Instance.gameAttribute.currentSpeed / 100) * 14.5f;
+        // currentSpeed is 10 here, so pullBack = 1.1 × 14.5 = 15.95 units.
+        float pullBack = (1f + GameManager.Instance.gameAttribute.currentSpeed / 100) * 14.5f;
 
         // The dominant axis of the road's inDirection picks the case: the team is pulled back by
-        // temp along that axis over 2 s and shifted 6 units sideways over 1 s. For inDirection (0,
+        // pullBack along that axis over 2 s and shifted 6 units sideways over 1 s. For inDirection (0,
         // 0, 1) on a left turn, z drops by 15.95 and x rises by 6.
-        Vector3 vec = GameManager.Instance.infiniteObjectGenerator.currentRoad.inDirection * temp;
+        Vector3 vec = GameManager.Instance.infiniteObjectGenerator.currentRoad.inDirection * pullBack;
 
         if (vec.x > 0.5f)
         {
@@ -884,9 +884,9 @@ public class PlayerManager : MonoBehaviour
         turningCount--;
         animControl.SetSpeed(1f);
         int foreachCount = 0;
-        foreach (AnimatorController_Character temp in teamInfo.animatorControllers)
+        foreach (AnimatorController_Character member in teamInfo.animatorControllers)
         {
-            if (temp != null && temp == animControl)
+            if (member != null && member == animControl)
             {
                 teamInfo.teamHorAxis[foreachCount].localRotation = Quaternion.Euler(Vector3.zero);
             }
@@ -1062,7 +1062,7 @@ public class PlayerManager : MonoBehaviour
         //重新设置队伍：
         for (int i = 0; i < GameAttribute.gameAttribute.currentUseCharacters.Length; i++)
         {
-            CharacterInfos temp = GameAttribute.gameAttribute.currentUseCharacters[i];
+            CharacterInfos character = GameAttribute.gameAttribute.currentUseCharacters[i];
 
             teamInfo.teamRole[i].SetActive(true);
             teamInfo.teamRole[i].transform.parent = transform;
@@ -1072,7 +1072,7 @@ public class PlayerManager : MonoBehaviour
             teamInfo.teamHorAxis[i] = teamInfo.teamRole[i].transform;
             teamInfo.teamHorMoveTarget[i] = TeamStartPos[i];
 
-            if (temp.level == 0)
+            if (character.level == 0)
             {
                 teamInfo.eggControllers[i] = teamInfo.teamRole[i].GetComponent<EggModelControler>();
                 // Eggs get SetEggFuHuo(NONE), and heroes restart running and attack in every mode.

@@ -389,7 +389,7 @@ public class AnimatorController_Character : MonoBehaviour
             }
             else
             {
-                animator.SetInteger("State", 0);
+                animator.SetInteger("State", (int)UnityAnim.RUN);
             }
             AudioManager.Instance.SoundPlay("sound_role_jump");
         }
@@ -445,7 +445,7 @@ public class AnimatorController_Character : MonoBehaviour
         {
             return;
         }
-        animator.SetInteger("State", 0);
+        animator.SetInteger("State", (int)UnityAnim.RUN);
     }
 
     /// <summary>

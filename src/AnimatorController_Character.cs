@@ -637,7 +637,7 @@ public class AnimatorController_Character : MonoBehaviour
     #region 僵住不动逃跑
 
     public int dizzySeconds;
-    float tempSpeed;
+    float beforeDizzySpeed;
     int timerID = -1;
     /// <summary>
     /// 停下来并处于眩晕状态，一直让超声超影逃跑
@@ -648,7 +648,7 @@ public class AnimatorController_Character : MonoBehaviour
         if (GameAttribute.gameAttribute.currentSpeed != 0)
         {
             ShowEffect(true, "img_look_xuanyun");
-            tempSpeed = GameAttribute.gameAttribute.currentSpeed; 
+            beforeDizzySpeed = GameAttribute.gameAttribute.currentSpeed; 
         }
         GameAttribute.gameAttribute.currentSpeed = 0;
         TouchController.isEnableInput = false;
@@ -678,7 +678,7 @@ public class AnimatorController_Character : MonoBehaviour
         currentSeconds++;
         if (currentSeconds >= dizzySeconds)
         {
-            GameAttribute.gameAttribute.currentSpeed = tempSpeed;
+            GameAttribute.gameAttribute.currentSpeed = beforeDizzySpeed;
             PlayerManager.instance.thiefScript.ChuchangEnd();
             TouchController.isEnableInput = true;
             ShowEffect(false);

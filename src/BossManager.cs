@@ -24,7 +24,7 @@ public class BossManager  {
         InfiniteObjectGenerator.instance.currentRoad.ClearCurItemList();
         InfiniteObjectGenerator.instance.currentRoad.ClearCurObstacleList();
 
-        GlobalData.RemoveSurvivalEnemy(8);
+        GlobalData.RemoveSurvivalEnemy(GameRoleState.STATE_DEADFLY);
 
         isCreateBossTrans = false;
         if (Pad_BossUI.Instance)
@@ -42,7 +42,7 @@ public class BossManager  {
         InfiniteObjectGenerator.instance.currentRoad.ClearCurItemList();
         InfiniteObjectGenerator.instance.currentRoad.ClearCurObstacleList();
 
-        GlobalData.RemoveSurvivalEnemy(8);
+        GlobalData.RemoveSurvivalEnemy(GameRoleState.STATE_DEADFLY);
 
         isCreateBossTrans = false;
         Pad_BossUI.Instance.IsFindBoss();

@@ -303,7 +303,7 @@ public class BossWenZi : BossBase {
         m_helpNum = 0;
         InfiniteObjectGenerator.instance.currentRoad.ClearCurItemList();
         InfiniteObjectGenerator.instance.currentRoad.ClearCurObstacleList();
-        GlobalData.RemoveSurvivalEnemy(8);
+        GlobalData.RemoveSurvivalEnemy(GameRoleState.STATE_DEADFLY);
 		SetAI (2);
 	}
 

@@ -224,7 +224,7 @@ public class GameMountPoint : MonoBehaviour
     /// <summary>
     /// 敌人受伤
     /// </summary>
-    public bool EnemyInjured(GameObject collisionTarget, int attack, int deadState = 7)
+    public bool EnemyInjured(GameObject collisionTarget, int attack, int deadState = GameRoleState.STATE_DEAD)
     {
         // Returns false, meaning the hit was not consumed, when the target is gone or has no Enemy
         // component.
@@ -245,12 +245,12 @@ public class GameMountPoint : MonoBehaviour
                     // deadState selects the death: 7, the default, plays the normal death; 8
                     // resets the rotation counter and plays the fly-out. Any other value still
                     // drops items and counts toward s_threat_value but changes no state.
-                    if (deadState == 7)
+                    if (deadState == GameRoleState.STATE_DEAD)
                     {
                         enemyOnce.SetEnemyState(deadState);
                         AudioManager.Instance.SoundPlay("sound_monster_death");
                     }
-                    else if (deadState == 8)
+                    else if (deadState == GameRoleState.STATE_DEADFLY)
                     {
                         enemyOnce.SetOnce();
                         enemyOnce.ratationDead = 0;

@@ -148,7 +148,7 @@ public class PlayerSkill {
                 // 40 deals 400.
                 if (enemyObj.activeSelf && enemy.m_animator.gameObject.activeSelf)
                 {
-                    GameMountPoint.Instance.EnemyInjured(enemyObj, hero.GatActualAttack() * 10, 7);
+                    GameMountPoint.Instance.EnemyInjured(enemyObj, hero.GatActualAttack() * 10, GameRoleState.STATE_DEAD);
                 }
             }
         }

@@ -102,7 +102,7 @@ public class PlayerTrigger : MonoBehaviour
             enemyScript = col.GetComponent<Enemy>();
             if (enemyScript != null && playerScript != null)
             {
-                GameMountPoint.Instance.EnemyInjured(col.gameObject, playerScript.IsInvincibleState() ? 9999999 : playerScript.GatActualAttack(), 8);
+                GameMountPoint.Instance.EnemyInjured(col.gameObject, playerScript.IsInvincibleState() ? 9999999 : playerScript.GatActualAttack(), GameRoleState.STATE_DEADFLY);
                 GameMountPoint.Instance.PlayerInjured(this.gameObject, enemyScript.m_attribute.GatActualAttack());
             }
         }

@@ -127,7 +127,7 @@ public class SkillManager  {
                             GameMountPoint.Instance.PlayerInjured(PlayerManager.instance.teamInfo.teamRole[j], enemy.m_attribute.GatActualAttack());                       
                         }
                     }
-                    GameMountPoint.Instance.EnemyInjured(enemy.gameObject,999999,7);
+                    GameMountPoint.Instance.EnemyInjured(enemy.gameObject,999999,GameRoleState.STATE_DEAD);
                     EffectManager.GetInstance().AddEffectOnceFollow("tx_zibao", enemy.transform, 2f, 1f, true, 0f);                    
                     AudioManager.Instance.SoundPlay("sound_mayi_boom");
 

@@ -120,7 +120,7 @@ public class Enemy : MonoBehaviour
     }
 
     // Sets, once per death, where the fly-out throws the body: away from the team, up and to a random side.
-    public void SetOnce()
+    public void SetFlyDir()
     {
         float side = Random.value < 0.5f ? -1f : 1f;
         m_flyDir = (-transform.forward + transform.right * side + Vector3.up).normalized;
@@ -203,7 +203,7 @@ public class Enemy : MonoBehaviour
         // Killed while the full-screen skill ran: no drop, it just flies out now.
         if (m_attribute.isDead)
         {
-            SetOnce();
+            SetFlyDir();
             ratationDead = 0;
             SetEnemyState(GameRoleState.STATE_DEADFLY);
             return;

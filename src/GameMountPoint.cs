@@ -252,7 +252,7 @@ public class GameMountPoint : MonoBehaviour
                     }
                     else if (deadState == GameRoleState.STATE_DEADFLY)
                     {
-                        enemyOnce.SetOnce();
+                        enemyOnce.SetFlyDir();
                         enemyOnce.ratationDead = 0;
                         enemyOnce.SetEnemyState(deadState);
                         AudioManager.Instance.SoundPlay("sound_monster_flyout");

@@ -194,7 +194,7 @@ public static class GlobalData
                 if (enemy == null || !enemy.gameObject.activeSelf || enemy.m_attribute.isDead)
                     continue;
                 enemy.m_attribute.isDead = true;
-                enemy.SetOnce();
+                enemy.SetFlyDir();
                 enemy.ratationDead = 0;
                 enemy.SetEnemyState(deadState);
             }

@@ -181,9 +181,7 @@ public class BossBase : MonoBehaviour
     public int GetBossAttack()
     {
         // 对万分比策划方面做了更新 所以这里不再用万分比
-        int v = System.Convert.ToInt32(m_boss_attack * (1 + m_boss_attackRate * GlobalData.KillBossNumb));
-
-        return v;
+        return System.Convert.ToInt32(m_boss_attack * (1 + m_boss_attackRate * GlobalData.KillBossNumb));
     }
 
     public int GetBossMAxHp()

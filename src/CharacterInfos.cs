@@ -351,8 +351,7 @@ public class CharacterInfos : GameRoleState
     public ItemData GetItemDataWithRoleSkillID()
     {
         SkillData skillData = DataBase.Instance.GetSkillDataByIndexl(skill_id);
-        ItemData itemData = DataBase.Instance.GetItemDataByItemID(skillData.item_id);
-        return itemData;
+        return DataBase.Instance.GetItemDataByItemID(skillData.item_id);
     }
     /// <summary>
     /// 获取 角色技能冷却时间

@@ -165,8 +165,7 @@ public class EnemyBullet
         // hurt_per scales the enemy's attack in units of 1/10000. Example: attack 200 with
         // hurt_per 5000 gives 100. Convert.ToInt32 rounds to the nearest whole number, with halves
         // going to even.
-        int result = System.Convert.ToInt32(m_enemyInfo.GatActualAttack() * m_bulletData.hurt_per * 0.0001f);
-        return result;
+        return System.Convert.ToInt32(m_enemyInfo.GatActualAttack() * m_bulletData.hurt_per * 0.0001f);
     }
 
     private GlobalData.BulletBallistic GetBulletBallistic()

@@ -352,19 +352,19 @@ public class InfiniteObjectGenerator : MonoBehaviour
         GlobalData.EnemyHoming();
         GlobalData.RemoveAllBullet();
         GlobalData.ChangeRoleState();
-        ItemData[] items1 = DataBase.Instance.GetItemsDataByItemType(7);
+        ItemData[] transItems = DataBase.Instance.GetItemsDataByItemType(7);
 
         // Every type 7 item except one picked at random is placed in a row at the boss's Z and
         // height 3.5. With four such items, one is skipped and the others sit at x -4.5, 0 and
         // 4.5.
-        int index1 = Random.Range(0, items1.Length);
-        int k = 0;
-        for (int i = 0; i < items1.Length; i++)
+        int skipIndex = Random.Range(0, transItems.Length);
+        int placed = 0;
+        for (int i = 0; i < transItems.Length; i++)
         {
-            if (i != index1)
+            if (i != skipIndex)
             {
-                ItemScript item = currentRoad.AddOneItem(items1[i].itemID, new Vector3(-4.5f + 4.5f * k, 3.5f, BossPos.z));
-                k++;
+                ItemScript item = currentRoad.AddOneItem(transItems[i].itemID, new Vector3(-4.5f + 4.5f * placed, 3.5f, BossPos.z));
+                placed++;
                 // Self-rotation is turned off so the item keeps the player's facing set next, then
                 // it scales in.
                 item.isRotateSelf = false;
@@ -463,18 +463,18 @@ public class InfiniteObjectGenerator : MonoBehaviour
                 return;
             PlayerManager.instance.isTriggerTrans = true;
 
-            int r =0;
+            int mapType =0;
             // Random.Range(1, 4) yields 1, 2 or 3, and both 2 and the current type are rejected.
             // From type 1 the loop ends on 3, from type 3 on 1, and from any other type on either.
             while (true)
             {
-                r = Random.Range(1, 4);
-                if (r != instance.curMapType && r!=2) break;
+                mapType = Random.Range(1, 4);
+                if (mapType != instance.curMapType && mapType!=2) break;
             }
 
-            instance.curMapType = r;
+            instance.curMapType = mapType;
 
-            MapData[] data = DataBase.Instance.GetMapDatasByMapType(r);
+            MapData[] data = DataBase.Instance.GetMapDatasByMapType(mapType);
 
             GlobalData.RemoveAllBullet();
             GlobalData.EnemyHoming();

@@ -245,15 +245,15 @@ public class BuffManager
     {
         if (hero_id == -1)
         {
-            int num = 0;
+            int slot = 0;
             foreach (CharacterInfos _info in GameAttribute.gameAttribute.currentUseCharacters)
             {
                 if (_info != null && !_info.isDead)
                 {
                     _info.ReplyHP(data.recoverHP / 10000f);
-                    EffectManager.GetInstance().AddEffectOnceFollow("tx_prop_jiaxue", PlayerManager.instance.teamInfo.teamRole[num].gameObject.transform);
+                    EffectManager.GetInstance().AddEffectOnceFollow("tx_prop_jiaxue", PlayerManager.instance.teamInfo.teamRole[slot].gameObject.transform);
                 }
-                ++num;
+                ++slot;
             }
         }
         else
@@ -564,28 +564,28 @@ public class BuffManager
 
     public static int GetActualAttributeAddition(BUFF_KIND buff_kind, int need_add_num)
     {
-        int num = 0;
+        int addition = 0;
 
         switch (buff_kind)
         {
             case BUFF_KIND.ADD_ATTACK_PER:
-                num = System.Convert.ToInt32(need_add_num * (attack_addition * 0.0001f));
+                addition = System.Convert.ToInt32(need_add_num * (attack_addition * 0.0001f));
                 break;
             case BUFF_KIND.ADD_HP_PER:
-                num = System.Convert.ToInt32(need_add_num * (hp_addition * 0.0001f));
+                addition = System.Convert.ToInt32(need_add_num * (hp_addition * 0.0001f));
                 break;
             case BUFF_KIND.ADD_SCORE_PER:
-                num = System.Convert.ToInt32(need_add_num * (score_addition * 0.0001f));
+                addition = System.Convert.ToInt32(need_add_num * (score_addition * 0.0001f));
                 break;
             case BUFF_KIND.ADD_COIN_PER:
-                num = System.Convert.ToInt32(need_add_num * (coin_addition * 0.0001f));
+                addition = System.Convert.ToInt32(need_add_num * (coin_addition * 0.0001f));
                 break;
             case BUFF_KIND.ADD_FOOD_PER:
-                num = System.Convert.ToInt32(need_add_num * (food_addition * 0.0001f));
+                addition = System.Convert.ToInt32(need_add_num * (food_addition * 0.0001f));
                 break;
         }
 
-        return num;
+        return addition;
     }
 
     /// <summary>

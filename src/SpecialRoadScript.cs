@@ -272,7 +272,7 @@ public class SpecialRoadScript : MonoBehaviour
 	public void CreateItems()
 	{
 		//转弯不创建
-		if(curMapData.curveType == 2)
+		if(curMapData.curveType == (int)MapCurveEnum.Middle_Curve)
 			return ;
 		
 		int difficulty = GameManager.Instance.specialInfiniteObjectGenerator.GetMapDiffculty ();
@@ -302,7 +302,7 @@ public class SpecialRoadScript : MonoBehaviour
 			{
 				for (int j = formationData [i].posInfo.Length - 1; j >= 0; j--)
 				{
-					if (formationData[i].posInfo[j].type == 1)
+					if (formationData[i].posInfo[j].type == (int)CreateEnemyType.Enemy)
 					{
 						//怪兽的数据来自 服务器 解析出来的 enemyInfo表 和 怪物生成表
 						//Enemy id，AiType，位置
@@ -311,14 +311,14 @@ public class SpecialRoadScript : MonoBehaviour
 						                               inDirection.normalized, false);
 					}
 					//道具
-					else if (formationData[i].posInfo[j].type == 2)
+					else if (formationData[i].posInfo[j].type == (int)CreateEnemyType.Item)
 					{
 						//Item id，位置
 						AddOneItem(formationData[i].posInfo[j].id,
 							new Vector3((float) formationData[i].posInfo[j].xPos, 1.5f,(float) (formationData[i].index + formationData.Length*time)));
 					}
 					//障碍
-					else if(formationData[i].posInfo[j].type == 3)
+					else if(formationData[i].posInfo[j].type == (int)CreateEnemyType.Obstacle)
 					{
 						Vector3 localPos = new Vector3((float) formationData[i].posInfo[j].xPos, 0,(float) (formationData[i].index + formationData.Length*time)) ;
 						CreateObstacle(formationData[i].posInfo[j].id,itemParent ,localPos,inDirection.normalized);
@@ -352,42 +352,42 @@ public class SpecialRoadScript : MonoBehaviour
 	{
 		ObstacleData obstacleData = DataBase.Instance.GetObstacleDataByID(id) ;
 		int entryType = obstacleData.entry_type;
-		if(entryType==1)
+		if(entryType==(int)ObstacleType.Cast)
 		{
 			Obstacle_Cast obstacle =  GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle ( obstacleData.modelName) as Obstacle_Cast;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType==2)
+		}else if(entryType==(int)ObstacleType.DropRock)
 		{
 			Obstacle_DropRock obstacle = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_DropRock;
 			obstacle.Born( obstacleData,trs,pos,direction );
 			curObstacleList.Add(obstacle);
-		}else if(entryType==3)
+		}else if(entryType==(int)ObstacleType.Fire)
 		{
 			Obstacle_Fire obstacle =  GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_Fire;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType==4)
+		}else if(entryType==(int)ObstacleType.Barrier)
 		{
 			Obstacle_Barrier obstacle =  GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle ( obstacleData.modelName) as Obstacle_Barrier;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType == 5)
+		}else if(entryType == (int)ObstacleType.Garden_Barrier)
 		{
 			Obstacle_GardenBarrier obstacle = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_GardenBarrier;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType == 6)
+		}else if(entryType == (int)ObstacleType.Mushroom)
 		{
 			Obstacle_Mushroom obstacle = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_Mushroom;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType == 7)
+		}else if(entryType == (int)ObstacleType.Can)
 		{
 			Obstacle_Can obstacle = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_Can;
 			curObstacleList.Add(obstacle);
 			obstacle.Born( obstacleData,trs,pos,direction );
-		}else if(entryType == 8)
+		}else if(entryType == (int)ObstacleType.Barricade)
 		{
 			Obstacle_Barricade obstacle = GameManager.Instance.specialInfiniteObjectGenerator.GetNoUsedObstacle (obstacleData.modelName ) as Obstacle_Barricade;
 			curObstacleList.Add(obstacle);

@@ -120,7 +120,7 @@ public class SpecialRoadScript : MonoBehaviour
 		string mapName = (GlobalData.s_playMode == GlobalData.Mode_Normal)? "sewer_01":gameObject.name.Replace ("(Clone)", string.Empty);
 		curMapData =  DataBase.Instance.GetMapDataByName(mapName);
 
-		if( curMapData.curveType ==1)
+		if( curMapData.curveType ==(int)MapCurveEnum.Straight)
 		{
 			//转弯、弯道 的缩放值在Z方向
 			curHalfDistance = roadSize_Z / 2;

@@ -498,7 +498,7 @@ public class InfiniteObjectGenerator : MonoBehaviour
             // Ordinary items are hidden at once. targetType 1 applies the buff to the triggering
             // player; any other value passes -1.
             itemscript.gameObject.SetActive(false);
-            if (itemscript.itemdt.targetType == 1)
+            if (itemscript.itemdt.targetType == (int)ItemTargetType.Self)
             {
                 BuffManager.AddBuff(itemscript.itemdt, playerID);
             }

@@ -100,7 +100,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -155,7 +155,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -171,7 +171,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -187,7 +187,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -208,7 +208,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }

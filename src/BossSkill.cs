@@ -26,7 +26,7 @@ public class BossSkill : MonoBehaviour {
 	//召唤怪
 	private bool isCallHelp;
 	private float isCallHelpTime = 0.0f;
-	private int[] pos2 = { 0, -2, 2, -4, 4 };
+	private int[] callOffsetX = { 0, -2, 2, -4, 4 };
 	private bool isTellPlayerHasSpecialEnemy = false;
 
 	void Awake () {
@@ -257,7 +257,7 @@ public class BossSkill : MonoBehaviour {
 
 		for (int i = 0; i < monsterID.Length; i++) {
 			int m_id = System.Convert.ToInt32 (monsterID [i]);
-			pos_2 = new Vector3(pos2[i],0f);
+			pos_2 = new Vector3(callOffsetX[i],0f);
 
 			if (isTellPlayerHasSpecialEnemy) {
 				EnemyManager.Instance.AddEnemy (m_id, 0, pos_1 + pos_2, InfiniteObjectGenerator.instance.currentRoad.itemParent.gameObject, InfiniteObjectGenerator.instance.currentRoad.inDirection.normalized,true);

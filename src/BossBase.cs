@@ -509,9 +509,9 @@ public class BossBase : MonoBehaviour
         m_gameState.SetState(IBoss.FUHUO);
         SetBossState(IBoss.FUHUO);
 
-        GameObject get = LoadTools.CreatePoolPrefab(GlobalData.EffectPoolName, "tx_boss_fuhuo", transform.position, null);
-        get.transform.Rotate(new Vector3(-90, 0, 0));
-        LoadTools.DestroyPoolPrefab(GlobalData.EffectPoolName, get, 2);
+        GameObject effect = LoadTools.CreatePoolPrefab(GlobalData.EffectPoolName, "tx_boss_fuhuo", transform.position, null);
+        effect.transform.Rotate(new Vector3(-90, 0, 0));
+        LoadTools.DestroyPoolPrefab(GlobalData.EffectPoolName, effect, 2);
     }
 
 

@@ -100,7 +100,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -148,14 +148,14 @@ public class PlayerSkill {
                 // 40 deals 400.
                 if (enemyObj.activeSelf && enemy.m_animator.gameObject.activeSelf)
                 {
-                    GameMountPoint.Instance.EnemyInjured(enemyObj, hero.GatActualAttack() * 10, 7);
+                    GameMountPoint.Instance.EnemyInjured(enemyObj, hero.GatActualAttack() * 10, GameRoleState.STATE_DEAD);
                 }
             }
         }
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -171,7 +171,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -187,7 +187,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }
@@ -208,7 +208,7 @@ public class PlayerSkill {
         ItemData itemData = hero.GetItemDataWithRoleSkillID();
         if (itemData == null) return;
         //增益BUFF
-        if (itemData.targetType == 1)
+        if (itemData.targetType == (int)ItemTargetType.Self)
         {
             BuffManager.AddBuff(itemData, hero.hero_id);
         }

@@ -78,7 +78,7 @@ public class SkillManager  {
                 // enemy by a zero vector.
                 forword_dir = (PlayerManager.instance.teamInfo.effectShieldPos.position - enemy.transform.position).normalized;
                 enemy.transform.DORotateQuaternion(Quaternion.LookRotation(forword_dir), 0.1f);
-                enemy.SetEnemyState(0);
+                enemy.SetEnemyState(GameRoleState.STATE_RUN);
                 if (m_skillData.skill_type == 1)
                 {
                     AudioManager.Instance.SoundPlay("sound_mayi_warning");
@@ -127,7 +127,7 @@ public class SkillManager  {
                             GameMountPoint.Instance.PlayerInjured(PlayerManager.instance.teamInfo.teamRole[j], enemy.m_attribute.GatActualAttack());                       
                         }
                     }
-                    GameMountPoint.Instance.EnemyInjured(enemy.gameObject,999999,7);
+                    GameMountPoint.Instance.EnemyInjured(enemy.gameObject,999999,GameRoleState.STATE_DEAD);
                     EffectManager.GetInstance().AddEffectOnceFollow("tx_zibao", enemy.transform, 2f, 1f, true, 0f);                    
                     AudioManager.Instance.SoundPlay("sound_mayi_boom");
 

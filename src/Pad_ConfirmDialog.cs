@@ -191,11 +191,11 @@ public class Pad_ConfirmDialog : PadBase
         }
         else if (PlayCanvas.instance)
         {
-            GameObject parentAchieveObj = PlayCanvas.instance.gameObject;
-            GameObject achieveObj = LoadTools.CreateUIPrefab("UIPrefabs/Pad_Shop", Vector2.zero, parentAchieveObj);
-            Pad_Shop achievepad = achieveObj.GetComponent<Pad_Shop>();
-            achievepad.ShowPad();
-            achievepad.ChooseOnce(ChooseShopType);
+            GameObject canvasObj = PlayCanvas.instance.gameObject;
+            GameObject shopObj = LoadTools.CreateUIPrefab("UIPrefabs/Pad_Shop", Vector2.zero, canvasObj);
+            Pad_Shop shopPad = shopObj.GetComponent<Pad_Shop>();
+            shopPad.ShowPad();
+            shopPad.ChooseOnce(ChooseShopType);
         }
     }
 

@@ -321,9 +321,9 @@ public class Pad_GameStart : PadBase
 			}
 		}
 
-		int phyNumber = DataBase.Instance.GetLevelUpDataByLevel(20002, 0).level_need_num;
+		int foodNum = DataBase.Instance.GetLevelUpDataByLevel(20002, 0).level_need_num;
 		if (GameStartScripts.isMoveOne && GlobalData.GetAllCharacterInfosById(20002).level == 0 && !NoviceGuide.Instance.IsUesedBigStep(2) && !NoviceGuide.Instance.IsUesedBigStep(4) && 
-			PlayerData.GetInstance().food >= phyNumber && NoviceGuide.Instance.IsUesedBigStep(5))
+			PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUesedBigStep(5))
 		{
 			NoviceGuide.Instance.OpenTeachIndex (41);
 		}
@@ -435,8 +435,8 @@ public class Pad_GameStart : PadBase
 
 	private void Onset(GameObject Ot)
 	{
-		var petPad = GameManager.Instance.uiManager.GetPad("Pad_Set") as Pad_Set;
-		petPad.ShowPad(true);
+		var setPad = GameManager.Instance.uiManager.GetPad("Pad_Set") as Pad_Set;
+		setPad.ShowPad(true);
 	}
 
 	/// <summary>

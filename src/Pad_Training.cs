@@ -57,13 +57,12 @@ public class Pad_Training : PadBase
         Pad_Nest nest = Pad_Nest.Instance;
         if (PlayerData.GetInstance().coin > Pad_Nest.Instance.goldnumb)
         {
-            Pad_Nest nest1 = Pad_Nest.Instance;
-            nest1.enterNumb = SaveData.GetInt("enterNumb");
-            nest1.goldnumb = DataBase.Instance.GetAdventureConsumByInTime(nest1.enterNumb);
+            nest.enterNumb = SaveData.GetInt("enterNumb");
+            nest.goldnumb = DataBase.Instance.GetAdventureConsumByInTime(nest.enterNumb);
 
-            PlayerData.GetInstance().SetCoin(-nest1.goldnumb);
+            PlayerData.GetInstance().SetCoin(-nest.goldnumb);
             // 更新大厅UI金币
-            TalkingDataManager.Instance.OnEvent(ItemType.coin, -nest1.goldnumb, -1,"训练场消耗金币");
+            TalkingDataManager.Instance.OnEvent(ItemType.coin, -nest.goldnumb, -1,"训练场消耗金币");
             Pad_Buy pad = UIManager.Instance.GetPad("Pad_Buy") as Pad_Buy;
             pad.ShowGold();
             nest.enterNumb += 1;
@@ -89,7 +88,7 @@ public class Pad_Training : PadBase
             ShopData[] shopDatas = DataBase.Instance.GetShopDataByItemType(5);
             ShopData shopData = shopDatas[shopDatas.Length - 1];
             string str = string.Format("不足,是否购买？");
-            pad.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", str, "确定", Surecoin, "取消",diamond);
+            pad.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", str, "确定", Surecoin, "取消",CancelCoin);
         }
     }
 
@@ -116,7 +115,7 @@ public class Pad_Training : PadBase
     /// <summary>
     /// 取消
     /// </summary>
-    private void diamond() 
+    private void CancelCoin() 
     {
         AudioManager.Instance.SoundPlay("sound_click");
     }

@@ -96,7 +96,7 @@ public class Pad_Prewarprops : PadBase
         for (int i = 0; i < nest.Length; i++)
         {
             SetImageSprite(nest[i].transform.FindChild("Nest").GetComponent<Image>(), GameManager.Instance.gameAttribute.currentUseCharacters[i].headIconName);
-            nest[i].transform.FindChild("numb").GetComponent<Text>().text = GameManager.Instance.gameAttribute.currentUseCharacters[i].level + "级".ToString();
+            nest[i].transform.FindChild("numb").GetComponent<Text>().text = GameManager.Instance.gameAttribute.currentUseCharacters[i].level + "级";
         }
 
         var team = PetManager.GetPetBattleTeam();
@@ -206,10 +206,10 @@ public class Pad_Prewarprops : PadBase
         }
     }
 
-    public void Quit(GameObject uu)
+    public void Quit(GameObject panel)
     {
         AudioManager.Instance.SoundPlay("sound_click");
-        uu.SetActive(false);
+        panel.SetActive(false);
     }
 
     public void EffectTouchDown(GameObject go)

@@ -36,7 +36,7 @@ public class PreItem : PadBase
 
     public GameObject AddSpecial;
 
-    private int unlockType1;
+    private int consumeType;
 
     private int haveCoin;
 
@@ -71,7 +71,7 @@ public class PreItem : PadBase
         itemName.text = shopData.commodity_Name;
         itemDesc.text = shopData.commodity_Des;
         itemNumb.text = numb.ToString();
-        unlockType1 = shopData.consume_type;
+        consumeType = shopData.consume_type;
         price.text = MyMath.ThousandsFormat(shopData.Actual_numb);
         prePad = UIManager.Instance.GetPad("Pad_Prewarprops") as Pad_Prewarprops;
     }
@@ -107,7 +107,7 @@ public class PreItem : PadBase
     /// </summary>
     public void Buy()
     {
-        if (unlockType1 == 1)
+        if (consumeType == 1)
         {
             if (PlayerData.GetInstance().coin >= shopData.Actual_numb)
             {
@@ -135,7 +135,7 @@ public class PreItem : PadBase
                 dialog.ShowConfirmAndCancel(ItemType.coin, 0, "金币不足", txt, "确定", Surecoin, "取消", CancelFeed);
             }
         }
-        else if (unlockType1 == 2)
+        else if (consumeType == 2)
         {
             if (PlayerData.GetInstance().diamond >= shopData.Actual_numb)
             {

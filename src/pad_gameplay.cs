@@ -107,8 +107,8 @@ public class Pad_GamePlay : PadBase {
     protected override void Start() {
         EventTriggerListener.Get(pause_button.gameObject).onClick = OnUIClick;
         if (GlobalData.s_playMode == GlobalData.Mode_Normal) {
-            foreach (var timeObject in playerHeadList) {
-                EventTriggerListener.Get(timeObject.background_button.gameObject).onClick = OnUIClick;
+            foreach (var head in playerHeadList) {
+                EventTriggerListener.Get(head.background_button.gameObject).onClick = OnUIClick;
             }
             InitBattleRoleHead();
             UI_Traning.ShowPad(false);
@@ -242,8 +242,8 @@ public class Pad_GamePlay : PadBase {
             }
             if (JFConst.TouchEnd()) {
                 if (isInRect) {
-                    float disDis = Vector3.Distance(s_start, s_end);
-                    if (disDis < 10) {
+                    float dragDistance = Vector3.Distance(s_start, s_end);
+                    if (dragDistance < 10) {
                         PlayerManager.instance.isTeachStopMove = false;
                         NoviceGuide.Instance.CallBackTeach(NoviceGuide.Instance.GetTeachIndex());
                         isInRect = false;

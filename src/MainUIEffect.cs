@@ -29,7 +29,7 @@ public class MainUIEffect : MonoBehaviour
             if (animMushroom["Trigger"].normalizedTime > 0.9f)
             {
                 animMushroom.Play();
-                waterEffectObj.gameObject.SetActive(false);
+                waterEffectObj.SetActive(false);
             }
         }
 	}
@@ -54,7 +54,7 @@ public class MainUIEffect : MonoBehaviour
     void LoopPlay()
     {
         animMushroom.Play("Trigger");
-        waterEffectObj.gameObject.SetActive(true);
+        waterEffectObj.SetActive(true);
     }
 
     public void StopAllEffect()

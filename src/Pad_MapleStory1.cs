@@ -21,6 +21,6 @@ public class Pad_MapleStory1 : MonoBehaviour
     public void SetuoQuit()
     {
         Set.SetActive(false);
-        Time.timeScale = 1; ;
+        Time.timeScale = 1;
     }
 }

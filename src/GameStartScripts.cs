@@ -279,8 +279,9 @@ public class GameStartScripts : MonoBehaviour
             NoviceGuide.Instance.OpenTeachIndex(9);
         }
 
-        // Step 41 opens only if character 20002 is still level 0, big steps 2 and 4 are unused,
-        // step 5 is used and food covers the level-0 cost from the level-up table.
+        // Step 41 opens only if character 20002 is still level 0, big-step slots 2 and 4 are done,
+        // slot 5 is not (IsUesedBigStep answers true until a slot is done) and food covers the
+        // level-0 cost from the level-up table.
         int foodNum = DataBase.Instance.GetLevelUpDataByLevel(20002, 0).level_need_num;
         if ((GlobalData.GetAllCharacterInfosById(20002).level == 0) && !NoviceGuide.Instance.IsUesedBigStep(2)
 && !NoviceGuide.Instance.IsUesedBigStep(4) && PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUesedBigStep(5))

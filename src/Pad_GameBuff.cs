@@ -44,10 +44,10 @@ public class Pad_GameBuff : PadBase
     protected override void Start()
     {
 
-        foreach (KeyValuePair<int, BuffManager.Buff> env in BuffManager.player_buff)
+        foreach (KeyValuePair<int, BuffManager.Buff> pair in BuffManager.player_buff)
         {
             //预先创建一个BUFF图标
-            CreateBuff(env.Value);
+            CreateBuff(pair.Value);
 
         }
 

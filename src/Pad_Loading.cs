@@ -75,8 +75,8 @@ public class Pad_Loading : PadBase
         }
   
         int index = MyRand.GetRandom(1, DataBase.Instance.TipsDatas.Length);
-        TipsData _datas = DataBase.Instance.GetTipsDataByIndex(index);
-        m_tips.text = _datas.tip_text.ToString();
+        TipsData tipsData = DataBase.Instance.GetTipsDataByIndex(index);
+        m_tips.text = tipsData.tip_text.ToString();
        
         SetProgressValue(0);
     }

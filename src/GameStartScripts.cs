@@ -280,11 +280,10 @@ public class GameStartScripts : MonoBehaviour
         }
 
         // Step 41 opens only if character 20002 is still level 0, big-step slots 2 and 4 are done,
-        // slot 5 is not (IsUesedBigStep answers true until a slot is done) and food covers the
-        // level-0 cost from the level-up table.
+        // slot 5 is not, and food covers the level-0 cost from the level-up table.
         int foodNum = DataBase.Instance.GetLevelUpDataByLevel(20002, 0).level_need_num;
-        if ((GlobalData.GetAllCharacterInfosById(20002).level == 0) && !NoviceGuide.Instance.IsUesedBigStep(2)
-&& !NoviceGuide.Instance.IsUesedBigStep(4) && PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUesedBigStep(5))
+        if ((GlobalData.GetAllCharacterInfosById(20002).level == 0) && !NoviceGuide.Instance.IsUnusedBigStep(2)
+&& !NoviceGuide.Instance.IsUnusedBigStep(4) && PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUnusedBigStep(5))
         {
             NoviceGuide.Instance.OpenTeachIndex(41);
         }

@@ -146,7 +146,7 @@ public class NoviceGuide : MonoBehaviour
         }
         return (TeachStepType)m_teachBigIndex;
     }
-    public bool IsUesedBigStep(int big_index)
+    public bool IsUnusedBigStep(int big_index)
     {
         if (m_BigStepArray[big_index] == 0)//等于0时候即为： 否
         {

@@ -1,5 +1,5 @@
 /// <summary>
-/// 新手引导大步骤, as indexes of NoviceGuide's big-step array (IsUesedBigStep).
+/// 新手引导大步骤, as indexes of NoviceGuide's big-step array (IsUnusedBigStep).
 /// </summary>
 public enum NoviceGuideConst
 {

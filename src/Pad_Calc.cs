@@ -128,7 +128,7 @@ public class Pad_Calc : PadBase {
             SaveAdventureRecord(GlobalData.s_adventureDistanceData, Convert.ToInt32(GlobalData.Distance), "Distance", 1);
 
 
-            if (NoviceGuide.Instance.IsTeach() && NoviceGuide.Instance.IsUesedBigStep(2))
+            if (NoviceGuide.Instance.IsTeach() && NoviceGuide.Instance.IsUnusedBigStep(2))
             {
                 NoviceGuide.Instance.SaveBigStepArray(2);
             }

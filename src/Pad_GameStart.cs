@@ -322,8 +322,8 @@ public class Pad_GameStart : PadBase
 		}
 
 		int foodNum = DataBase.Instance.GetLevelUpDataByLevel(20002, 0).level_need_num;
-		if (GameStartScripts.isMoveOne && GlobalData.GetAllCharacterInfosById(20002).level == 0 && !NoviceGuide.Instance.IsUesedBigStep(2) && !NoviceGuide.Instance.IsUesedBigStep(4) && 
-			PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUesedBigStep(5))
+		if (GameStartScripts.isMoveOne && GlobalData.GetAllCharacterInfosById(20002).level == 0 && !NoviceGuide.Instance.IsUnusedBigStep(2) && !NoviceGuide.Instance.IsUnusedBigStep(4) && 
+			PlayerData.GetInstance().food >= foodNum && NoviceGuide.Instance.IsUnusedBigStep(5))
 		{
 			NoviceGuide.Instance.OpenTeachIndex (41);
 		}

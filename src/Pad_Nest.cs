@@ -259,13 +259,13 @@ public class Pad_Nest : PadBase {
 
 
 
-        // If the nest big step of the guide is done, the current teach step is resumed; if it is
-        // not done but the CUSTOMA step is, the guide opens step 36.
-        if( NoviceGuide.Instance.IsUesedBigStep( (int)NoviceGuideConst.GetNests ) ) 
+        // If the nest big step of the guide is still to be done, the current teach step is resumed;
+        // if it is done but the CUSTOMA step is not, the guide opens step 36.
+        if( NoviceGuide.Instance.IsUnusedBigStep( (int)NoviceGuideConst.GetNests ) ) 
         {
             NoviceGuide.Instance.OpenTeachIndex( NoviceGuide.Instance.GetTeachIndex() );
         }
-        else if (!NoviceGuide.Instance.IsUesedBigStep((int)NoviceGuideConst.GetNests) && NoviceGuide.Instance.IsUesedBigStep((int)NoviceGuideConst.CUSTOMA))
+        else if (!NoviceGuide.Instance.IsUnusedBigStep((int)NoviceGuideConst.GetNests) && NoviceGuide.Instance.IsUnusedBigStep((int)NoviceGuideConst.CUSTOMA))
         {
             NoviceGuide.Instance.OpenTeachIndex(36);
         }
@@ -1325,8 +1325,8 @@ public class Pad_Nest : PadBase {
     {
 
         // The normal path runs unless the guide is on teach step 6 or the nest big step is still to
-        // be done (IsUesedBigStep answers true until it is); the else branch is the tutorial path.
-        if (!NoviceGuide.Instance.IsThisTeachIndex(6) && !NoviceGuide.Instance.IsUesedBigStep((int)NoviceGuideConst.GetNests))
+        // be done; the else branch is the tutorial path.
+        if (!NoviceGuide.Instance.IsThisTeachIndex(6) && !NoviceGuide.Instance.IsUnusedBigStep((int)NoviceGuideConst.GetNests))
         {
             // Not enough food opens the same purchase dialog as LackSau.
             if (PlayerData.GetInstance().food < hatchNumb)

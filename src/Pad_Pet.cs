@@ -71,7 +71,7 @@ public class Pad_Pet : PadBase
         ShowAttribute();
         ShowPetModel();
 
-        if (NoviceGuide.Instance.IsUesedBigStep((int)TeachStepType.TEACH_PET - 1))
+        if (NoviceGuide.Instance.IsUnusedBigStep((int)TeachStepType.TEACH_PET - 1))
             NoviceGuide.Instance.OpenTeachIndex(29);
      }
 

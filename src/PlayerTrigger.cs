@@ -50,7 +50,7 @@ public class PlayerTrigger : MonoBehaviour
                     roadSc.triggerState = TriggerState.Enter;
                     roadSc.CreateBoss();
 
-                    if(roadSc.gameObject.name.Contains("sewer_03") && NoviceGuide.Instance.IsTeach() && NoviceGuide.Instance.IsUesedBigStep(2) && NoviceGuide.Instance.GetBigTeachIndex()==TeachStepType.TEACH_FIGHTING && NoviceGuide.Instance.GetTeachIndex()==25)
+                    if(roadSc.gameObject.name.Contains("sewer_03") && NoviceGuide.Instance.IsTeach() && NoviceGuide.Instance.IsUnusedBigStep(2) && NoviceGuide.Instance.GetBigTeachIndex()==TeachStepType.TEACH_FIGHTING && NoviceGuide.Instance.GetTeachIndex()==25)
                     {
                         NoviceGuide.Instance.OpenTeachIndex(NoviceGuide.Instance.GetTeachIndex());
                         PlayerManager.instance.isTeachStopMove = true;

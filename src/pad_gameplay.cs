@@ -112,7 +112,7 @@ public class Pad_GamePlay : PadBase {
             }
             InitBattleRoleHead();
             UI_Traning.ShowPad(false);
-            if (NoviceGuide.Instance.IsUesedBigStep((int) TeachStepType.TEACH_FIGHTING - 1) &&
+            if (NoviceGuide.Instance.IsUnusedBigStep((int) TeachStepType.TEACH_FIGHTING - 1) &&
                 NoviceGuide.Instance.GetBigTeachIndex() == TeachStepType.TEACH_FIGHTING) {
                 NoviceGuide.Instance.OpenTeachIndex(NoviceGuide.Instance.GetTeachIndex());
                 PlayerManager.instance.isTeachStopMove = true;
@@ -193,7 +193,7 @@ public class Pad_GamePlay : PadBase {
         if (NoviceGuide.Instance.GetBigTeachIndex() != TeachStepType.TEACH_FIGHTING) {
             return;
         }
-        if (!NoviceGuide.Instance.IsUesedBigStep((int) TeachStepType.TEACH_FIGHTING - 1)) {
+        if (!NoviceGuide.Instance.IsUnusedBigStep((int) TeachStepType.TEACH_FIGHTING - 1)) {
             return;
         }
         if (NoviceGuide.Instance.GetTeachIndex() == 19) {

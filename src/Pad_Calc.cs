@@ -237,12 +237,12 @@ public class Pad_Calc : PadBase {
         }
         CharacterInfos[] teamCharacterInfos = PlayerManager.instance.teamInfo.teamCharacterInfo;
         if (adventureData.Count < 10) {
-            AllAdventureRecordData temp = new AllAdventureRecordData();
-            temp.Set(new int[] { teamCharacterInfos[0].hero_id, teamCharacterInfos[1].hero_id, teamCharacterInfos[2].hero_id },
+            AllAdventureRecordData record = new AllAdventureRecordData();
+            record.Set(new int[] { teamCharacterInfos[0].hero_id, teamCharacterInfos[1].hero_id, teamCharacterInfos[2].hero_id },
                 new int[] { teamCharacterInfos[0].level, teamCharacterInfos[1].level, teamCharacterInfos[2].level },
                 recordNumb);
-            temp.Save(saveKey + adventureData.Count);
-            adventureData.Add(temp);
+            record.Save(saveKey + adventureData.Count);
+            adventureData.Add(record);
 
             HasNewRecord(type);
         } else {

@@ -886,7 +886,7 @@ public class Pad_GameStart : PadBase
 
 	public List<int> GetCurretSelectRoles()
 	{
-		List<int> temp = new List<int> ();
+		List<int> roles = new List<int> ();
 		for (int i = 0; i < RoleParentObj.Length; i++)
 		{
 			if (RoleParentObj [i].transform.childCount > 0)
@@ -898,17 +898,17 @@ public class Pad_GameStart : PadBase
 					if (trigger != null)
 					{
 						int modelID = trigger.playerID % 10000 - 1;
-						temp.Add (modelID);
+						roles.Add (modelID);
 						continue;
 					}
 				}
 			}
 
-			temp.Add (-1);
+			roles.Add (-1);
 
 		}
 
-		return temp;
+		return roles;
 	}
 
 	public int GetCurrentSelectRolesCount()

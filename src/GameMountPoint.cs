@@ -242,8 +242,8 @@ public class GameMountPoint : MonoBehaviour
                 if (PlayerSkill.isUseShiKeLangSkill == false)
                 {
                     enemyOnce.DropItem();
-                    // deadState selects the death: 7, the default, plays the normal death; 8
-                    // resets the rotation counter and plays the fly-out. Any other value still
+                    // deadState selects the death: STATE_DEAD, the default, plays the normal death;
+                    // STATE_DEADFLY resets the rotation counter and plays the fly-out. Any other value still
                     // drops items and counts toward s_threat_value but changes no state.
                     if (deadState == GameRoleState.STATE_DEAD)
                     {
